@@ -1096,11 +1096,9 @@ partial class Module1
 
     internal unsafe static int chk(CPlainFile* c)
     {
-        bool moved;
         int result;
 
-        moved = FileSetPointer(*(void**)((byte*)c + 4), 0, 1);
-        result = (moved ? 1 : 0) - *(int*)((byte*)c + 8);
+        result = (int)SetFilePointer(*(void**)((byte*)c + 4), 0, 0, 1) - *(int*)((byte*)c + 8);
         return result;
     }
 

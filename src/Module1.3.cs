@@ -571,9 +571,9 @@ internal partial class Module1
             // Bytes produced by this call are measured as the growth of total_out from this
             // starting value.
             int startTotal = *(int*)((nint)self + 52);
-            // Budget of compressed bytes still to fetch: the sum of the fields at +24 and +8, less
-            // one when FileSetPointer returns true. Each chunk read is subtracted from it.
-            int remaining = *(int*)((nint)self + 24) + *(int*)((nint)self + 8) - (FileSetPointer(*(int*)((nint)self + 4), 0, 1) ? 1 : 0);
+            // Budget of compressed bytes still to fetch: the entry's end (+8 start, +24 size) less
+            // the file's current position. Each chunk read is subtracted from it.
+            int remaining = *(int*)((nint)self + 24) + *(int*)((nint)self + 8) - (int)SetFilePointer((void*)*(int*)((nint)self + 4), 0, 0, 1);
             if (*(int*)((nint)self + 48) != 0)
             {
                 while (status == 0)

@@ -594,7 +594,7 @@ internal partial class Module1
 
     internal static unsafe void bpr(std.locale.facet* c)
     {
-        ejt((std.locale.facet*)c);
+        RegisterFacet((std.locale.facet*)c);
     }
 
     internal static unsafe std.locale* bpt(std.locale* c, std.locale* _Right)
@@ -942,7 +942,7 @@ internal partial class Module1
     /// <summary>
     /// Finds key_name and leaves its position in *iter. A null or empty key always fails. With an
     /// app name, the search starts at that section. The position cached at offset 136 is reused
-    /// when eaw matches the name cached at offset 8; otherwise brr looks the section up. Without an
+    /// when StringEquals matches the name cached at offset 8; otherwise brr looks the section up. Without an
     /// app name the search starts at 0.
     /// </summary>
     internal static unsafe bool brt(IniParser* c, sbyte* app_name, sbyte* key_name, uint* iter)
@@ -953,7 +953,7 @@ internal partial class Module1
             *(uint*)iter = 0;
             if (app_name != null)
             {
-                if (*(uint*)((byte*)c + 136) != 0 && eaw(app_name, (sbyte*)((byte*)c + 8)))
+                if (*(uint*)((byte*)c + 136) != 0 && DialogEditor.Module1.StringEquals(app_name, (sbyte*)((byte*)c + 8)))
                 {
                     *(uint*)iter = *(uint*)((byte*)c + 136);
                 }
@@ -984,17 +984,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int bru(IniParser* c, sbyte* key_name, int def_val)
     {
-        return bru(c, 0, key_name, def_val);
+        return bru(c, null, key_name, def_val);
     }
 
     internal static unsafe bool brv(IniParser* c, sbyte* key_name, sbyte* def_val, sbyte* ret_buf, sbyte end)
     {
-        return brv(c, 0, key_name, def_val, ret_buf, end);
+        return brv(c, null, key_name, def_val, ret_buf, end);
     }
 
     internal static unsafe void brw(IniParser* c, sbyte* key_name, sbyte* val)
     {
-        brw(c, 0, key_name, val);
+        brw(c, null, key_name, val);
     }
 
     /// <summary>

@@ -1,0 +1,31 @@
+// The module's own native records. The code reaches every field by raw 32-bit offsets, so each
+// stays an opaque struct: its layout lives in the functions that read it.
+internal struct CFile { }
+internal struct CPackedFile { }
+internal struct CPlainFile { }
+internal struct C_Z_PackedFile { }
+internal struct ConstCollection { }
+internal struct CryptManager { }
+internal struct CunLZSS { }
+internal struct DemandResult { }
+internal struct Dialog { }
+internal struct DialogAnswer { }
+internal struct DialogManager { }
+internal struct DialogOpt { }
+internal struct FOMsg { }
+internal struct FalloutDatFile { }
+internal struct FileLogger { }
+internal struct FileManager { }
+internal struct GcRootString { }
+internal struct IniParser { }
+internal struct InterprocessData { }
+internal struct Mutex { }
+internal struct MutexEvent { }
+internal struct MutexSpinlock { }
+internal struct NpcInfo { }
+internal struct Randomizer { }
+internal struct TemplateVar { }
+internal struct VarManager { }
+internal struct ZipFile { }
+internal struct block { }
+internal struct kv { }

@@ -1,0 +1,1 @@
+internal struct z_stream_s { }
