@@ -1,11 +1,12 @@
-using System.Text;
 using Xunit;
+using static Native;
+using M = DialogEditor.Module1;
 
 public unsafe class CStringTests
 {
     [Fact]
-    public void PointerIs32Bit()
+    public void TrimDropsSpacesAtBothEnds()
     {
-        Assert.Equal(4, sizeof(void*));
+        Assert.Equal("a b", Str(M.Trim(Text("  a b  "))));
     }
 }
