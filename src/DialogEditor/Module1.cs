@@ -592,7 +592,8 @@ namespace DialogEditor
                                 }
                             }
                         }
-                        int count = last - index + 1;
+                        // An unclosed run stops at the terminator, which is kept.
+                        int count = last - index + (str[last] != 0 ? 1 : 0);
                         sbyte* target = ptr;
                         if (ptr != null && count > 0)
                         {
