@@ -1,0 +1,153 @@
+using System;
+using Xunit;
+using static Native;
+using W = DialogEditor.Module1;
+
+public unsafe class StringTests
+{
+    static std.bh* New(string text)
+    {
+        return Module1.blo((std.bh*)Alloc(28), Text(text));
+    }
+
+    static string Read(std.bh* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.boz(s));
+
+    static uint Capacity(void* s) => *(uint*)((byte*)s + 20);
+
+    [Fact]
+    public void BuildKeepsShortTextInlineAndLongOnTheHeap()
+    {
+        std.bh* small = New("fifteen chars..");
+        Assert.Equal("fifteen chars..", Str((sbyte*)small));
+        Assert.Equal(15u, Capacity(small));
+        std.bh* large = New("sixteen chars...");
+        Assert.Equal(31u, Capacity(large));
+        Assert.Equal("sixteen chars...", Str(*(sbyte**)large));
+        Module1.bqv(large);
+        Assert.Equal(15u, Capacity(large));
+        Assert.Equal(0u, Module1.boz(large));
+    }
+
+    [Fact]
+    public void AssignTakesAPartOfItself()
+    {
+        std.bh* small = New("abcdef");
+        Module1.bon(small, (sbyte*)small + 2);
+        Assert.Equal("cdef", Read(small));
+        std.bh* large = New("0123456789abcdefghij");
+        Module1.bon(large, *(sbyte**)large + 10);
+        Assert.Equal("abcdefghij", Read(large));
+        Module1.bon(large, large, 2, 3);
+        Assert.Equal("cde", Read(large));
+    }
+
+    [Fact]
+    public void AppendCrossesToTheHeapAndFromItself()
+    {
+        std.bh* s = New("0123456789");
+        Module1.bvv(s, Text("abcde"));
+        Assert.Equal(15u, Capacity(s));
+        Module1.bvv(s, Text("f"));
+        Assert.Equal("0123456789abcdef", Read(s));
+        Assert.Equal(31u, Capacity(s));
+        Module1.bvv(s, s);
+        Assert.Equal("0123456789abcdef0123456789abcdef", Read(s));
+        Module1.bor(s, (sbyte*)Module1.StringChars(s, 1) + 30, 2);
+        Assert.Equal("0123456789abcdef0123456789abcdefef", Read(s));
+    }
+
+    [Fact]
+    public void GrowthTakesHalfAgainTheCapacityWhenThatIsMore()
+    {
+        std.bh* s = New(new string('x', 40));
+        Assert.Equal(47u, Capacity(s));
+        Module1.bvv(s, Text("12345678"));
+        Assert.Equal(70u, Capacity(s));
+        Assert.Equal(new string('x', 40) + "12345678", Read(s));
+    }
+
+    [Fact]
+    public void CompareOrdersByBytesThenLength()
+    {
+        std.bh* s = New("abc");
+        Assert.True(Module1.ddd(s, Text("abc")));
+        Assert.False(Module1.ddd(s, Text("ab")));
+        Assert.Equal(1, Module1.bof(s, Text("ab")));
+        Assert.Equal(-1, Module1.bof(s, Text("abcd")));
+        Assert.Equal(-1, Module1.bof(s, Text("abd")));
+        Assert.Equal(0, Module1.bof(s, 1, 5, Text("bc")));
+    }
+
+    [Fact]
+    public void PositionPastTheEndIsRefused()
+    {
+        std.bh* s = New("abc");
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bon(New(""), s, 4, 1));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bof(s, 4, 0, Text("")));
+        Module1.bon(s, New("xyz"), 3, 1);
+        Assert.Equal("", Read(s));
+    }
+
+    [Fact]
+    public void MoveHandsOverTheHeapText()
+    {
+        std.bh* from = New("a heap text, long enough");
+        sbyte* chars = *(sbyte**)from;
+        std.bh* to = New("old");
+        Module1.eoo(to, from);
+        Assert.True(chars == *(sbyte**)to);
+        Assert.Equal("a heap text, long enough", Read(to));
+        Assert.Equal(0u, Module1.boz(from));
+        Assert.Equal(15u, Capacity(from));
+    }
+
+    [Fact]
+    public void PairsCopyTheirStringAndNumber()
+    {
+        byte* intString = Alloc(32);
+        int key = 7;
+        sbyte* text = Text("seven, spelt out in full");
+        Module1.bny((std.dc*)intString, &key, &text);
+        byte* copy = Alloc(32);
+        Module1.bnt(null, (std.bj*)copy, (std.bj*)intString);
+        Assert.Equal(7, *(int*)copy);
+        Assert.Equal("seven, spelt out in full", Read((std.bh*)(copy + 4)));
+        Assert.True(*(sbyte**)(copy + 4) != *(sbyte**)(intString + 4));
+
+        byte* stringInt = Alloc(32);
+        *(sbyte**)stringInt = Text("nine");
+        *(int*)(stringInt + 4) = 9;
+        byte* built = Alloc(32);
+        Module1.bns((std.bk*)built, (std.cv*)stringInt);
+        byte* copied = Alloc(32);
+        Module1.bnk(null, (std.bk*)copied, (std.bk*)built);
+        Assert.Equal("nine", Read((std.bh*)copied));
+        Assert.Equal(9, *(int*)(copied + 28));
+    }
+
+    [Fact]
+    public void WideStringsCopyResizeAndClear()
+    {
+        foreach (string text in new[] { "seven..", "eight..." })
+        {
+            // The source laid out by hand: inline below capacity 8, else on the heap.
+            byte* from = Alloc(28);
+            char* chars = text.Length < 8 ? (char*)from : (char*)Alloc(32);
+            *(char**)from = chars;
+            *(uint*)(from + 20) = text.Length < 8 ? 7u : 15u;
+            *(uint*)(from + 16) = (uint)text.Length;
+            for (int i = 0; i < text.Length; i++)
+            {
+                chars[i] = text[i];
+            }
+            std.tq* to = W.CopyWideString((std.tq*)Alloc(28), (std.tq*)from);
+            Assert.Equal(text.Length < 8 ? 7u : 15u, Capacity(to));
+            Assert.Equal(text, new string((char*)Module1.StringChars(to, 2)));
+            W.SetWideStringSize(to, 3);
+            Assert.Equal(text.Substring(0, 3), new string((char*)Module1.StringChars(to, 2)));
+            W.ClearWideString(to);
+            Assert.Equal(7u, Capacity(to));
+            Assert.Equal(0u, W.WideStringLength(to));
+        }
+    }
+}
