@@ -1,0 +1,157 @@
+// The C++/CLI start-up that MSVC links into a mixed-mode module (msvcmrt's mstartup: the module's
+// state, LanguageSupport's stages, DefaultDomain, the managed atexit lists, the global lock's
+// handle) and the CRT's _cexit. It replaces those library pieces; the module calls them by the
+// names below.
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
+using Progress = CrtImplementationDetails.Progress;
+
+internal partial class Module1
+{
+    // axw initialized, axm uninitialized (DomainUnload ran), ayh loads of the module, aza global
+    // lock references; axr / aye / ayg per-appdomain / per-process / native part initialized, ayf
+    // default domain entered, ayp native part started by this start-up (so _cexit is owed);
+    // progress of the native (axz), per-process (axu), per-appdomain (ayc) and vtable (axp) stages.
+    internal static int axw, axm, ayh, aza;
+    internal static bool axr, aye, ayf, ayg, ayp;
+    internal static Progress.State axz, axu, ayc, axp;
+    internal static unsafe std._Fac_node* ayv;
+    internal static unsafe void* ayz;
+    internal static __enative_startup_state __native_startup_state;
+    internal static uint __native_dllmain_reason = uint.MaxValue;
+    internal static uint __native_vcclrit_reason = uint.MaxValue;
+
+    // The managed atexit lists: per process (_atexit_m) and per appdomain (_atexit_m_appdomain).
+    internal static readonly List<System.IntPtr> ProcessExitCallbacks = new List<System.IntPtr>();
+    internal static readonly List<System.IntPtr> AppDomainExitCallbacks = new List<System.IntPtr>();
+
+    [DllImport("libc")]
+    private static extern unsafe int fflush(void* stream);
+
+    // LanguageSupport::_Initialize. Each stage roots its failure message first, so a throw reports
+    // it. The module's initializers left are cgo (per process) and RegisterFacTidy (per appdomain);
+    // it has no native or vtable ones.
+    internal static unsafe void eiy(CrtImplementationDetails.LanguageSupport* self)
+    {
+        if (System.AppDomain.CurrentDomain.IsDefaultAppDomain())
+        {
+            InitializeDefaultAppDomain(self);
+        }
+        GcRootAssign((GcRootString*)self, "The C++ module failed to load during vtable initialization.\n");
+        axp = Progress.State.Started;
+        axp = Progress.State.Completed;
+        if (NeedsInitialization())
+        {
+            GcRootAssign((GcRootString*)self, "The C++ module failed to load during native initialization.\n");
+            ayg = true;
+            // MSVC ends the process here (_amsg_exit) when called under the loader lock; here the
+            // stage fails.
+            if (!IsSafeForManagedCode())
+            {
+                throw new System.InvalidOperationException("Managed code cannot run inside DllMain.");
+            }
+            if (__native_startup_state == __enative_startup_state.__uninitialized)
+            {
+                axz = Progress.State.Started;
+                __native_startup_state = __enative_startup_state.__initialized;
+                ayp = true;
+                axz = Progress.State.Completed;
+            }
+            GcRootAssign((GcRootString*)self, "The C++ module failed to load during process initialization.\n");
+            axu = Progress.State.Started;
+            cgo();
+            axu = Progress.State.Completed;
+            aye = true;
+        }
+        GcRootAssign((GcRootString*)self, "The C++ module failed to load during appdomain initialization.\n");
+        ayc = Progress.State.Started;
+        RegisterFacTidy();
+        ayc = Progress.State.Completed;
+        axr = true;
+        axw = 1;
+        InitializeUninitializer(self);
+    }
+
+    // DefaultDomain::Initialize: runs the do-nothing callback in the default domain (the only one
+    // here) and marks it entered, so ejb owes its uninitialize.
+    internal static unsafe void eik()
+    {
+        KeepAliveCallback(null);
+        ayf = true;
+    }
+
+    // DefaultDomain::Uninitialize.
+    internal static unsafe void ejb()
+    {
+        if (NeedsUninitialization())
+        {
+            UninitializeDefaultDomain(null);
+        }
+    }
+
+    // Whether the module has per-process initializers (cgo) / native initializers (none).
+    internal static bool eig() => true;
+
+    internal static bool eih() => false;
+
+    internal static unsafe int _atexit_m(delegate*<void> func) => AddExitCallback(ProcessExitCallbacks, func);
+
+    internal static unsafe int _atexit_m_appdomain(delegate*<void> func) => AddExitCallback(AppDomainExitCallbacks, func);
+
+    internal static void _exit_callback() => RunExitCallbacks(ProcessExitCallbacks);
+
+    internal static void _app_exit_callback() => RunExitCallbacks(AppDomainExitCallbacks);
+
+    private static unsafe int AddExitCallback(List<System.IntPtr> callbacks, delegate*<void> func)
+    {
+        lock (callbacks)
+        {
+            callbacks.Add((System.IntPtr)func);
+        }
+        return 0;
+    }
+
+    // Last registered first; each is taken off before it runs, so it runs once, and one a callback
+    // registers runs too.
+    private static unsafe void RunExitCallbacks(List<System.IntPtr> callbacks)
+    {
+        while (true)
+        {
+            System.IntPtr func;
+            lock (callbacks)
+            {
+                if (callbacks.Count == 0)
+                {
+                    return;
+                }
+                func = callbacks[callbacks.Count - 1];
+                callbacks.RemoveAt(callbacks.Count - 1);
+            }
+            ((delegate*<void>)func)();
+        }
+    }
+
+    // The CRT's exit work without ending the process: the module registers no native atexit
+    // functions, so what is left is flushing every C stream.
+    internal static unsafe void _cexit()
+    {
+        fflush(null);
+    }
+
+    // The global lock object behind a GC handle; ayz holds the handle's value.
+    internal static unsafe void ejw(object value)
+    {
+        ayz = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+    }
+
+    internal static unsafe object ejx()
+    {
+        return ayz == null ? null : GCHandle.FromIntPtr(new System.IntPtr(ayz)).Target;
+    }
+
+    internal static unsafe void ejy()
+    {
+        GCHandle.FromIntPtr(new System.IntPtr(ayz)).Free();
+        ayz = null;
+    }
+}
