@@ -261,19 +261,22 @@ partial class Module1
         float sinValue;
         float rad;
         float newSx;
+        float oldSx;
         float sinDeq;
 
+        // Turns (sx, sy) by deq degrees; the new y takes the x from before the turn.
         // deq is in degrees; 90 becomes about 1.5708 radians.
         rad = (float)(deq * 3.1415927410125732 / 180.0);
         cosDeq = cos(rad);
         cosValue = cosDeq;
         sinDeq = sin(rad);
         sinValue = sinDeq;
+        oldSx = *sx;
         newSx = (float)((double)*sx * cosValue - (double)*sy * sinValue);
         *sx = newSx;
         sinValue = sinDeq;
         cosValue = cosDeq;
-        *sy = (float)((double)*sy * cosValue + (double)newSx * sinValue);
+        *sy = (float)((double)*sy * cosValue + (double)oldSx * sinValue);
     }
 
     /// <summary>
