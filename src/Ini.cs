@@ -40,12 +40,13 @@ internal partial class Module1
     {
         sbyte* text = *(sbyte**)c;
         uint length = *(uint*)((byte*)c + 4);
+        uint start = pos;
         while (pos < length && text[pos] != end && text[pos] != '\r' && text[pos] != '\n' && text[pos] != 0)
         {
             pos++;
         }
         uint from = pos;
-        while (from > 0 && (text[from - 1] == ' ' || text[from - 1] == '\t'))
+        while (from > start && (text[from - 1] == ' ' || text[from - 1] == '\t'))
         {
             from--;
         }
@@ -131,7 +132,9 @@ internal partial class Module1
         {
             return def_val;
         }
-        return atoi(*(sbyte**)c + iter);
+        // An empty value leaves iter at its line end, which atoi would skip as a blank.
+        sbyte* value = *(sbyte**)c + iter;
+        return *value == '\r' || *value == '\n' ? 0 : atoi(value);
     }
 
     /// <summary>

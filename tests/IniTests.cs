@@ -4,7 +4,7 @@ using static Native;
 
 public unsafe class IniTests
 {
-    const string Sample = "top=7\r\n[a]\r\nx=1\r\nonly = 5\r\n[b]\r\nx = 42\r\nname = hello, world  \r\n";
+    const string Sample = "top=7\r\n[a]\r\nx=1\r\nonly = 5\r\n[b]\r\nx = 42\r\nname = hello, world  \r\nempty = \r\n7=x\r\n";
 
     // An IniParser of 168 bytes over a copy of text.
     static IniParser* Parser(string text)
@@ -26,6 +26,10 @@ public unsafe class IniTests
         Assert.Equal("hello, world", Str(buf));
         Assert.True(Module1.brv(c, Text("b"), Text("name"), Text("d"), buf, (sbyte)','));
         Assert.Equal("hello", Str(buf));
+        // An empty value: the blanks before it are not trimmed again, and atoi stays on its line.
+        Assert.True(Module1.brv(c, Text("b"), Text("empty"), Text("d"), buf, 0));
+        Assert.Equal("", Str(buf));
+        Assert.Equal(0, Module1.bru(c, Text("b"), Text("empty"), -1));
         // Without a section only the keys before the first section count.
         Assert.Equal(7, Module1.bru(c, Text("top"), -1));
         Assert.Equal(-1, Module1.bru(c, Text("x"), -1));
