@@ -118,6 +118,13 @@ public unsafe class FilesTests
         Assert.Equal(0, Module1.PackedFileRead((C_Z_PackedFile*)c, null, 100, &read));
         Assert.Equal(7, read);
         Assert.Equal(0, Module1.PackedFileRead((C_Z_PackedFile*)c, Alloc(100), 100, &read));
+        // An entry whose size stops short of its stream's checksum: the read keeps within the
+        // entry (the file goes on with the checksum), so the stream never ends.
+        packed = Pack(new byte[3000]);
+        c = OpenEntry(packed, 3000);
+        *(int*)(c + 24) -= 4;
+        Assert.Equal(0, Module1.PackedFileRead((C_Z_PackedFile*)c, Alloc(4000), 4000, &read));
+        Assert.Equal(3000, read);
     }
 
     [Fact]
