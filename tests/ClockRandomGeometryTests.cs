@@ -15,8 +15,11 @@ public unsafe class ClockRandomGeometryTests
         Thread.Sleep(60);
         Assert.True(M.IsGameTickPaused());
         Assert.Equal(frozen, M.GetGameTick());
+        // After resuming the clock goes on from where it stood: no more than the time since.
+        uint resumed = M.timeGetTime();
         M.PauseGameTick(false);
-        Assert.InRange(M.GetGameTick() - frozen, 0u, 20u);
+        uint tick = M.GetGameTick();
+        Assert.InRange(tick - frozen, 0u, M.timeGetTime() - resumed);
         Thread.Sleep(60);
         Assert.InRange(M.GetGameTick() - frozen, 50u, 1000u);
     }
@@ -29,8 +32,14 @@ public unsafe class ClockRandomGeometryTests
         Assert.False(M.CheckAccelerator(7));
         Thread.Sleep(520);
         Assert.False(M.CheckAccelerator(8));
+        uint before = M.timeGetTime();
         Assert.True(M.CheckAccelerator(7));
-        Assert.False(M.CheckAccelerator(7));
+        bool again = M.CheckAccelerator(7);
+        // The next repeat waits 40 ms from this one (unless this thread was held up that long).
+        if (M.timeGetTime() - before < 40)
+        {
+            Assert.False(again);
+        }
         Thread.Sleep(50);
         Assert.True(M.CheckAccelerator(7));
         Assert.Equal(7, M.GetAcceleratorNum());
