@@ -28,6 +28,22 @@ internal partial class Module1
     [DllImport("libc")]
     private static extern unsafe int fflush(void* stream);
 
+    // The module constructor MSVC emits (<Module>'s .cctor): the start-up runs once, when the
+    // module is first used.
+    static unsafe Module1()
+    {
+        CrtImplementationDetails.LanguageSupport languageSupport;
+        ConstructLanguageSupport(&languageSupport);
+        try
+        {
+            InitializeLanguageSupport(&languageSupport);
+        }
+        finally
+        {
+            DestructLanguageSupport(&languageSupport);
+        }
+    }
+
     // LanguageSupport::_Initialize. Each stage roots its failure message first, so a throw reports
     // it. The module's initializers left are cgo (per process) and RegisterFacTidy (per appdomain);
     // it has no native or vtable ones.

@@ -39,6 +39,29 @@ public unsafe class ModuleRuntimeTests
         }
     }
 
+    // In a domain of its own the module's statics are new: its first use starts it.
+    [Fact]
+    public void FirstUseStartsTheModule()
+    {
+        var setup = new System.AppDomainSetup { ApplicationBase = System.IO.Path.GetDirectoryName(typeof(ModuleRuntimeTests).Assembly.Location) };
+        System.AppDomain domain = System.AppDomain.CreateDomain("module", null, setup);
+        try
+        {
+            domain.DoCallBack(ReportStarted);
+            Assert.Equal(true, domain.GetData("started"));
+        }
+        finally
+        {
+            System.AppDomain.Unload(domain);
+        }
+    }
+
+    private static void ReportStarted()
+    {
+        bool started = Module1.axw == 1 && Module1.ProcessExitCallbacks.Count == 1 && Module1.AppDomainExitCallbacks.Count == 1;
+        System.AppDomain.CurrentDomain.SetData("started", started);
+    }
+
     [Fact]
     public void StartUpRunsTheInitializersOnceAndRegistersTheUninitializer()
     {
