@@ -152,7 +152,7 @@ public unsafe class ContainersTests
     {
         byte* map = NewTree(48, 44);
         long second = 0;
-        foreach (var (key, text) in new[] { (5u, "five"), (2u, "two"), (5u, "again") })
+        foreach (var (key, text) in new[] { (5u, "five"), (2u, "two"), (0u, "zero"), (5u, "again") })
         {
             byte* pair = Alloc(8);
             *(uint*)pair = key;
@@ -161,8 +161,8 @@ public unsafe class ContainersTests
         }
         Assert.Equal(0, ((byte*)&second)[4]);
         Assert.Equal("five", Read(*(byte**)&second + 16));
-        Assert.Equal(2u, *(uint*)(map + 8));
-        Assert.Equal("two", Read(*(byte**)Head(map) + 16));
+        Assert.Equal(3u, *(uint*)(map + 8));
+        Assert.Equal("zero", Read(*(byte**)Head(map) + 16));
     }
 
     [Fact]

@@ -52,8 +52,9 @@ public unsafe class StringTests
         Assert.Equal(31u, Capacity(s));
         Module1.bvv(s, s);
         Assert.Equal("0123456789abcdef0123456789abcdef", Read(s));
-        Module1.bor(s, (sbyte*)Module1.StringChars(s, 1) + 30, 2);
-        Assert.Equal("0123456789abcdef0123456789abcdefef", Read(s));
+        // From a pointer into itself while it grows (capacity 47): read after the growth.
+        Module1.bor(s, (sbyte*)Module1.StringChars(s, 1), 16);
+        Assert.Equal("0123456789abcdef0123456789abcdef0123456789abcdef", Read(s));
     }
 
     [Fact]
@@ -84,6 +85,7 @@ public unsafe class StringTests
         std.bh* s = New("abc");
         Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bon(New(""), s, 4, 1));
         Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bof(s, 4, 0, Text("")));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bor(New(""), s, 4, 1));
         Module1.bon(s, New("xyz"), 3, 1);
         Assert.Equal("", Read(s));
     }
