@@ -61,8 +61,8 @@ internal partial class Module1
         return newSize != 0;
     }
 
-    // assign(_Right, _Roff, _Count) for either width; a string assigned a part of itself only
-    // moves that part to the front.
+    // assign(_Right, _Roff, _Count) for either width; a string assigned a part of itself never
+    // grows, so that part only moves to the front.
     internal static unsafe void StringAssign(void* s, void* right, uint pos, uint count, uint unit, uint max)
     {
         uint size = *(uint*)((byte*)right + 16);
@@ -72,12 +72,7 @@ internal partial class Module1
         }
 
         uint num = size - pos < count ? size - pos : count;
-        if (s == right)
-        {
-            memmove(StringChars(s, unit), StringChars(s, unit) + pos * unit, num * unit);
-            StringEos(s, num, unit);
-        }
-        else if (StringGrow(s, num, unit, max))
+        if (StringGrow(s, num, unit, max))
         {
             memmove(StringChars(s, unit), StringChars(right, unit) + pos * unit, num * unit);
             StringEos(s, num, unit);
