@@ -643,7 +643,7 @@ internal partial class Module1
     /// <summary>
     /// Binary search for the block holding pos, returning its index or -1. Entries are 8 bytes with
     /// the start in the first int. A block ends where the next entry starts, so the entry after
-    /// middle must be readable. Example: starts 0, 100, 250 with count 2; pos 120 gives middle 1
+    /// middle must be readable. Example: starts 0, 100, 250 with count 2; pos 120 comes to middle 1
     /// and 100 &lt;= 120 &lt; 250, so the result is 1.
     /// </summary>
     internal static unsafe int findIndex(int pos, block* blocks, int count)
@@ -653,7 +653,8 @@ internal partial class Module1
         {
             int middle;
             int low = 0;
-            int high = count;
+            // count blocks: entry count is only the end of the last one.
+            int high = count - 1;
             int found = -1;
             int start;
             int previousHigh;

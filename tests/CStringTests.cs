@@ -21,6 +21,8 @@ public unsafe class CStringTests
         s = Text("xxabyyabab");
         M.RemoveWord(s, Text("ab"));
         Assert.Equal("xxyy", Str(s));
+        M.RemoveWord(s, Text(""));
+        Assert.Equal("xxyy", Str(s));
         s = Text("a--b-");
         M.RemoveChar(s, (sbyte)'-');
         Assert.Equal("ab", Str(s));

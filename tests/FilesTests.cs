@@ -130,16 +130,18 @@ public unsafe class FilesTests
     [Fact]
     public void FindIndexFindsTheBlockHoldingAPosition()
     {
-        // Blocks 0..2 start at 0, 100 and 250; the last ends at 400.
-        int* blocks = (int*)Alloc(32);
+        // Blocks 0..2 start at 0, 100 and 250; the last ends at 400. The word after the table
+        // is not an entry: a position past the end must not reach it.
+        int* blocks = (int*)Alloc(40);
         blocks[2] = 100;
         blocks[4] = 250;
         blocks[6] = 400;
-        Assert.Equal(0, Module1.findIndex(0, (block*)blocks, 2));
-        Assert.Equal(1, Module1.findIndex(120, (block*)blocks, 2));
-        Assert.Equal(2, Module1.findIndex(399, (block*)blocks, 2));
-        Assert.Equal(-1, Module1.findIndex(400, (block*)blocks, 2));
-        Assert.Equal(-1, Module1.findIndex(-1, (block*)blocks, 2));
+        blocks[8] = 1000;
+        Assert.Equal(0, Module1.findIndex(0, (block*)blocks, 3));
+        Assert.Equal(1, Module1.findIndex(120, (block*)blocks, 3));
+        Assert.Equal(2, Module1.findIndex(399, (block*)blocks, 3));
+        Assert.Equal(-1, Module1.findIndex(400, (block*)blocks, 3));
+        Assert.Equal(-1, Module1.findIndex(-1, (block*)blocks, 3));
     }
 
     [Fact]

@@ -617,11 +617,12 @@ namespace DialogEditor
 
         /// <summary>
         /// Removes every occurrence of word. The search restarts at the removal point, so an
-        /// occurrence formed by joining the text around a removed one is removed too.
+        /// occurrence formed by joining the text around a removed one is removed too. An empty
+        /// word removes nothing.
         /// </summary>
         internal unsafe static void RemoveWord(sbyte* str, sbyte* word)
         {
-            if (str == null || word == null)
+            if (str == null || word == null || *word == 0)
             {
                 return;
             }
