@@ -75,7 +75,7 @@ internal partial class Module1
         return *TreeParent(node);
     }
 
-    private static unsafe bool StringKeyLess(byte* left, byte* right) => bof((std.bh*)left, (std.bh*)right) < 0;
+    private static unsafe bool StringKeyLess(byte* left, byte* right) => StringCompare((std.bh*)left, (std.bh*)right) < 0;
 
     private static unsafe bool NumberKeyLess(byte* left, byte* right) => *(uint*)left < *(uint*)right;
 
@@ -169,7 +169,7 @@ internal partial class Module1
             byte* before = addLeft ? TreeDecrement(where) : where;
             if (!less(before + 12, node + 12))
             {
-                bnm((std.bh*)(node + 12 + stringAt));
+                DestroyString((std.bh*)(node + 12 + stringAt));
                 delete(node);
                 *(byte**)result = before;
                 *((bool*)result + 4) = false;
@@ -244,7 +244,7 @@ internal partial class Module1
         {
             TreeErase(head, *TreeRight(node), stringAt);
             byte* left = *TreeLeft(node);
-            bnm((std.bh*)(node + 12 + stringAt));
+            DestroyString((std.bh*)(node + 12 + stringAt));
             delete(node);
             node = left;
         }
@@ -279,14 +279,14 @@ internal partial class Module1
         *(int*)((byte*)value + 20) = 15;
         *(int*)((byte*)value + 16) = 0;
         *(sbyte*)value = 0;
-        bon(value, _Val);
+        StringAssign(value, _Val);
         return node;
     }
 
     internal static unsafe std.fs._Node* bum(std.fq* c, a.ei* _Val)
     {
         std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)bte((std.fr*)c, 1u), 40);
-        buu(null, bsz(node), _Val);
+        ConstructString(null, bsz(node), _Val);
         return node;
     }
 
@@ -322,7 +322,7 @@ internal partial class Module1
     internal static unsafe void* def(std.gt* c, std.bj* _Val)
     {
         byte* node = TreeNewNode(c, (byte*)@new(48u), 44);
-        bnt(null, (std.bj*)(node + 12), _Val);
+        AllocatorConstruct(null, (std.bj*)(node + 12), _Val);
         return node;
     }
 
@@ -366,7 +366,7 @@ internal partial class Module1
     internal static unsafe void* ece(std.ca* c, std.hb* _Val)
     {
         byte* node = TreeNewNode(c, (byte*)@new(48u), 44);
-        ccw(null, (std.bj*)(node + 12), _Val);
+        AllocatorConstruct(null, (std.bj*)(node + 12), _Val);
         return node;
     }
 

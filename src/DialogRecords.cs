@@ -13,7 +13,7 @@ internal partial class Module1
     // A record that is a string at +0 followed by plain bytes up to size: copy-construct it.
     internal static unsafe void CopyStringRecord(byte* _Dest, byte* _Src, uint size)
     {
-        bon(blo((std.bh*)_Dest), (std.bh*)_Src, 0u, uint.MaxValue);
+        StringAssign(StringConstruct((std.bh*)_Dest), (std.bh*)_Src, 0u, uint.MaxValue);
         memmove(_Dest + 28, _Src + 28, size - 28);
     }
 
@@ -24,7 +24,7 @@ internal partial class Module1
 
     internal static unsafe void cps(DemandResult* c)
     {
-        bqv((std.bh*)c);
+        StringTidy((std.bh*)c);
     }
 
     internal static unsafe void cpp(NpcInfo* _Dest, NpcInfo* _Src)
@@ -34,7 +34,7 @@ internal partial class Module1
 
     internal static unsafe void cpq(NpcInfo* c)
     {
-        bqv((std.bh*)c);
+        StringTidy((std.bh*)c);
     }
 
     internal static unsafe void dfr(Dialog* c)
@@ -45,7 +45,7 @@ internal partial class Module1
             dbl(first, *(DialogAnswer**)((int)c + 4), (std.nt*)((int)c + 12));
             delete(first);
         }
-        bqv((std.bh*)((int)c + 16));
+        StringTidy((std.bh*)((int)c + 16));
     }
 
     // Room for _Count more DemandResult records.
@@ -168,7 +168,7 @@ internal partial class Module1
     {
         for (; _First != _Last; _First = (NpcInfo*)((int)_First + 228))
         {
-            bon((std.bh*)_Dest, (std.bh*)_First, 0u, uint.MaxValue);
+            StringAssign((std.bh*)_Dest, (std.bh*)_First, 0u, uint.MaxValue);
             memmove((byte*)_Dest + 28, (byte*)_First + 28, 200u);
             _Dest = (NpcInfo*)((int)_Dest + 228);
         }
@@ -195,7 +195,7 @@ internal partial class Module1
     {
         for (; _First != _Last; _First = (std.bh*)((int)_First + 28))
         {
-            bon(blo(_Dest), _First, 0u, uint.MaxValue);
+            StringAssign(StringConstruct(_Dest), _First, 0u, uint.MaxValue);
             _Dest = (std.bh*)((int)_Dest + 28);
         }
         return _Dest;
@@ -242,14 +242,14 @@ internal partial class Module1
     internal static unsafe void dft(std.oc* _Dest, std.ob* _Src)
     {
         *(int*)_Dest = *(int*)_Src;
-        eoo(blo((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4));
+        StringMoveAssign(StringConstruct((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4));
         *(int*)((int)_Dest + 32) = *(int*)((int)_Src + 32);
     }
 
     internal static unsafe void dfl(std.oc* _Dest, std.oc* _Src)
     {
         *(int*)_Dest = *(int*)_Src;
-        bon(blo((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4), 0u, uint.MaxValue);
+        StringAssign(StringConstruct((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4), 0u, uint.MaxValue);
         *(int*)((int)_Dest + 32) = *(int*)((int)_Src + 32);
     }
 }

@@ -23,7 +23,7 @@ partial class Module1
         if (_Ptr != null)
         {
             d = *(a.de**)((byte*)_Val + 4);
-            cdc((std.dc*)_Ptr, (System.UInt32*)_Val, d);
+            ConstructPair((std.dc*)_Ptr, (System.UInt32*)_Val, d);
         }
         __ignoreLeaks = true;
 
@@ -34,7 +34,7 @@ partial class Module1
         }
     }
 
-    internal unsafe static void ccw(std.bv* c, std.bj* _Ptr, std.hb* _Val)
+    internal unsafe static void AllocatorConstruct(std.bv* c, std.bj* _Ptr, std.hb* _Val)
     {
         std.bj* __owner = _Ptr;
         bool __ignoreLeaks = false;
@@ -43,7 +43,7 @@ partial class Module1
         {
         if (_Ptr != null)
         {
-            cdd((std.dc*)_Ptr, (System.UInt32*)_Val, (sbyte**)((byte*)_Val + 4));
+            ConstructPair((std.dc*)_Ptr, (System.UInt32*)_Val, (sbyte**)((byte*)_Val + 4));
         }
         __ignoreLeaks = true;
         
@@ -63,7 +63,7 @@ partial class Module1
         {
         if (_Ptr != null)
         {
-            cda(_Ptr, _Val);
+            ConstructPair(_Ptr, _Val);
         }
         __ignoreLeaks = true;
 
@@ -78,17 +78,17 @@ partial class Module1
     {
         a.de* d;
         d = *(a.de**)((byte*)_Right + 4);
-        cdc((std.dc*)c, (System.UInt32*)_Right, d);
+        ConstructPair((std.dc*)c, (System.UInt32*)_Right, d);
         return c;
     }
 
     internal unsafe static std.bj* ccz(std.bj* c, std.hb* _Right)
     {
-        cdd((std.dc*)c, (System.UInt32*)_Right, (sbyte**)((byte*)_Right + 4));
+        ConstructPair((std.dc*)c, (System.UInt32*)_Right, (sbyte**)((byte*)_Right + 4));
         return c;
     }
 
-    internal unsafe static std.bj* cda(std.bj* c, std.hc* _Right)
+    internal unsafe static std.bj* ConstructPair(std.bj* c, std.hc* _Right)
     {
         std.bh* _Val_2;
         std.bh* _Right_2;
@@ -98,7 +98,7 @@ partial class Module1
         *(int*)((byte*)_Val_2 + 20) = 15;
         *(int*)((byte*)_Val_2 + 16) = 0;
         *(sbyte*)_Val_2 = (sbyte)0;
-        bon(_Val_2, _Right_2, 0u, 4294967295u);
+        StringAssign(_Val_2, _Right_2, 0u, 4294967295u);
         return c;
     }
 
@@ -107,7 +107,7 @@ partial class Module1
         return _Arg;
     }
 
-    internal unsafe static std.dc* cdc(std.dc* c, System.UInt32* _Val1, a.de* _Val2)
+    internal unsafe static std.dc* ConstructPair(std.dc* c, System.UInt32* _Val1, a.de* _Val2)
     {
         a.de* _First;
         int _Count;
@@ -124,11 +124,11 @@ partial class Module1
         while (*(sbyte*)_First != 0);
 
         _Count = (int)_First-(int)_Val2;
-        bon(_Val_3, (sbyte*)_Val2, (System.UInt32)_Count);
+        StringAssign(_Val_3, (sbyte*)_Val2, (System.UInt32)_Count);
         return c;
     }
 
-    internal unsafe static std.dc* cdd(std.dc* c, System.UInt32* _Val1, sbyte** _Val2)
+    internal unsafe static std.dc* ConstructPair(std.dc* c, System.UInt32* _Val1, sbyte** _Val2)
     {
         std.bh* _Val_3;
         sbyte* _First_2;
@@ -147,7 +147,7 @@ partial class Module1
         while (*_First_2 != 0);
 
         _Count_2 = (int)_First_2-(int)_Right_3;
-        bon(_Val_3, _Right_3, (System.UInt32)_Count_2);
+        StringAssign(_Val_3, _Right_3, (System.UInt32)_Count_2);
         return c;
     }
 
@@ -159,18 +159,18 @@ partial class Module1
         *(int*)((byte*)_Val_3 + 20) = 15;
         *(int*)((byte*)_Val_3 + 16) = 0;
         *(sbyte*)_Val_3 = (sbyte)0;
-        bon(_Val_3, _Val2, 0u, 4294967295u);
+        StringAssign(_Val_3, _Val2, 0u, 4294967295u);
         return c;
     }
 
-    internal unsafe static std.bh* bor(std.bh* c, std.bh* _Right)
+    internal unsafe static std.bh* StringAppend(std.bh* c, std.bh* _Right)
     {
-        return bor(c, _Right, 0u, 4294967295u);
+        return StringAppend(c, _Right, 0u, 4294967295u);
     }
 
-    internal unsafe static std.bh* bvv(std.bh* c, std.bh* _Right)
+    internal unsafe static std.bh* StringAddAssign(std.bh* c, std.bh* _Right)
     {
-        return bor(c, _Right, 0u, 4294967295u);
+        return StringAppend(c, _Right, 0u, 4294967295u);
     }
 
     internal unsafe static System.UInt32 cdf(std.bh* c)
@@ -454,7 +454,7 @@ partial class Module1
         while (*_First != 0);
 
         _Count = (int)_First-(int)_Ptr;
-        return bon(c, _Ptr, (System.UInt32)_Count);
+        return StringAssign(c, _Ptr, (System.UInt32)_Count);
     }
 
     internal unsafe static std.kf* cdv(std.kf* c)
@@ -1232,7 +1232,7 @@ partial class Module1
         }
     }
 
-    internal unsafe static int bof(std.bh* c, System.UInt32 _Off, System.UInt32 _N0, sbyte* _Ptr)
+    internal unsafe static int StringCompare(std.bh* c, System.UInt32 _Off, System.UInt32 _N0, sbyte* _Ptr)
     {
         sbyte* _First;
         System.UInt32 _Count;
@@ -1244,7 +1244,7 @@ partial class Module1
         while (*_First != 0);
 
         _Count = (System.UInt32)((int)(_First) - (int)(_Ptr));
-        return bof(c, _Off, _N0, _Ptr, _Count);
+        return StringCompare(c, _Off, _N0, _Ptr, _Count);
     }
 
     internal unsafe static std.lh* ciy(std.lg* c, std.lh* d)

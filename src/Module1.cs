@@ -21,13 +21,13 @@ internal partial class Module1
             if (_Ptr != null)
             {
                 *(int*)_Ptr = *(int*)_Val;
-                // The string part is made empty before eoo for the same reason: eoo would
+                // The string part is made empty before StringMoveAssign for the same reason: StringMoveAssign would
                 // otherwise free whatever pointer the raw bytes held.
                 g = (std.bh*)((byte*)_Ptr + 4);
                 *(int*)((byte*)g + 20) = 15;
                 *(int*)((byte*)g + 16) = 0;
                 *(sbyte*)g = 0;
-                eoo(g, (std.bh*)((byte*)_Val + 4));
+                StringMoveAssign(g, (std.bh*)((byte*)_Val + 4));
             }
 
             f = true;
@@ -53,7 +53,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                bny((std.dc*)_Ptr, (int*)_Val, (sbyte**)((byte*)_Val + 4));
+                ConstructPair((std.dc*)_Ptr, (int*)_Val, (sbyte**)((byte*)_Val + 4));
             }
 
             e = true;
@@ -77,7 +77,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                bnz((std.dd*)_Ptr, (sbyte**)_Val, (int*)((byte*)_Val + 4));
+                ConstructPair((std.dd*)_Ptr, (sbyte**)_Val, (int*)((byte*)_Val + 4));
             }
 
             e = true;
@@ -103,7 +103,7 @@ internal partial class Module1
 
     internal static unsafe void bni(std.bv* _Alval, std.bj* _Pdest, std.bj* _Src)
     {
-        bnt(_Alval, _Pdest, _Src);
+        AllocatorConstruct(_Alval, _Pdest, _Src);
     }
 
     internal static unsafe std.bk* bnj(std.bk* _Arg)
@@ -111,16 +111,16 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void bnk(std.cb* _Alval, std.bk* _Pdest, std.bk* _Src)
+    internal static unsafe void ConstructPair(std.cb* _Alval, std.bk* _Pdest, std.bk* _Src)
     {
-        bnu(_Alval, _Pdest, _Src);
+        AllocatorConstruct(_Alval, _Pdest, _Src);
     }
 
     /// <summary>
     /// Frees the heap buffer only when the capacity is 16 or more; inline text has nothing to free.
     /// Afterwards the string is empty with capacity 15.
     /// </summary>
-    internal static unsafe void bnm(std.bh* _Ptr)
+    internal static unsafe void DestroyString(std.bh* _Ptr)
     {
         if (16u <= *(uint*)((byte*)_Ptr + 20))
         {
@@ -162,19 +162,19 @@ internal partial class Module1
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
-        eoo(d, (std.bh*)((byte*)_Right + 4));
+        StringMoveAssign(d, (std.bh*)((byte*)_Right + 4));
         return c;
     }
 
     internal static unsafe std.bj* bnr(std.bj* c, std.cu* _Right)
     {
-        bny((std.dc*)c, (int*)_Right, (sbyte**)((byte*)_Right + 4));
+        ConstructPair((std.dc*)c, (int*)_Right, (sbyte**)((byte*)_Right + 4));
         return c;
     }
 
-    internal static unsafe std.bk* bns(std.bk* c, std.cv* _Right)
+    internal static unsafe std.bk* ConstructPair(std.bk* c, std.cv* _Right)
     {
-        bnz((std.dd*)c, (sbyte**)_Right, (int*)((byte*)_Right + 4));
+        ConstructPair((std.dd*)c, (sbyte**)_Right, (int*)((byte*)_Right + 4));
         return c;
     }
 
@@ -182,7 +182,7 @@ internal partial class Module1
     /// Like bnc, but copies the source string and leaves _Val intact. Position 0 with count
     /// uint.MaxValue asks for the text to its end.
     /// </summary>
-    internal static unsafe void bnt(std.bv* c, std.bj* _Ptr, std.bj* _Val)
+    internal static unsafe void AllocatorConstruct(std.bv* c, std.bj* _Ptr, std.bj* _Val)
     {
         std.bj* e;
         bool f;
@@ -198,7 +198,7 @@ internal partial class Module1
                 *(int*)((byte*)g + 20) = 15;
                 *(int*)((byte*)g + 16) = 0;
                 *(sbyte*)g = 0;
-                bon(g, (std.bh*)((byte*)_Val + 4), 0u, uint.MaxValue);
+                StringAssign(g, (std.bh*)((byte*)_Val + 4), 0u, uint.MaxValue);
             }
 
             f = true;
@@ -220,7 +220,7 @@ internal partial class Module1
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
-        eoo(d, _Val2);
+        StringMoveAssign(d, _Val2);
         return c;
     }
 
@@ -233,7 +233,7 @@ internal partial class Module1
     /// Builds a key/string pair from an int key and a NUL-terminated string. The length excludes
     /// the terminator, so "" gives 0. *_Val2 must not be null.
     /// </summary>
-    internal static unsafe std.dc* bny(std.dc* c, int* _Val1, sbyte** _Val2)
+    internal static unsafe std.dc* ConstructPair(std.dc* c, int* _Val1, sbyte** _Val2)
     {
         sbyte* _First1;
         sbyte* _Next;
@@ -256,7 +256,7 @@ internal partial class Module1
         }
 
         _Count = (uint)(_Next - _First1);
-        bon(d, _First1, _Count);
+        StringAssign(d, _First1, _Count);
         return c;
     }
 
@@ -268,7 +268,7 @@ internal partial class Module1
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
-        bon(d, (std.bh*)((byte*)_Right + 4), 0u, uint.MaxValue);
+        StringAssign(d, (std.bh*)((byte*)_Right + 4), 0u, uint.MaxValue);
         return c;
     }
 
@@ -280,7 +280,7 @@ internal partial class Module1
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         ((sbyte*)d)[0] = 0;
-        bon(d, _Val2, 0u, uint.MaxValue);
+        StringAssign(d, _Val2, 0u, uint.MaxValue);
         return c;
     }
 
@@ -298,7 +298,7 @@ internal partial class Module1
     /// Because bytes are unsigned, 0x80 sorts after 0x7F. Example: "ab" against "ac" with count 2
     /// gives -1.
     /// </summary>
-    internal static unsafe int boe(sbyte* _First1, sbyte* _First2, uint _Count)
+    internal static unsafe int CompareChars(sbyte* _First1, sbyte* _First2, uint _Count)
     {
         byte c, _Ch2;
         sbyte* _Next2;
@@ -352,7 +352,7 @@ internal partial class Module1
     /// Compares all of c with all of _Right. _Right's text is read from the heap pointer or from
     /// the inline bytes, depending on its capacity.
     /// </summary>
-    internal static unsafe int bof(std.bh* c, std.bh* _Right)
+    internal static unsafe int StringCompare(std.bh* c, std.bh* _Right)
     {
         sbyte* _First2;
         uint _Count2;
@@ -366,7 +366,7 @@ internal partial class Module1
             _First2 = (sbyte*)_Right;
         }
 
-        return bof(c, 0u, *(uint*)((byte*)c + 16), _First2, _Count2);
+        return StringCompare(c, 0u, *(uint*)((byte*)c + 16), _First2, _Count2);
     }
 
     internal static unsafe sbyte* bog(sbyte* _Arg)
@@ -406,14 +406,14 @@ internal partial class Module1
         return d;
     }
 
-    internal static unsafe std.bh* bon(std.bh* c, std.bh* _Right)
+    internal static unsafe std.bh* StringAssign(std.bh* c, std.bh* _Right)
     {
-        return bon(c, _Right, 0u, uint.MaxValue);
+        return StringAssign(c, _Right, 0u, uint.MaxValue);
     }
 
     internal static unsafe std.bh* eom(std.bh* c, std.bh* _Right)
     {
-        return bon(c, _Right, 0u, uint.MaxValue);
+        return StringAssign(c, _Right, 0u, uint.MaxValue);
     }
 
     /// <summary>
@@ -421,7 +421,7 @@ internal partial class Module1
     /// inline, or, when the capacity at offset 20 is 16 or more, a heap pointer sits at offset 0.
     /// Offset 16 holds the length. Assigning a string to itself does nothing.
     /// </summary>
-    internal static unsafe std.bh* eoo(std.bh* c, std.bh* _Right)
+    internal static unsafe std.bh* StringMoveAssign(std.bh* c, std.bh* _Right)
     {
         if ((c) != (_Right))
         {
@@ -462,7 +462,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// c is first set to the empty inline state because eoo frees c's buffer whenever its capacity
+    /// c is first set to the empty inline state because StringMoveAssign frees c's buffer whenever its capacity
     /// reads 16 or more, and uninitialised bytes could read that way.
     /// </summary>
     internal static unsafe std.bh* eol(std.bh* c, std.bh* _Right)
@@ -470,7 +470,7 @@ internal partial class Module1
         *(int*)((byte*)c + 20) = 15;
         *(int*)((byte*)c + 16) = 0;
         *(sbyte*)c = 0;
-        eoo(c, _Right);
+        StringMoveAssign(c, _Right);
         return c;
     }
 
@@ -483,7 +483,7 @@ internal partial class Module1
     /// including the length. A null pointer gives false. Example: with length 5, _First + 4 is
     /// inside and _First + 5 is not.
     /// </summary>
-    internal static unsafe bool boy(std.bh* c, sbyte* _Ptr)
+    internal static unsafe bool StringInside(std.bh* c, sbyte* _Ptr)
     {
         sbyte* _First, _Last;
         uint _Count, i;
@@ -518,7 +518,7 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe uint boz(std.bh* c)
+    internal static unsafe uint StringSize(std.bh* c)
     {
         return *(uint*)((byte*)c + 16);
     }
@@ -533,7 +533,7 @@ internal partial class Module1
         return 4294967295u;
     }
 
-    internal static unsafe uint bpf(std.bh* c)
+    internal static unsafe uint StringMaxSize(std.bh* c)
     {
         return 4294967294u;
     }
@@ -556,7 +556,7 @@ internal partial class Module1
         return (uint)((nint)_UFirst - (nint)_First);
     }
 
-    internal static unsafe std.bh* bon(std.bh* c, sbyte* _Ptr)
+    internal static unsafe std.bh* StringAssign(std.bh* c, sbyte* _Ptr)
     {
         sbyte* _UFirst = _Ptr;
         if (*_Ptr != 0)
@@ -569,10 +569,10 @@ internal partial class Module1
         }
 
         uint _Count2 = (uint)(_UFirst - _Ptr);
-        return bon(c, _Ptr, _Count2);
+        return StringAssign(c, _Ptr, _Count2);
     }
 
-    internal static unsafe std.bh* blo(std.bh* c, sbyte* _Ptr)
+    internal static unsafe std.bh* StringConstruct(std.bh* c, sbyte* _Ptr)
     {
         *(int*)((byte*)c + 20) = 15;
         *(int*)((byte*)c + 16) = 0;
@@ -588,7 +588,7 @@ internal partial class Module1
         }
 
         uint _Count2 = (uint)(_UFirst - _Ptr);
-        bon(c, _Ptr, _Count2);
+        StringAssign(c, _Ptr, _Count2);
         return c;
     }
 
@@ -780,7 +780,7 @@ internal partial class Module1
         return -1;
     }
 
-    internal static unsafe void bqv(std.bh* c)
+    internal static unsafe void StringTidy(std.bh* c)
     {
         if (16u <= *(uint*)((byte*)c + 20))
         {
@@ -821,7 +821,7 @@ internal partial class Module1
         *(sbyte*)_Left = *(sbyte*)_Right;
     }
 
-    internal static unsafe std.bh* blo(std.bh* c)
+    internal static unsafe std.bh* StringConstruct(std.bh* c)
     {
         *(int*)((byte*)c + 20) = 15;
         *(int*)((byte*)c + 16) = 0;
@@ -1233,16 +1233,16 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe void buu(std.bp* _Alval, std.bh* _Pdest, a.ei* _Src)
+    internal static unsafe void ConstructString(std.bp* _Alval, std.bh* _Pdest, a.ei* _Src)
     {
-        buw(_Alval, _Pdest, _Src);
+        AllocatorConstruct(_Alval, _Pdest, _Src);
     }
 
     /// <summary>
     /// Constructs a string in place from the NUL-terminated text at _Val. A null _Ptr builds
     /// nothing.
     /// </summary>
-    internal static unsafe void buw(std.bp* c, std.bh* _Ptr, a.ei* _Val)
+    internal static unsafe void AllocatorConstruct(std.bp* c, std.bh* _Ptr, a.ei* _Val)
     {
         a.ei* _Next;
         std.bh* e;
@@ -1268,7 +1268,7 @@ internal partial class Module1
                 }
 
                 i = (uint)((byte*)_Next - (byte*)_Val);
-                bon((std.bh*)_Ptr, (sbyte*)_Val, i);
+                StringAssign((std.bh*)_Ptr, (sbyte*)_Val, i);
             }
 
             f = true;
@@ -1310,7 +1310,7 @@ internal partial class Module1
         return (std.gi*)((byte*)c + 4);
     }
 
-    internal static unsafe std.bh* bvv(std.bh* c, sbyte* _Ptr)
+    internal static unsafe std.bh* StringAddAssign(std.bh* c, sbyte* _Ptr)
     {
         sbyte* _UFirst = _Ptr;
         if (_Ptr[0] != 0)
@@ -1323,7 +1323,7 @@ internal partial class Module1
         }
 
         uint _Count = (uint)(_UFirst - _Ptr);
-        return bor((std.bh*)c, _Ptr, _Count);
+        return StringAppend((std.bh*)c, _Ptr, _Count);
     }
 
     internal static unsafe std.gl* bvz(std.gk* c, std.gl* d)

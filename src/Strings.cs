@@ -79,14 +79,14 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.bh* bon(std.bh* c, sbyte* _Ptr, uint _Count)
+    internal static unsafe std.bh* StringAssign(std.bh* c, sbyte* _Ptr, uint _Count)
     {
-        if (boy(c, _Ptr))
+        if (StringInside(c, _Ptr))
         {
-            return bon(c, c, (uint)((byte*)_Ptr - StringChars(c, 1)), _Count);
+            return StringAssign(c, c, (uint)((byte*)_Ptr - StringChars(c, 1)), _Count);
         }
 
-        if (StringGrow(c, _Count, 1, bpf(c)))
+        if (StringGrow(c, _Count, 1, StringMaxSize(c)))
         {
             memmove(StringChars(c, 1), _Ptr, _Count);
             StringEos(c, _Count, 1);
@@ -95,17 +95,17 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.bh* bon(std.bh* c, std.bh* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.bh* StringAssign(std.bh* c, std.bh* _Right, uint _Roff, uint _Count)
     {
-        StringAssign(c, _Right, _Roff, _Count, 1, bpf(c));
+        StringAssign(c, _Right, _Roff, _Count, 1, StringMaxSize(c));
         return c;
     }
 
-    internal static unsafe std.bh* bor(std.bh* c, sbyte* _Ptr, uint _Count)
+    internal static unsafe std.bh* StringAppend(std.bh* c, sbyte* _Ptr, uint _Count)
     {
-        if (boy(c, _Ptr))
+        if (StringInside(c, _Ptr))
         {
-            return bor(c, c, (uint)((byte*)_Ptr - StringChars(c, 1)), _Count);
+            return StringAppend(c, c, (uint)((byte*)_Ptr - StringChars(c, 1)), _Count);
         }
 
         uint size = *(uint*)((byte*)c + 16);
@@ -114,7 +114,7 @@ internal partial class Module1
             throw new System.ArgumentException("string too long");
         }
 
-        if (_Count != 0 && StringGrow(c, size + _Count, 1, bpf(c)))
+        if (_Count != 0 && StringGrow(c, size + _Count, 1, StringMaxSize(c)))
         {
             memmove(StringChars(c, 1) + size, _Ptr, _Count);
             StringEos(c, size + _Count, 1);
@@ -124,7 +124,7 @@ internal partial class Module1
     }
 
     // _Right may be c itself: its text is read after the growth.
-    internal static unsafe std.bh* bor(std.bh* c, std.bh* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.bh* StringAppend(std.bh* c, std.bh* _Right, uint _Roff, uint _Count)
     {
         uint rightSize = *(uint*)((byte*)_Right + 16);
         if (rightSize < _Roff)
@@ -143,7 +143,7 @@ internal partial class Module1
             throw new System.ArgumentException("string too long");
         }
 
-        if (_Count != 0 && StringGrow(c, size + _Count, 1, bpf(c)))
+        if (_Count != 0 && StringGrow(c, size + _Count, 1, StringMaxSize(c)))
         {
             memmove(StringChars(c, 1) + size, StringChars(_Right, 1) + _Roff, _Count);
             StringEos(c, size + _Count, 1);
@@ -154,7 +154,7 @@ internal partial class Module1
 
     // compare(_Off, _N0, _Ptr, _Count): _N0 is clipped to what follows _Off; equal leading bytes
     // leave the shorter one less.
-    internal static unsafe int bof(std.bh* c, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
+    internal static unsafe int StringCompare(std.bh* c, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
     {
         uint size = *(uint*)((byte*)c + 16);
         if (size < _Off)
@@ -167,29 +167,29 @@ internal partial class Module1
             _N0 = size - _Off;
         }
 
-        int answer = boe((sbyte*)StringChars(c, 1) + _Off, _Ptr, _N0 < _Count ? _N0 : _Count);
+        int answer = CompareChars((sbyte*)StringChars(c, 1) + _Off, _Ptr, _N0 < _Count ? _N0 : _Count);
         return answer != 0 ? answer : _N0 < _Count ? -1 : _N0 == _Count ? 0 : 1;
     }
 
-    internal static unsafe std.tq* dzs(std.tq* c, std.tq* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.tq* WideStringAssign(std.tq* c, std.tq* _Right, uint _Roff, uint _Count)
     {
         StringAssign(c, _Right, _Roff, _Count, 2, DialogEditor.Module1.WideStringMaxSize(c));
         return c;
     }
 
     // The pair of string (+0) and int (+28), copied into raw memory at _Pdest.
-    internal static unsafe void bnu(std.cb* _Alval, std.bk* _Pdest, std.bk* _Src)
+    internal static unsafe void AllocatorConstruct(std.cb* _Alval, std.bk* _Pdest, std.bk* _Src)
     {
         if (_Pdest != null)
         {
-            bon(blo((std.bh*)_Pdest), (std.bh*)_Src, 0u, uint.MaxValue);
+            StringAssign(StringConstruct((std.bh*)_Pdest), (std.bh*)_Src, 0u, uint.MaxValue);
             *(int*)((byte*)_Pdest + 28) = *(int*)((byte*)_Src + 28);
         }
     }
 
-    internal static unsafe std.dd* bnz(std.dd* c, sbyte** _Val1, int* _Val2)
+    internal static unsafe std.dd* ConstructPair(std.dd* c, sbyte** _Val1, int* _Val2)
     {
-        blo((std.bh*)c, *_Val1);
+        StringConstruct((std.bh*)c, *_Val1);
         *(int*)((byte*)c + 28) = *_Val2;
         return c;
     }

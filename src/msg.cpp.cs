@@ -390,7 +390,7 @@ internal partial class Module1
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
 		// The range 0 to uint.MaxValue copies the whole source string, whatever its length.
-		bon(ptr, _Val2, 0u, uint.MaxValue);
+		StringAssign(ptr, _Val2, 0u, uint.MaxValue);
 		return pair;
 	}
 
@@ -417,7 +417,7 @@ internal partial class Module1
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
-		bon(ptr, _Val2, 0u, uint.MaxValue);
+		StringAssign(ptr, _Val2, 0u, uint.MaxValue);
 		return pair;
 	}
 
@@ -426,7 +426,7 @@ internal partial class Module1
 	/// against the whole of _Left, whose length is read from +16.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool ddd(std.bh* _Left, sbyte* _Right)
+	internal unsafe static bool StringEqualsCString(std.bh* _Left, sbyte* _Right)
 	{
 		sbyte* ptr = _Right;
 		// An empty text leaves ptr at _Right, so the length is 0 and the result is true only when
@@ -445,7 +445,7 @@ internal partial class Module1
 		int num = (int)ptr - (int)_Right;
 		// Equality means the compare returned 0. A non-zero result in either direction gives
 		// false.
-		return bof(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), _Right, (uint)num) == 0;
+		return StringCompare(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), _Right, (uint)num) == 0;
 	}
 
 	internal unsafe static std.bh* dde(std.ap _First, std.ap _Last, std.bh* _Dest, std.bp* _Al)
@@ -462,7 +462,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			bon(_Dest, _First, 0u, uint.MaxValue);
+			StringAssign(_Dest, _First, 0u, uint.MaxValue);
 			_Dest = (std.bh*)((int)_Dest + 28);
 			_First = (std.bh*)((int)_First + 28);
 		}
@@ -836,7 +836,7 @@ internal partial class Module1
 
 	internal unsafe static void dfe(std.bv* _Alval, std.bj* _Pdest, std.bj* _Src)
 	{
-		dfs(_Alval, _Pdest, _Src);
+		AllocatorConstructMoved(_Alval, _Pdest, _Src);
 	}
 
 	internal unsafe static void dff(std.oz* allocator, std.oc* _Ptr, std.ob* _Val)
@@ -943,7 +943,7 @@ internal partial class Module1
 	/// Builds a copy of the pair in place at _Ptr. A null _Ptr is skipped and leaves nothing to
 	/// undo.
 	/// </summary>
-	internal unsafe static void dfs(std.bv* allocator, std.bj* _Ptr, std.bj* _Val)
+	internal unsafe static void AllocatorConstructMoved(std.bv* allocator, std.bj* _Ptr, std.bj* _Val)
 	{
 		std.bj* ptr;
 		std.bh* ptr2;
@@ -958,9 +958,9 @@ internal partial class Module1
 				*(int*)((int)ptr2 + 20) = 15;
 				*(int*)((int)ptr2 + 16) = 0;
 				*(sbyte*)ptr2 = 0;
-				// The target string has to be empty and inline before eoo runs, so its fields are
+				// The target string has to be empty and inline before StringMoveAssign runs, so its fields are
 				// set just above rather than left holding leftover memory.
-				eoo(ptr2, (std.bh*)((int)_Val + 4));
+				StringMoveAssign(ptr2, (std.bh*)((int)_Val + 4));
 				flag = true;
 			}
 			else
@@ -1025,7 +1025,7 @@ internal partial class Module1
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
-		eoo(ptr, (std.bh*)((int)_Right + 4));
+		StringMoveAssign(ptr, (std.bh*)((int)_Right + 4));
 		return pair;
 	}
 
@@ -1041,7 +1041,7 @@ internal partial class Module1
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
-		eoo(ptr, _Val2);
+		StringMoveAssign(ptr, _Val2);
 		return pair;
 	}
 
@@ -1059,7 +1059,7 @@ internal partial class Module1
 	/// Returns the raw compare result against the whole string, not just whether the two are equal.
 	/// Callers may rely on its sign.
 	/// </summary>
-	internal unsafe static int bof(std.bh* str, sbyte* _Ptr)
+	internal unsafe static int StringCompare(std.bh* str, sbyte* _Ptr)
 	{
 		sbyte* ptr = _Ptr;
 		if (*_Ptr != 0)
@@ -1074,7 +1074,7 @@ internal partial class Module1
 			}
 		}
 		int num = (int)ptr - (int)_Ptr;
-		return bof(str, 0u, (uint)(*(int*)((int)str + 16)), _Ptr, (uint)num);
+		return StringCompare(str, 0u, (uint)(*(int*)((int)str + 16)), _Ptr, (uint)num);
 	}
 
 	/// <summary>

@@ -18,9 +18,9 @@ public unsafe class ContainersTests
 
     static byte* Head(byte* tree) => *(byte**)(tree + 4);
 
-    static string Read(void* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.boz((std.bh*)s));
+    static string Read(void* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.StringSize((std.bh*)s));
 
-    static std.bh* New(string text) => Module1.blo((std.bh*)Alloc(28), Text(text));
+    static std.bh* New(string text) => Module1.StringConstruct((std.bh*)Alloc(28), Text(text));
 
     [Fact]
     public void MessagesWalkInOrderWithCountAndBounds()
@@ -33,7 +33,7 @@ public unsafe class ContainersTests
         {
             uint number = key;
             sbyte* chars = Text(text);
-            Module1.dda((std.gk*)tree, (std.he*)&result, (std.bj*)Module1.cdd((std.dc*)Alloc(32), &number, &chars));
+            Module1.dda((std.gk*)tree, (std.he*)&result, (std.bj*)Module1.ConstructPair((std.dc*)Alloc(32), &number, &chars));
         }
         Assert.Equal(3u, Module1.bvk((FOMsg*)msg));
         var walk = new List<string>();
@@ -125,7 +125,7 @@ public unsafe class ContainersTests
         byte* node(int i, byte* left, byte* parent, byte* right)
         {
             byte* n = (byte*)W.NodeAllocate(null, 1);
-            Module1.blo((std.bh*)(n + 12), Text("name" + i + "-long-enough-for-the-heap"));
+            Module1.StringConstruct((std.bh*)(n + 12), Text("name" + i + "-long-enough-for-the-heap"));
             *(byte**)n = left;
             *(byte**)(n + 4) = parent;
             *(byte**)(n + 8) = right;

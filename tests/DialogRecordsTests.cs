@@ -6,7 +6,7 @@ public unsafe class DialogRecordsTests
     // Texts of 16 bytes or more, so each string owns a heap buffer.
     const string Long = "a text long enough for the heap ";
 
-    static void Set(void* s, string text) => Module1.bon((std.bh*)s, Text(text), (uint)text.Length);
+    static void Set(void* s, string text) => Module1.StringAssign((std.bh*)s, Text(text), (uint)text.Length);
 
     static string Read(void* s)
     {
@@ -24,7 +24,7 @@ public unsafe class DialogRecordsTests
         byte* list = Alloc(16);
         Module1.dhl((std.ne*)list);
         byte* demand = Alloc(204);
-        Module1.blo((std.bh*)demand);
+        Module1.StringConstruct((std.bh*)demand);
         for (int i = 0; i < 3; i++)
         {
             Set(demand, Long + i);
@@ -48,7 +48,7 @@ public unsafe class DialogRecordsTests
     {
         byte* demands = Alloc(16);
         byte* demand = Alloc(204);
-        Set(Module1.blo((std.bh*)demand), Long);
+        Set(Module1.StringConstruct((std.bh*)demand), Long);
         Module1.dhm((std.ne*)demands, (DemandResult*)demand);
         // The list is full: appending its own first record moves the storage under it.
         Module1.dhm((std.ne*)demands, (DemandResult*)First(demands));
@@ -75,7 +75,7 @@ public unsafe class DialogRecordsTests
         byte* dialog = Alloc(60);
         *(byte**)dialog = First(answers);
         *(byte**)(dialog + 4) = First(answers) + 80;
-        Set(Module1.blo((std.bh*)(dialog + 16)), Long);
+        Set(Module1.StringConstruct((std.bh*)(dialog + 16)), Long);
         Module1.dfr((Dialog*)dialog);
         Assert.Equal(0, *(int*)(dialog + 32));
     }
@@ -86,7 +86,7 @@ public unsafe class DialogRecordsTests
         byte* source = Alloc(456);
         for (int i = 0; i < 2; i++)
         {
-            Set(Module1.blo((std.bh*)(source + i * 228)), Long + i);
+            Set(Module1.StringConstruct((std.bh*)(source + i * 228)), Long + i);
             source[i * 228 + 227] = (byte)(i + 3);
         }
         byte* copy = Alloc(456);
@@ -110,8 +110,8 @@ public unsafe class DialogRecordsTests
     public void CopiedStringRangeKeepsItsText()
     {
         byte* source = Alloc(56);
-        Set(Module1.blo((std.bh*)source), Long);
-        Set(Module1.blo((std.bh*)(source + 28)), "short");
+        Set(Module1.StringConstruct((std.bh*)source), Long);
+        Set(Module1.StringConstruct((std.bh*)(source + 28)), "short");
         byte* copy = Alloc(56);
         std.bh* end = Module1.ddf((std.bh*)source, (std.bh*)(source + 56), (std.bh*)copy, null);
         Assert.Equal((int)(copy + 56), (int)end);
@@ -130,10 +130,10 @@ public unsafe class DialogRecordsTests
         *(byte**)(list + 4) = head;
         byte* moved = Alloc(36);
         *(int*)moved = 1;
-        Set(Module1.blo((std.bh*)(moved + 4)), Long + "moved");
+        Set(Module1.StringConstruct((std.bh*)(moved + 4)), Long + "moved");
         byte* copied = Alloc(36);
         *(int*)(copied + 32) = 2;
-        Set(Module1.blo((std.bh*)(copied + 4)), Long + "copied");
+        Set(Module1.StringConstruct((std.bh*)(copied + 4)), Long + "copied");
 
         std.pc result;
         Module1.dbb((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.ob*)moved);

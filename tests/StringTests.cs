@@ -7,10 +7,10 @@ public unsafe class StringTests
 {
     static std.bh* New(string text)
     {
-        return Module1.blo((std.bh*)Alloc(28), Text(text));
+        return Module1.StringConstruct((std.bh*)Alloc(28), Text(text));
     }
 
-    static string Read(std.bh* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.boz(s));
+    static string Read(std.bh* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.StringSize(s));
 
     static uint Capacity(void* s) => *(uint*)((byte*)s + 20);
 
@@ -23,21 +23,21 @@ public unsafe class StringTests
         std.bh* large = New("sixteen chars...");
         Assert.Equal(31u, Capacity(large));
         Assert.Equal("sixteen chars...", Str(*(sbyte**)large));
-        Module1.bqv(large);
+        Module1.StringTidy(large);
         Assert.Equal(15u, Capacity(large));
-        Assert.Equal(0u, Module1.boz(large));
+        Assert.Equal(0u, Module1.StringSize(large));
     }
 
     [Fact]
     public void AssignTakesAPartOfItself()
     {
         std.bh* small = New("abcdef");
-        Module1.bon(small, (sbyte*)small + 2);
+        Module1.StringAssign(small, (sbyte*)small + 2);
         Assert.Equal("cdef", Read(small));
         std.bh* large = New("0123456789abcdefghij");
-        Module1.bon(large, *(sbyte**)large + 10);
+        Module1.StringAssign(large, *(sbyte**)large + 10);
         Assert.Equal("abcdefghij", Read(large));
-        Module1.bon(large, large, 2, 3);
+        Module1.StringAssign(large, large, 2, 3);
         Assert.Equal("cde", Read(large));
     }
 
@@ -45,15 +45,15 @@ public unsafe class StringTests
     public void AppendCrossesToTheHeapAndFromItself()
     {
         std.bh* s = New("0123456789");
-        Module1.bvv(s, Text("abcde"));
+        Module1.StringAddAssign(s, Text("abcde"));
         Assert.Equal(15u, Capacity(s));
-        Module1.bvv(s, Text("f"));
+        Module1.StringAddAssign(s, Text("f"));
         Assert.Equal("0123456789abcdef", Read(s));
         Assert.Equal(31u, Capacity(s));
-        Module1.bvv(s, s);
+        Module1.StringAddAssign(s, s);
         Assert.Equal("0123456789abcdef0123456789abcdef", Read(s));
         // From a pointer into itself while it grows (capacity 47): read after the growth.
-        Module1.bor(s, (sbyte*)Module1.StringChars(s, 1), 16);
+        Module1.StringAppend(s, (sbyte*)Module1.StringChars(s, 1), 16);
         Assert.Equal("0123456789abcdef0123456789abcdef0123456789abcdef", Read(s));
     }
 
@@ -62,7 +62,7 @@ public unsafe class StringTests
     {
         std.bh* s = New(new string('x', 40));
         Assert.Equal(47u, Capacity(s));
-        Module1.bvv(s, Text("12345678"));
+        Module1.StringAddAssign(s, Text("12345678"));
         Assert.Equal(70u, Capacity(s));
         Assert.Equal(new string('x', 40) + "12345678", Read(s));
     }
@@ -71,22 +71,22 @@ public unsafe class StringTests
     public void CompareOrdersByBytesThenLength()
     {
         std.bh* s = New("abc");
-        Assert.True(Module1.ddd(s, Text("abc")));
-        Assert.False(Module1.ddd(s, Text("ab")));
-        Assert.Equal(1, Module1.bof(s, Text("ab")));
-        Assert.Equal(-1, Module1.bof(s, Text("abcd")));
-        Assert.Equal(-1, Module1.bof(s, Text("abd")));
-        Assert.Equal(0, Module1.bof(s, 1, 5, Text("bc")));
+        Assert.True(Module1.StringEqualsCString(s, Text("abc")));
+        Assert.False(Module1.StringEqualsCString(s, Text("ab")));
+        Assert.Equal(1, Module1.StringCompare(s, Text("ab")));
+        Assert.Equal(-1, Module1.StringCompare(s, Text("abcd")));
+        Assert.Equal(-1, Module1.StringCompare(s, Text("abd")));
+        Assert.Equal(0, Module1.StringCompare(s, 1, 5, Text("bc")));
     }
 
     [Fact]
     public void PositionPastTheEndIsRefused()
     {
         std.bh* s = New("abc");
-        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bon(New(""), s, 4, 1));
-        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bof(s, 4, 0, Text("")));
-        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.bor(New(""), s, 4, 1));
-        Module1.bon(s, New("xyz"), 3, 1);
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.StringAssign(New(""), s, 4, 1));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.StringCompare(s, 4, 0, Text("")));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Module1.StringAppend(New(""), s, 4, 1));
+        Module1.StringAssign(s, New("xyz"), 3, 1);
         Assert.Equal("", Read(s));
     }
 
@@ -96,10 +96,10 @@ public unsafe class StringTests
         std.bh* from = New("a heap text, long enough");
         sbyte* chars = *(sbyte**)from;
         std.bh* to = New("old");
-        Module1.eoo(to, from);
+        Module1.StringMoveAssign(to, from);
         Assert.True(chars == *(sbyte**)to);
         Assert.Equal("a heap text, long enough", Read(to));
-        Assert.Equal(0u, Module1.boz(from));
+        Assert.Equal(0u, Module1.StringSize(from));
         Assert.Equal(15u, Capacity(from));
     }
 
@@ -109,9 +109,9 @@ public unsafe class StringTests
         byte* intString = Alloc(32);
         int key = 7;
         sbyte* text = Text("seven, spelt out in full");
-        Module1.bny((std.dc*)intString, &key, &text);
+        Module1.ConstructPair((std.dc*)intString, &key, &text);
         byte* copy = Alloc(32);
-        Module1.bnt(null, (std.bj*)copy, (std.bj*)intString);
+        Module1.AllocatorConstruct(null, (std.bj*)copy, (std.bj*)intString);
         Assert.Equal(7, *(int*)copy);
         Assert.Equal("seven, spelt out in full", Read((std.bh*)(copy + 4)));
         Assert.True(*(sbyte**)(copy + 4) != *(sbyte**)(intString + 4));
@@ -120,9 +120,9 @@ public unsafe class StringTests
         *(sbyte**)stringInt = Text("nine");
         *(int*)(stringInt + 4) = 9;
         byte* built = Alloc(32);
-        Module1.bns((std.bk*)built, (std.cv*)stringInt);
+        Module1.ConstructPair((std.bk*)built, (std.cv*)stringInt);
         byte* copied = Alloc(32);
-        Module1.bnk(null, (std.bk*)copied, (std.bk*)built);
+        Module1.ConstructPair(null, (std.bk*)copied, (std.bk*)built);
         Assert.Equal("nine", Read((std.bh*)copied));
         Assert.Equal(9, *(int*)(copied + 28));
     }

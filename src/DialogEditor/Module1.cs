@@ -95,14 +95,14 @@ namespace DialogEditor
 
         /// <summary>
         /// Sets the empty state first (capacity 7 and size 0 at offsets 20 and 16, short buffer
-        /// terminated) so that dzs sees a valid empty string before copying all of _Right.
+        /// terminated) so that WideStringAssign sees a valid empty string before copying all of _Right.
         /// </summary>
         internal unsafe static std.tq* CopyWideString(std.tq* self, std.tq* _Right)
         {
             *(int*)((byte*)self + 20) = 7;
             *(int*)((byte*)self + 16) = 0;
             *(short*)self = 0;
-            dzs(self, _Right, 0u, uint.MaxValue);
+            WideStringAssign(self, _Right, 0u, uint.MaxValue);
             return self;
         }
 
