@@ -237,7 +237,7 @@ internal partial class Module1
         *((bool*)result + 4) = true;
     }
 
-    // Frees the nodes under node as btj does: recursion to the right, a loop to the left.
+    // Frees the nodes under node as EraseSubtree does: recursion to the right, a loop to the left.
     private static unsafe void TreeErase(byte* head, byte* node, int stringAt)
     {
         while (node != head)
@@ -259,23 +259,23 @@ internal partial class Module1
     }
 
     // set<string>
-    internal static unsafe std.fp* bsr(std.fn* c, std.fp* d, std.bh* _Keyval)
+    internal static unsafe std.fp* StringSetBounds(std.fn* c, std.fp* d, std.bh* _Keyval)
     {
         ((byte**)d)[0] = TreeBound(c, (byte*)_Keyval, false, &StringKeyLess);
         ((byte**)d)[1] = TreeBound(c, (byte*)_Keyval, true, &StringKeyLess);
         return d;
     }
 
-    internal static unsafe std.fx* buc(std.fn* c, std.fx* d, std.fs._Node* _Newnode, bool _Leftish)
+    internal static unsafe std.fx* StringSetInsertNode(std.fn* c, std.fx* d, std.fs._Node* _Newnode, bool _Leftish)
     {
         TreeInsert(c, d, (byte*)_Newnode, _Leftish, false, 40, 0, &StringKeyLess);
         return d;
     }
 
-    internal static unsafe std.fs._Node* buk(std.fq* c, std.bh* _Val)
+    internal static unsafe std.fs._Node* StringSetBuyNode(std.fq* c, std.bh* _Val)
     {
-        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)bte((std.fr*)c, 1u), 40);
-        std.bh* value = bsz(node);
+        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)NodeAllocate((std.fr*)c, 1u), 40);
+        std.bh* value = NodeValue(node);
         *(int*)((byte*)value + 20) = 15;
         *(int*)((byte*)value + 16) = 0;
         *(sbyte*)value = 0;
@@ -283,87 +283,87 @@ internal partial class Module1
         return node;
     }
 
-    internal static unsafe std.fs._Node* bum(std.fq* c, a.ei* _Val)
+    internal static unsafe std.fs._Node* StringSetBuyNode(std.fq* c, a.ei* _Val)
     {
-        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)bte((std.fr*)c, 1u), 40);
-        ConstructString(null, bsz(node), _Val);
+        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)NodeAllocate((std.fr*)c, 1u), 40);
+        ConstructString(null, NodeValue(node), _Val);
         return node;
     }
 
-    internal static unsafe std.fv* btu(std.fv* c)
+    internal static unsafe std.fv* IncrementIterator(std.fv* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe std.fv* buj(std.fv* c)
+    internal static unsafe std.fv* DecrementIterator(std.fv* c)
     {
         *(byte**)c = TreeDecrement(*(byte**)c);
         return c;
     }
 
     // FOMsg's multimap of uint to string
-    internal static unsafe void* bxb(std.gk* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, false, &NumberKeyLess);
+    internal static unsafe void* MessageMapLowerBoundNode(std.gk* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, false, &NumberKeyLess);
 
-    internal static unsafe void* bxh(std.gk* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, true, &NumberKeyLess);
+    internal static unsafe void* MessageMapUpperBoundNode(std.gk* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, true, &NumberKeyLess);
 
-    internal static unsafe std.gv* bxv(std.gv* c)
+    internal static unsafe std.gv* IncrementIterator(std.gv* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe std.he* cbx(std.gk* c, std.he* d, void* _Newnode, bool _Leftish)
+    internal static unsafe std.he* MessageMapInsertNode(std.gk* c, std.he* d, void* _Newnode, bool _Leftish)
     {
         TreeInsert(c, d, (byte*)_Newnode, _Leftish, true, 44, 4, &NumberKeyLess);
         return d;
     }
 
-    internal static unsafe void* def(std.gt* c, std.bj* _Val)
+    internal static unsafe void* MessageMapBuyNode(std.gt* c, std.bj* _Val)
     {
         byte* node = TreeNewNode(c, (byte*)@new(48u), 44);
         AllocatorConstruct(null, (std.bj*)(node + 12), _Val);
         return node;
     }
 
-    internal static unsafe void bvx(std.gk* c) => TreeDestroy(c, 4);
+    internal static unsafe void DestroyTree(std.gk* c) => TreeDestroy(c, 4);
 
     // FalloutDatFile's and ZipFile's indexes
-    internal static unsafe void* ckn(std.lg* c, std.bh* _Keyval) => TreeFind(c, _Keyval);
+    internal static unsafe void* DatIndexFindNode(std.lg* c, std.bh* _Keyval) => TreeFind(c, _Keyval);
 
-    internal static unsafe void* ckt(std.li* c, std.bh* _Keyval) => TreeFind(c, _Keyval);
+    internal static unsafe void* ZipIndexFindNode(std.li* c, std.bh* _Keyval) => TreeFind(c, _Keyval);
 
-    internal static unsafe std.lw* ckz(std.lw* c)
+    internal static unsafe std.lw* IncrementIterator(std.lw* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe std.lx* clb(std.lx* c)
+    internal static unsafe std.lx* IncrementIterator(std.lx* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe void ciw(std.lg* c) => TreeDestroy(c, 0);
+    internal static unsafe void DestroyTree(std.lg* c) => TreeDestroy(c, 0);
 
-    internal static unsafe void cjb(std.li* c) => TreeDestroy(c, 0);
+    internal static unsafe void DestroyTree(std.li* c) => TreeDestroy(c, 0);
 
     // the template variables' name map
-    internal static unsafe std.NameMapConstIterator* ege(std.NameMapConstIterator* c)
+    internal static unsafe std.NameMapConstIterator* IncrementIterator(std.NameMapConstIterator* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
     // InsertPair's map of uint to string, unique keys
-    internal static unsafe std.cs* bit(std.bd* c, std.cs* d, void* _Newnode, bool _Leftish)
+    internal static unsafe std.cs* NumberMapInsertNode(std.bd* c, std.cs* d, void* _Newnode, bool _Leftish)
     {
         TreeInsert(c, d, (byte*)_Newnode, _Leftish, false, 44, 4, &NumberKeyLess);
         return d;
     }
 
-    internal static unsafe void* ece(std.ca* c, std.hb* _Val)
+    internal static unsafe void* NumberMapBuyNode(std.ca* c, std.hb* _Val)
     {
         byte* node = TreeNewNode(c, (byte*)@new(48u), 44);
         AllocatorConstruct(null, (std.bj*)(node + 12), _Val);
@@ -371,7 +371,7 @@ internal partial class Module1
     }
 
     // vector<TemplateVar*>::_Reserve: room for _Count more, the capacity grown as VectorGrowTo says.
-    internal static unsafe void eed(std.my* c, uint _Count)
+    internal static unsafe void VarListReserve(std.my* c, uint _Count)
     {
         std.TemplateVarVector* vector = (std.TemplateVarVector*)c;
         uint size = (uint)(*(int*)((byte*)c + 4) - *(int*)c >> 2);

@@ -201,26 +201,26 @@ internal partial class Module1
         return _Dest;
     }
 
-    // A list node with the record moved out of _Val; dcl links it.
-    internal static unsafe void* ddl(std.pe* c, std.ob* _Val)
+    // A list node with the record moved out of _Val; OptionListInsertNode links it.
+    internal static unsafe void* OptionListBuyNode(std.pe* c, std.ob* _Val)
     {
         byte* node = (byte*)@new(44u);
-        dej(null, (std.oc*)(node + 8), _Val);
+        ConstructOption(null, (std.oc*)(node + 8), _Val);
         return node;
     }
 
-    // A list node with a copy of _Val; dcl links it.
-    internal static unsafe void* ddn(std.pe* c, std.oc* _Val)
+    // A list node with a copy of _Val; OptionListInsertNode links it.
+    internal static unsafe void* OptionListBuyNode(std.pe* c, std.oc* _Val)
     {
         byte* node = (byte*)@new(44u);
-        dek(null, (std.oc*)(node + 8), _Val);
+        ConstructOption(null, (std.oc*)(node + 8), _Val);
         return node;
     }
 
     /// <summary>
     /// Links _Newnode before _Where, counts it (size at +8) and returns an iterator to it.
     /// </summary>
-    internal static unsafe void dcl(std.nl* c, std.pc* result, std.mr _Where, void* _Newnode)
+    internal static unsafe void OptionListInsertNode(std.nl* c, std.pc* result, std.mr _Where, void* _Newnode)
     {
         int where = (int)_Where._Ptr;
         int prev = *(int*)(where + 4);
@@ -232,21 +232,21 @@ internal partial class Module1
         *(int*)result = (int)_Newnode;
     }
 
-    internal static unsafe std.pg* dct(std.pg* c)
+    internal static unsafe std.pg* IncrementIterator(std.pg* c)
     {
         *(int*)c = *(int*)(*(int*)c);
         return c;
     }
 
     // Move-constructs an option record: the string's text changes owner, _Src's is left empty.
-    internal static unsafe void dft(std.oc* _Dest, std.ob* _Src)
+    internal static unsafe void ConstructOption(std.oc* _Dest, std.ob* _Src)
     {
         *(int*)_Dest = *(int*)_Src;
         StringMoveAssign(StringConstruct((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4));
         *(int*)((int)_Dest + 32) = *(int*)((int)_Src + 32);
     }
 
-    internal static unsafe void dfl(std.oc* _Dest, std.oc* _Src)
+    internal static unsafe void ConstructOption(std.oc* _Dest, std.oc* _Src)
     {
         *(int*)_Dest = *(int*)_Src;
         StringAssign(StringConstruct((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4), 0u, uint.MaxValue);

@@ -457,7 +457,7 @@ partial class Module1
         return StringAssign(c, _Ptr, (System.UInt32)_Count);
     }
 
-    internal unsafe static std.kf* cdv(std.kf* c)
+    internal unsafe static std.kf* ConstructCStringVector(std.kf* c)
     {
         *(int*)c = 0;
         *(int*)((byte*)c + 4) = 0;
@@ -560,7 +560,7 @@ partial class Module1
     /// Grows the capacity by half, for example 10 to 15, but never below _Count. If growing would
     /// pass the 1073741823-element maximum, newCapacity drops to 0 and is then raised to _Count.
     /// </summary>
-    internal unsafe static System.UInt32 cep(std.kf* c, System.UInt32 _Count)
+    internal unsafe static System.UInt32 CStringVectorGrowTo(std.kf* c, System.UInt32 _Count)
     {
         System.UInt32 half;
         System.UInt32 capacity;
@@ -1138,14 +1138,14 @@ partial class Module1
         return (std.bh*)((byte*)c + 20);
     }
 
-    internal unsafe static void cib(std.la* c)
+    internal unsafe static void DestroyDatIndex(std.la* c)
     {
-        ciw((std.lg*)c);
+        DestroyTree((std.lg*)c);
     }
 
     internal unsafe static void cid(std.lb* c)
     {
-        cjb((std.li*)c);
+        DestroyTree((std.li*)c);
     }
 
     /// <summary>
@@ -1247,7 +1247,7 @@ partial class Module1
         return StringCompare(c, _Off, _N0, _Ptr, _Count);
     }
 
-    internal unsafe static std.lh* ciy(std.lg* c, std.lh* d)
+    internal unsafe static std.lh* DatIndexEnd(std.lg* c, std.lh* d)
     {
         *(void**)d = *(void**)((byte*)c + 4);
         return d;
@@ -1259,14 +1259,14 @@ partial class Module1
         return d;
     }
 
-    internal unsafe static std.lk* cjg(std.lh* c)
+    internal unsafe static std.lk* IteratorValue(std.lh* c)
     {
         return (std.lk*)(*(byte**)c + 3*4);
     }
 
-    internal unsafe static std.lh* cjh(std.lh* c)
+    internal unsafe static std.lh* IncrementIterator(std.lh* c)
     {
-        ckz((std.lw*)c);
+        IncrementIterator((std.lw*)c);
         return c;
     }
 
@@ -1280,14 +1280,14 @@ partial class Module1
         return (byte)(*(int*)c != *(int*)_Right ? 1 : 0) != 0;
     }
 
-    internal unsafe static std.ll* cjk(std.lj* c)
+    internal unsafe static std.ll* IteratorValue(std.lj* c)
     {
         return (std.ll*)(*(byte**)c + 3*4);
     }
 
-    internal unsafe static std.lj* cjl(std.lj* c)
+    internal unsafe static std.lj* IncrementIterator(std.lj* c)
     {
-        clb((std.lx*)c);
+        IncrementIterator((std.lx*)c);
         return c;
     }
 
@@ -1301,9 +1301,9 @@ partial class Module1
         return (byte)(*(int*)c != *(int*)_Right ? 1 : 0) != 0;
     }
 
-    internal unsafe static std.lh* cjq(std.lg* c, std.lh* d, std.bh* _Keyval)
+    internal unsafe static std.lh* DatIndexFind(std.lg* c, std.lh* d, std.bh* _Keyval)
     {
-        *(void**)d = ckn(c, _Keyval);
+        *(void**)d = DatIndexFindNode(c, _Keyval);
         return d;
     }
 
@@ -1330,9 +1330,9 @@ partial class Module1
         return c;
     }
 
-    internal unsafe static std.lj* cjx(std.li* c, std.lj* d, std.bh* _Keyval)
+    internal unsafe static std.lj* ZipIndexFind(std.li* c, std.lj* d, std.bh* _Keyval)
     {
-        *(void**)d = ckt(c, _Keyval);
+        *(void**)d = ZipIndexFindNode(c, _Keyval);
         return d;
     }
 

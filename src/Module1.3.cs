@@ -231,7 +231,7 @@ internal partial class Module1
 
     internal static unsafe std.NameMapIterator* IncrementIterator(std.NameMapIterator* self)
     {
-        Module1.ege((std.NameMapConstIterator*)self);
+        Module1.IncrementIterator((std.NameMapConstIterator*)self);
         return self;
     }
 

@@ -1016,9 +1016,9 @@ internal partial class Module1
         return (std.fm*)((byte*)c + 156);
     }
 
-    internal static unsafe std.fp* bsl(std.fn* c, std.fp* d, std.bh* _Keyval)
+    internal static unsafe std.fp* StringSetEqualRange(std.fn* c, std.fp* d, std.bh* _Keyval)
     {
-        bsr(c, d, _Keyval);
+        StringSetBounds(c, d, _Keyval);
         return d;
     }
 
@@ -1027,7 +1027,7 @@ internal partial class Module1
         delete(((void**)c)[1]);
     }
 
-    internal static unsafe std.fl* bsp(std.fn* c, std.fl* d)
+    internal static unsafe std.fl* StringSetEnd(std.fn* c, std.fl* d)
     {
         *(int*)d = *(int*)((byte*)c + 4);
         return d;
@@ -1058,7 +1058,7 @@ internal partial class Module1
         return (sbyte*)((byte*)_Pnode + 41);
     }
 
-    internal static unsafe std.bh* bsz(std.fs._Node* _Pnode)
+    internal static unsafe std.bh* NodeValue(std.fs._Node* _Pnode)
     {
         return (std.bh*)((byte*)_Pnode + 12);
     }
@@ -1085,7 +1085,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.fs._Node* bte(std.fr* c, uint _Count)
+    internal static unsafe std.fs._Node* NodeAllocate(std.fr* c, uint _Count)
     {
         return bub(_Count, 0);
     }
@@ -1112,14 +1112,14 @@ internal partial class Module1
     /// 41 marks the sentinel and ends the walk. Each node's string at offset 12 is released before
     /// the node itself.
     /// </summary>
-    internal static unsafe void btj(std.fn* c, std.fs._Node* _Rootnode)
+    internal static unsafe void EraseSubtree(std.fn* c, std.fs._Node* _Rootnode)
     {
         std.fs._Node* _Node = _Rootnode;
         if (*((sbyte*)_Rootnode + 41) == 0)
         {
             do
             {
-                btj(c, *(std.fs._Node**)((byte*)_Rootnode + 8));
+                EraseSubtree(c, *(std.fs._Node**)((byte*)_Rootnode + 8));
                 _Node = *(std.fs._Node**)_Rootnode;
                 if (16u <= *(uint*)((byte*)_Rootnode + (12 + 20)))
                 {
@@ -1156,9 +1156,9 @@ internal partial class Module1
         return _Val;
     }
 
-    internal static unsafe std.fl* btg(std.fl* c)
+    internal static unsafe std.fl* IncrementIterator(std.fl* c)
     {
-        btu((std.fv*)c);
+        IncrementIterator((std.fv*)c);
         return c;
     }
 
@@ -1181,19 +1181,19 @@ internal partial class Module1
         eaj((sbyte*)to, 128u, from);
     }
 
-    internal static unsafe std.fx* btw(std.fn* c, std.fx* d, std.bh* _Val)
+    internal static unsafe std.fx* StringSetInsert(std.fn* c, std.fx* d, std.bh* _Val)
     {
         std.fr* _Palloc;
         _Palloc = (std.fr*)c;
-        buc(c, d, buk((std.fq*)_Palloc, _Val), false);
+        StringSetInsertNode(c, d, StringSetBuyNode((std.fq*)_Palloc, _Val), false);
         return d;
     }
 
-    internal static unsafe std.fx* btx(std.fn* c, std.fx* d, a.ei* _Val)
+    internal static unsafe std.fx* StringSetInsert(std.fn* c, std.fx* d, a.ei* _Val)
     {
         std.fr* _Palloc;
         _Palloc = (std.fr*)c;
-        buc(c, d, bum((std.fq*)_Palloc, _Val), false);
+        StringSetInsertNode(c, d, StringSetBuyNode((std.fq*)_Palloc, _Val), false);
         return d;
     }
 
@@ -1202,9 +1202,9 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.fl* bug(std.fl* c)
+    internal static unsafe std.fl* DecrementIterator(std.fl* c)
     {
-        buj((std.fv*)c);
+        DecrementIterator((std.fv*)c);
         return c;
     }
 
@@ -1282,9 +1282,9 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void bux(std.gi* c)
+    internal static unsafe void DestroyMessageMap(std.gi* c)
     {
-        bvx((std.gk*)c);
+        DestroyTree((std.gk*)c);
     }
 
     internal static unsafe uint buy(FileManager* c)
@@ -1295,7 +1295,7 @@ internal partial class Module1
     /// <summary>
     /// Returns the count at offset 12 minus one. A count of 0 wraps to 4294967295.
     /// </summary>
-    internal static unsafe uint bvk(FOMsg* c)
+    internal static unsafe uint MessageCount(FOMsg* c)
     {
         return *(uint*)((byte*)c + 12) - 1;
     }
@@ -1326,13 +1326,13 @@ internal partial class Module1
         return StringAppend((std.bh*)c, _Ptr, _Count);
     }
 
-    internal static unsafe std.gl* bvz(std.gk* c, std.gl* d)
+    internal static unsafe std.gl* MessageMapEnd(std.gk* c, std.gl* d)
     {
         *(int*)d = *(int*)((byte*)c + 4);
         return d;
     }
 
-    internal static unsafe std.ge* bvz(std.gk* c, std.ge* d)
+    internal static unsafe std.ge* MessageMapEnd(std.gk* c, std.ge* d)
     {
         *(int*)d = *(int*)((byte*)c + 4);
         return d;
@@ -1343,29 +1343,29 @@ internal partial class Module1
         return *(uint*)((byte*)c + 8);
     }
 
-    internal static unsafe std.gl* bwf(std.gk* c, std.gl* d, uint* _Keyval)
+    internal static unsafe std.gl* MessageMapLowerBound(std.gk* c, std.gl* d, uint* _Keyval)
     {
-        *(int*)d = (int)bxb(c, _Keyval);
+        *(int*)d = (int)MessageMapLowerBoundNode(c, _Keyval);
         return d;
     }
 
-    internal static unsafe std.gl* bwg(std.gk* c, std.gl* d, uint* _Keyval)
+    internal static unsafe std.gl* MessageMapUpperBound(std.gk* c, std.gl* d, uint* _Keyval)
     {
-        *(int*)d = (int)bxh(c, _Keyval);
+        *(int*)d = (int)MessageMapUpperBoundNode(c, _Keyval);
         return d;
     }
 
     /// <summary>
     /// The node value begins at offset 12: an int key, then the string.
     /// </summary>
-    internal static unsafe std.bj* bwh(std.ge* c)
+    internal static unsafe std.bj* IteratorValue(std.ge* c)
     {
         return (std.bj*)((byte*)(*(int*)c) + 12);
     }
 
-    internal static unsafe std.ge* bwi(std.ge* c)
+    internal static unsafe std.ge* IncrementIterator(std.ge* c)
     {
-        bxv((std.gv*)c);
+        IncrementIterator((std.gv*)c);
         return c;
     }
 
@@ -1379,14 +1379,14 @@ internal partial class Module1
         return (((*(int*)c) == (*(int*)_Right)) == false);
     }
 
-    internal static unsafe std.bj* bwl(std.gl* c)
+    internal static unsafe std.bj* IteratorValue(std.gl* c)
     {
         return (std.bj*)((byte*)(*(int*)c) + 12);
     }
 
     internal static unsafe std.gl* bwm(std.gl* c)
     {
-        bxv((std.gv*)c);
+        IncrementIterator((std.gv*)c);
         return c;
     }
 

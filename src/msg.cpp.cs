@@ -39,15 +39,15 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.pc* dbb(std.nl* container, std.pc* result, std.mr _Where, std.ob* _Val)
+	internal unsafe static std.pc* OptionListInsert(std.nl* container, std.pc* result, std.mr _Where, std.ob* _Val)
 	{
-		dcl(container, result, _Where, ddl((std.pe*)container, _Val));
+		OptionListInsertNode(container, result, _Where, OptionListBuyNode((std.pe*)container, _Val));
 		return result;
 	}
 
-	internal unsafe static std.pc* dbc(std.nl* container, std.pc* result, std.mr _Where, std.oc* _Val)
+	internal unsafe static std.pc* OptionListInsert(std.nl* container, std.pc* result, std.mr _Where, std.oc* _Val)
 	{
-		dcl(container, result, _Where, ddn((std.pe*)container, _Val));
+		OptionListInsertNode(container, result, _Where, OptionListBuyNode((std.pe*)container, _Val));
 		return result;
 	}
 
@@ -334,20 +334,20 @@ internal partial class Module1
 	/// <summary>
 	/// Reads the item count stored at offset 8 of the container.
 	/// </summary>
-	internal unsafe static uint dco(std.nl* container)
+	internal unsafe static uint OptionListSize(std.nl* container)
 	{
 		return (uint)(*(int*)((int)container + 8));
 	}
 
-	internal unsafe static std.mr* cyr(std.mr* iterator)
+	internal unsafe static std.mr* ConstructIterator(std.mr* iterator)
 	{
 		*(int*)iterator = 0;
 		return iterator;
 	}
 
-	internal unsafe static std.mr* dcq(std.mr* iterator)
+	internal unsafe static std.mr* IncrementIterator(std.mr* iterator)
 	{
-		dct((std.pg*)iterator);
+		IncrementIterator((std.pg*)iterator);
 		return iterator;
 	}
 
@@ -358,7 +358,7 @@ internal partial class Module1
 
 	internal unsafe static std.pc* dcs(std.pc* self)
 	{
-		dct((std.pg*)self);
+		IncrementIterator((std.pg*)self);
 		return self;
 	}
 
@@ -399,9 +399,9 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.he* dda(std.gk* tree, std.he* result, std.bj* _Val)
+	internal unsafe static std.he* MessageMapInsert(std.gk* tree, std.he* result, std.bj* _Val)
 	{
-		cbx(tree, result, def((std.gt*)tree, _Val), false);
+		MessageMapInsertNode(tree, result, MessageMapBuyNode((std.gt*)tree, _Val), false);
 		return result;
 	}
 
@@ -664,7 +664,7 @@ internal partial class Module1
 	/// Clears the string inside the record. When bit 0 of flags is set, it also frees the record
 	/// itself, so only pass that bit for records that came from the heap.
 	/// </summary>
-	internal unsafe static void* ded(std.oc* item, uint flags)
+	internal unsafe static void* DeleteOption(std.oc* item, uint flags)
 	{
 		DialogOpt* ptr = (DialogOpt*)((int)item + 4);
 		DialogOpt* ptr2 = (DialogOpt*)((int)ptr + 20);
@@ -689,7 +689,7 @@ internal partial class Module1
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static void dej(std.oz* _Alval, std.oc* _Pdest, std.ob* _Src)
+	internal unsafe static void ConstructOption(std.oz* _Alval, std.oc* _Pdest, std.ob* _Src)
 	{
 		std.oc* ptr;
 		ptr = _Pdest;
@@ -698,7 +698,7 @@ internal partial class Module1
 		{
 			if (_Pdest != null)
 			{
-				dft(_Pdest, _Src);
+				ConstructOption(_Pdest, _Src);
 				flag = true;
 			}
 			else
@@ -715,7 +715,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dek(std.oz* _Alval, std.oc* _Pdest, std.oc* _Src)
+	internal unsafe static void ConstructOption(std.oz* _Alval, std.oc* _Pdest, std.oc* _Src)
 	{
 		std.oc* ptr;
 		ptr = _Pdest;
@@ -724,7 +724,7 @@ internal partial class Module1
 		{
 			if (_Pdest != null)
 			{
-				dfl(_Pdest, _Src);
+				ConstructOption(_Pdest, _Src);
 				flag = true;
 			}
 			else
@@ -817,7 +817,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				dfl(_Ptr, _Val);
+				ConstructOption(_Ptr, _Val);
 				flag = true;
 			}
 			else
@@ -848,7 +848,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				dft(_Ptr, _Val);
+				ConstructOption(_Ptr, _Val);
 				flag = true;
 			}
 			else

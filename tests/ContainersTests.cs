@@ -33,27 +33,27 @@ public unsafe class ContainersTests
         {
             uint number = key;
             sbyte* chars = Text(text);
-            Module1.dda((std.gk*)tree, (std.he*)&result, (std.bj*)Module1.ConstructPair((std.dc*)Alloc(32), &number, &chars));
+            Module1.MessageMapInsert((std.gk*)tree, (std.he*)&result, (std.bj*)Module1.ConstructPair((std.dc*)Alloc(32), &number, &chars));
         }
-        Assert.Equal(3u, Module1.bvk((FOMsg*)msg));
+        Assert.Equal(3u, Module1.MessageCount((FOMsg*)msg));
         var walk = new List<string>();
-        // bvz, bsp and ciy give end(), the head; the walks start at its left, the leftmost node.
+        // MessageMapEnd, StringSetEnd and DatIndexEnd give end(), the head; the walks start at its left, the leftmost node.
         void* end, it;
-        Module1.bvz((std.gk*)tree, (std.ge*)&end);
-        for (it = *(void**)end; it != end; Module1.bwi((std.ge*)&it))
+        Module1.MessageMapEnd((std.gk*)tree, (std.ge*)&end);
+        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.ge*)&it))
         {
-            byte* value = (byte*)Module1.bwh((std.ge*)&it);
+            byte* value = (byte*)Module1.IteratorValue((std.ge*)&it);
             walk.Add(*(uint*)value + Read(value + 4));
         }
         Assert.Equal(new[] { "1a", "2b1", "2b2", "3c" }, walk);
         uint two = 2, three = 3;
-        Module1.bwf((std.gk*)tree, (std.gl*)&it, &two);
-        Assert.Equal("b1", Read((byte*)Module1.bwl((std.gl*)&it) + 4));
-        Module1.bwg((std.gk*)tree, (std.gl*)&it, &two);
-        Assert.Equal("c", Read((byte*)Module1.bwl((std.gl*)&it) + 4));
-        Module1.bwg((std.gk*)tree, (std.gl*)&it, &three);
+        Module1.MessageMapLowerBound((std.gk*)tree, (std.gl*)&it, &two);
+        Assert.Equal("b1", Read((byte*)Module1.IteratorValue((std.gl*)&it) + 4));
+        Module1.MessageMapUpperBound((std.gk*)tree, (std.gl*)&it, &two);
+        Assert.Equal("c", Read((byte*)Module1.IteratorValue((std.gl*)&it) + 4));
+        Module1.MessageMapUpperBound((std.gk*)tree, (std.gl*)&it, &three);
         Assert.True(it == Head(tree));
-        Module1.bux((std.gi*)tree);
+        Module1.DestroyMessageMap((std.gi*)tree);
     }
 
     [Fact]
@@ -61,31 +61,31 @@ public unsafe class ContainersTests
     {
         byte* set = NewTree(44, 40);
         long b, first, again;
-        Module1.btw((std.fn*)set, (std.fx*)&b, New("b"));
-        Module1.btx((std.fn*)set, (std.fx*)&first, (a.ei*)Text("a"));
-        Module1.btw((std.fn*)set, (std.fx*)&again, New("b"));
+        Module1.StringSetInsert((std.fn*)set, (std.fx*)&b, New("b"));
+        Module1.StringSetInsert((std.fn*)set, (std.fx*)&first, (a.ei*)Text("a"));
+        Module1.StringSetInsert((std.fn*)set, (std.fx*)&again, New("b"));
         Assert.Equal(1, ((byte*)&b)[4]);
         Assert.Equal(0, ((byte*)&again)[4]);
         Assert.True(*(void**)&again == *(void**)&b);
         Assert.Equal(2u, *(uint*)(set + 8));
         var walk = new List<string>();
         void* end, it;
-        Module1.bsp((std.fn*)set, (std.fl*)&end);
-        for (it = *(void**)end; it != end; Module1.btg((std.fl*)&it))
+        Module1.StringSetEnd((std.fn*)set, (std.fl*)&end);
+        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.fl*)&it))
         {
             walk.Add(Read((byte*)it + 12));
         }
         for (it = end; it != *(void**)&first;)
         {
-            walk.Add(Read(*(byte**)Module1.bug((std.fl*)&it) + 12));
+            walk.Add(Read(*(byte**)Module1.DecrementIterator((std.fl*)&it) + 12));
         }
         Assert.Equal(new[] { "a", "b", "b", "a" }, walk);
         void** range = stackalloc void*[2];
-        Module1.bsl((std.fn*)set, (std.fp*)range, New("b"));
+        Module1.StringSetEqualRange((std.fn*)set, (std.fp*)range, New("b"));
         Assert.True(range[0] == *(void**)&b && range[1] == Head(set));
-        Module1.bsl((std.fn*)set, (std.fp*)range, New("ab"));
+        Module1.StringSetEqualRange((std.fn*)set, (std.fp*)range, New("ab"));
         Assert.True(range[0] == *(void**)&b && range[1] == *(void**)&b);
-        Module1.btj((std.fn*)set, *(std.fs._Node**)(Head(set) + 4));
+        Module1.EraseSubtree((std.fn*)set, *(std.fs._Node**)(Head(set) + 4));
     }
 
     [Fact]
@@ -97,24 +97,24 @@ public unsafe class ContainersTests
         long result;
         foreach (string name in new[] { "b.frm", "a.frm", "c.frm" })
         {
-            Module1.btw((std.fn*)index, (std.fx*)&result, New(name));
+            Module1.StringSetInsert((std.fn*)index, (std.fx*)&result, New(name));
         }
         var walk = new List<string>();
         void* end, it;
-        Module1.ciy((std.lg*)index, (std.lh*)&end);
-        for (it = *(void**)end; it != end; Module1.cjh((std.lh*)&it))
+        Module1.DatIndexEnd((std.lg*)index, (std.lh*)&end);
+        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.lh*)&it))
         {
-            walk.Add(Read(Module1.cjg((std.lh*)&it)));
+            walk.Add(Read(Module1.IteratorValue((std.lh*)&it)));
         }
-        Module1.cjx((std.li*)index, (std.lj*)&it, New("b.frm"));
-        Module1.cjl((std.lj*)&it);
-        walk.Add(Read(Module1.cjk((std.lj*)&it)));
+        Module1.ZipIndexFind((std.li*)index, (std.lj*)&it, New("b.frm"));
+        Module1.IncrementIterator((std.lj*)&it);
+        walk.Add(Read(Module1.IteratorValue((std.lj*)&it)));
         Assert.Equal(new[] { "a.frm", "b.frm", "c.frm", "c.frm" }, walk);
-        Module1.cjq((std.lg*)index, (std.lh*)&it, New("bb.frm"));
+        Module1.DatIndexFind((std.lg*)index, (std.lh*)&it, New("bb.frm"));
         Assert.True(it == end);
-        Module1.cjx((std.li*)index, (std.lj*)&it, New("d.frm"));
+        Module1.ZipIndexFind((std.li*)index, (std.lj*)&it, New("d.frm"));
         Assert.True(it == end);
-        Module1.cib((std.la*)index);
+        Module1.DestroyDatIndex((std.la*)index);
     }
 
     [Fact]
@@ -124,7 +124,7 @@ public unsafe class ContainersTests
         byte* head = Head(map);
         byte* node(int i, byte* left, byte* parent, byte* right)
         {
-            byte* n = (byte*)W.NodeAllocate(null, 1);
+            byte* n = (byte*)W.NodeAllocate((std.NameMapNodeAllocator*)null, 1);
             Module1.StringConstruct((std.bh*)(n + 12), Text("name" + i + "-long-enough-for-the-heap"));
             *(byte**)n = left;
             *(byte**)(n + 4) = parent;
@@ -172,14 +172,14 @@ public unsafe class ContainersTests
         long result;
         for (int i = 0; i < 300; i++)
         {
-            Module1.btw((std.fn*)set, (std.fx*)&result, New(((i * 37) % 101).ToString("d3")));
+            Module1.StringSetInsert((std.fn*)set, (std.fx*)&result, New(((i * 37) % 101).ToString("d3")));
         }
         Assert.Equal(101u, *(uint*)(set + 8));
         void* it;
-        Module1.bsp((std.fn*)set, (std.fl*)&it);
+        Module1.StringSetEnd((std.fn*)set, (std.fl*)&it);
         for (int i = 100; i >= 0; i--)
         {
-            Module1.bug((std.fl*)&it);
+            Module1.DecrementIterator((std.fl*)&it);
             Assert.Equal(i.ToString("d3"), Read((byte*)it + 12));
         }
         Assert.True(it == *(void**)Head(set));
@@ -229,10 +229,10 @@ public unsafe class ContainersTests
     [Fact]
     public void PointerVectorGrowsByHalfAndTheBufferOwnerHandsOver()
     {
-        std.kf* vector = Module1.cdv((std.kf*)Alloc(12));
+        std.kf* vector = Module1.ConstructCStringVector((std.kf*)Alloc(12));
         *(sbyte***)((byte*)vector + 8) = (sbyte**)40;
-        Assert.Equal(15u, Module1.cep(vector, 11));
-        Assert.Equal(20u, Module1.cep(vector, 20));
+        Assert.Equal(15u, Module1.CStringVectorGrowTo(vector, 11));
+        Assert.Equal(20u, Module1.CStringVectorGrowTo(vector, 20));
         kv* owner = Module1.cgv((kv*)Alloc(4), (byte*)Module1.ell(8));
         byte* held = Module1.cgx(owner);
         Module1.cgz(owner, held);

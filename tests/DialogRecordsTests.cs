@@ -136,19 +136,19 @@ public unsafe class DialogRecordsTests
         Set(Module1.StringConstruct((std.bh*)(copied + 4)), Long + "copied");
 
         std.pc result;
-        Module1.dbb((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.ob*)moved);
-        Module1.dbc((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.oc*)copied);
+        Module1.OptionListInsert((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.ob*)moved);
+        Module1.OptionListInsert((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.oc*)copied);
         // Before the first node: it becomes the new first.
-        Module1.dbc((std.nl*)list, &result, new std.mr { _Ptr = *(void**)head }, (std.oc*)copied);
-        Assert.Equal(3u, Module1.dco((std.nl*)list));
+        Module1.OptionListInsert((std.nl*)list, &result, new std.mr { _Ptr = *(void**)head }, (std.oc*)copied);
+        Assert.Equal(3u, Module1.OptionListSize((std.nl*)list));
         Assert.Equal("", Read(moved + 4));
         Assert.Equal(Long + "copied", Read(copied + 4));
 
         var texts = new System.Collections.Generic.List<string>();
         std.mr it;
-        Module1.cyr(&it);
+        Module1.ConstructIterator(&it);
         Assert.True(it._Ptr == null);
-        for (it._Ptr = *(void**)head; it._Ptr != head; Module1.dcq(&it))
+        for (it._Ptr = *(void**)head; it._Ptr != head; Module1.IncrementIterator(&it))
         {
             texts.Add(Read((byte*)it._Ptr + 12));
         }
@@ -159,7 +159,7 @@ public unsafe class DialogRecordsTests
         Assert.Equal(2, *(int*)(last + 40));
         Assert.True(*(byte**)(last + 4) == *(byte**)first);
 
-        Module1.ded((std.oc*)(first + 8), 0);
+        Module1.DeleteOption((std.oc*)(first + 8), 0);
         Assert.Equal(15, *(int*)(first + 32));
     }
 

@@ -983,7 +983,7 @@ namespace DialogEditor
 
         internal unsafe static std.cs* InsertPair(std.bd* self, std.cs* result, std.hb* _Val)
         {
-            bit(self, result, ece((std.ca*)self, _Val), false);
+            NumberMapInsertNode(self, result, NumberMapBuyNode((std.ca*)self, _Val), false);
             return result;
         }
 
@@ -1209,7 +1209,7 @@ namespace DialogEditor
 
         /// <summary>
         /// The list is a begin/end/capacity triple of 4-byte slots. If _Val points into the list,
-        /// its index is taken before a possible regrow by eed, and the element is read back from
+        /// its index is taken before a possible regrow by VarListReserve, and the element is read back from
         /// the new buffer. Reading through _Val after a regrow would use freed memory.
         /// </summary>
         internal unsafe static void VarListPushBack(std.my* self, TemplateVar** _Val)
@@ -1221,7 +1221,7 @@ namespace DialogEditor
                 int index = (int)((uint)_Val - (uint)(*(int*)self)) >> 2;
                 if ((int)last == *(int*)((byte*)self + 8))
                 {
-                    eed(self, 1u);
+                    VarListReserve(self, 1u);
                 }
                 TemplateVar** source = (TemplateVar**)(index * 4 + *(int*)self);
                 TemplateVar** target = (TemplateVar**)(*(int*)((byte*)self + 4));
@@ -1243,7 +1243,7 @@ namespace DialogEditor
             {
                 if ((int)last == *(int*)((byte*)self + 8))
                 {
-                    eed(self, 1u);
+                    VarListReserve(self, 1u);
                 }
                 TemplateVar** target = (TemplateVar**)(*(int*)((byte*)self + 4));
                 try
