@@ -17,45 +17,45 @@ internal partial class Module1
         memmove(_Dest + 28, _Src + 28, size - 28);
     }
 
-    internal static unsafe void cpe(DemandResult* _Dest, DemandResult* _Src)
+    internal static unsafe void ConstructDemandResult(DemandResult* _Dest, DemandResult* _Src)
     {
         CopyStringRecord((byte*)_Dest, (byte*)_Src, 204u);
     }
 
-    internal static unsafe void cps(DemandResult* c)
+    internal static unsafe void DestroyDemandResult(DemandResult* c)
     {
         StringTidy((std.bh*)c);
     }
 
-    internal static unsafe void cpp(NpcInfo* _Dest, NpcInfo* _Src)
+    internal static unsafe void ConstructNpcInfo(NpcInfo* _Dest, NpcInfo* _Src)
     {
         CopyStringRecord((byte*)_Dest, (byte*)_Src, 228u);
     }
 
-    internal static unsafe void cpq(NpcInfo* c)
+    internal static unsafe void DestroyNpcInfo(NpcInfo* c)
     {
         StringTidy((std.bh*)c);
     }
 
-    internal static unsafe void dfr(Dialog* c)
+    internal static unsafe void DestroyDialog(Dialog* c)
     {
         DialogAnswer* first = *(DialogAnswer**)c;
         if (first != null)
         {
-            dbl(first, *(DialogAnswer**)((int)c + 4), (std.nt*)((int)c + 12));
+            DestroyDialogAnswers(first, *(DialogAnswer**)((int)c + 4), (std.nt*)((int)c + 12));
             delete(first);
         }
         StringTidy((std.bh*)((int)c + 16));
     }
 
     // Room for _Count more DemandResult records.
-    internal static unsafe void did(std.ne* c, uint _Count)
+    internal static unsafe void DemandListReserve(std.ne* c, uint _Count)
     {
         GrowRecords((byte*)c, _Count, 204u);
     }
 
     // Room for _Count more DialogAnswer records.
-    internal static unsafe void dih(std.ng* c, uint _Count)
+    internal static unsafe void AnswerListReserve(std.ng* c, uint _Count)
     {
         GrowRecords((byte*)c, _Count, 40u);
     }
@@ -86,22 +86,22 @@ internal partial class Module1
         {
             if (size == 204)
             {
-                cpe((DemandResult*)(storage + i), (DemandResult*)(first + i));
+                ConstructDemandResult((DemandResult*)(storage + i), (DemandResult*)(first + i));
             }
             else
             {
-                dnx((int)(storage + i), (DialogAnswer*)(first + i));
+                ConstructDialogAnswer((int)(storage + i), (DialogAnswer*)(first + i));
             }
         }
         if (first != null)
         {
             if (size == 204)
             {
-                dbk((DemandResult*)first, (DemandResult*)(first + count * size), null);
+                DestroyDemandResults((DemandResult*)first, (DemandResult*)(first + count * size), null);
             }
             else
             {
-                dbl((DialogAnswer*)first, (DialogAnswer*)(first + count * size), (std.nt*)(c + 12));
+                DestroyDialogAnswers((DialogAnswer*)first, (DialogAnswer*)(first + count * size), (std.nt*)(c + 12));
             }
             delete(first);
         }
@@ -110,16 +110,16 @@ internal partial class Module1
         *(int*)(c + 8) = (int)(storage + newCapacity * size);
     }
 
-    internal static unsafe void dnh(std.nt* _Alval, int _Pdest, int _Src)
+    internal static unsafe void ConstructDialogAnswer(std.nt* _Alval, int _Pdest, int _Src)
     {
-        dnx(_Pdest, (DialogAnswer*)_Src);
+        ConstructDialogAnswer(_Pdest, (DialogAnswer*)_Src);
     }
 
     /// <summary>
     /// Copy-constructs a DialogAnswer at _Pdest (0 builds nothing): each vector of demands and
     /// results gets its own storage, as long as the source's records, holding copies of them.
     /// </summary>
-    internal static unsafe void dnx(int _Pdest, DialogAnswer* _Src)
+    internal static unsafe void ConstructDialogAnswer(int _Pdest, DialogAnswer* _Src)
     {
         if (_Pdest == 0)
         {
@@ -132,7 +132,7 @@ internal partial class Module1
             byte* storage = first == last ? null : (byte*)@new((uint)(last - first));
             for (int i = 0; i < last - first; i += 204)
             {
-                cpe((DemandResult*)(storage + i), (DemandResult*)(first + i));
+                ConstructDemandResult((DemandResult*)(storage + i), (DemandResult*)(first + i));
             }
             *(int*)(_Pdest + offset) = (int)storage;
             *(int*)(_Pdest + offset + 4) = (int)(storage + (last - first));
@@ -144,7 +144,7 @@ internal partial class Module1
     /// <summary>
     /// Destroys each answer: the records of its two vectors, then their storage.
     /// </summary>
-    internal static unsafe void dbl(DialogAnswer* _First, DialogAnswer* _Last, std.nt* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe void DestroyDialogAnswers(DialogAnswer* _First, DialogAnswer* _Last, std.nt* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First = (DialogAnswer*)((int)_First + 40))
         {
@@ -153,7 +153,7 @@ internal partial class Module1
                 DemandResult* first = *(DemandResult**)((int)_First + offset);
                 if (first != null)
                 {
-                    dbk(first, *(DemandResult**)((int)_First + offset + 4), null);
+                    DestroyDemandResults(first, *(DemandResult**)((int)_First + offset + 4), null);
                     delete(first);
                 }
             }
@@ -164,7 +164,7 @@ internal partial class Module1
     /// Copy-assigns NpcInfo records onto existing ones: the string by assignment, the rest as
     /// plain bytes.
     /// </summary>
-    internal static unsafe NpcInfo* dbf(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe NpcInfo* CopyNpcInfos(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First = (NpcInfo*)((int)_First + 228))
         {
@@ -175,23 +175,23 @@ internal partial class Module1
         return _Dest;
     }
 
-    internal static unsafe NpcInfo* det(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest, std.nz* _Al, int _Valtype, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe NpcInfo* UninitializedCopyNpcInfos(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest, std.nz* _Al, int _Valtype, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First = (NpcInfo*)((int)_First + 228))
         {
-            cpp(_Dest, _First);
+            ConstructNpcInfo(_Dest, _First);
             _Dest = (NpcInfo*)((int)_Dest + 228);
         }
         return _Dest;
     }
 
-    internal static unsafe std.bh* deh(std.ap _First, std.ap _Last, std.bh* _Dest, std.bp* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe std.bh* UninitializedCopyStrings(std.ap _First, std.ap _Last, std.bh* _Dest, std.bp* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
-        return dei(_First._Ptr, _Last._Ptr, _Dest, _Al, tag);
+        return UninitializedCopyStrings(_First._Ptr, _Last._Ptr, _Dest, _Al, tag);
     }
 
     // Copies strings 28 bytes apart into raw memory; returns the end of the target range.
-    internal static unsafe std.bh* dei(std.bh* _First, std.bh* _Last, std.bh* _Dest, std.bp* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe std.bh* UninitializedCopyStrings(std.bh* _First, std.bh* _Last, std.bh* _Dest, std.bp* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First = (std.bh*)((int)_First + 28))
         {

@@ -15,7 +15,7 @@ internal partial class Module1
 		{
 			if (_Pdest != null)
 			{
-				cpp(_Pdest, _Src);
+				ConstructNpcInfo(_Pdest, _Src);
 				flag = true;
 			}
 			else
@@ -82,10 +82,10 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static NpcInfo* dbf(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest)
+	internal unsafe static NpcInfo* CopyNpcInfos(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return dbf(_First, _Last, _Dest, tag);
+		return CopyNpcInfos(_First, _Last, _Dest, tag);
 	}
 
 	internal unsafe static std.oc* dbg(std.oc* _Val)
@@ -124,30 +124,30 @@ internal partial class Module1
 	/// Walks DemandResult records 204 bytes apart and releases each one. An empty range, with
 	/// _First equal to _Last, does nothing.
 	/// </summary>
-	internal unsafe static void dbk(DemandResult* _First, DemandResult* _Last, std.nr* _Al)
+	internal unsafe static void DestroyDemandResults(DemandResult* _First, DemandResult* _Last, std.nr* _Al)
 	{
 		DemandResult* ptr2;
 		for (ptr2 = _First; ptr2 != _Last; ptr2 = (DemandResult*)((int)ptr2 + 204))
 		{
-			cps(ptr2);
+			DestroyDemandResult(ptr2);
 		}
 	}
 
-	internal unsafe static void dbl(DialogAnswer* _First, DialogAnswer* _Last, std.nt* _Al)
+	internal unsafe static void DestroyDialogAnswers(DialogAnswer* _First, DialogAnswer* _Last, std.nt* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		dbl(_First, _Last, _Al, tag);
+		DestroyDialogAnswers(_First, _Last, _Al, tag);
 	}
 
 	/// <summary>
-	/// Dialog records are 60 bytes apart, and each is released by dfr.
+	/// Dialog records are 60 bytes apart, and each is released by DestroyDialog.
 	/// </summary>
 	internal unsafe static void dbm(Dialog* _First, Dialog* _Last, std.nv* _Al)
 	{
 		Dialog* ptr2;
 		for (ptr2 = _First; ptr2 != _Last; ptr2 = (Dialog*)((int)ptr2 + 60))
 		{
-			dfr(ptr2);
+			DestroyDialog(ptr2);
 		}
 	}
 
@@ -173,19 +173,19 @@ internal partial class Module1
 	internal unsafe static NpcInfo* dbp(std.nk* container, NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Ptr)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return det(_First, _Last, _Ptr, (std.nz*)((int)container + 12), 0, tag);
+		return UninitializedCopyNpcInfos(_First, _Last, _Ptr, (std.nz*)((int)container + 12), 0, tag);
 	}
 
 	/// <summary>
 	/// NpcInfo records are 228 bytes apart. _Last must be reachable by steps of that size, or the
 	/// loop will never stop.
 	/// </summary>
-	internal unsafe static void dbq(NpcInfo* _First, NpcInfo* _Last, std.nz* _Al)
+	internal unsafe static void DestroyNpcInfos(NpcInfo* _First, NpcInfo* _Last, std.nz* _Al)
 	{
 		NpcInfo* ptr2;
 		for (ptr2 = _First; ptr2 != _Last; ptr2 = (NpcInfo*)((int)ptr2 + 228))
 		{
-			cpq(ptr2);
+			DestroyNpcInfo(ptr2);
 		}
 	}
 
@@ -275,7 +275,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				cpp(_Ptr, _Val);
+				ConstructNpcInfo(_Ptr, _Val);
 				flag = true;
 			}
 			else
@@ -451,7 +451,7 @@ internal partial class Module1
 	internal unsafe static std.bh* dde(std.ap _First, std.ap _Last, std.bh* _Dest, std.bp* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return deh(_First, _Last, _Dest, _Al, tag);
+		return UninitializedCopyStrings(_First, _Last, _Dest, _Al, tag);
 	}
 
 	/// <summary>
@@ -469,10 +469,10 @@ internal partial class Module1
 		return _Dest;
 	}
 
-	internal unsafe static std.bh* ddf(std.bh* _First, std.bh* _Last, std.bh* _Dest, std.bp* _Al)
+	internal unsafe static std.bh* UninitializedCopyStrings(std.bh* _First, std.bh* _Last, std.bh* _Dest, std.bp* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return dei(_First, _Last, _Dest, _Al, tag);
+		return UninitializedCopyStrings(_First, _Last, _Dest, _Al, tag);
 	}
 
 	internal unsafe static NpcInfo* ddh(NpcInfo* _Arg)
@@ -489,7 +489,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				cpp(_Ptr, _Val);
+				ConstructNpcInfo(_Ptr, _Val);
 				flag = true;
 			}
 			else
@@ -531,11 +531,11 @@ internal partial class Module1
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static void dbk(DemandResult* _First, DemandResult* _Last, std.nr* _Al, std._Nonscalar_ptr_iterator_tag tag)
+	internal unsafe static void DestroyDemandResults(DemandResult* _First, DemandResult* _Last, std.nr* _Al, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		while (_First != _Last)
 		{
-			cps(_First);
+			DestroyDemandResult(_First);
 			_First = (DemandResult*)((int)_First + 204);
 		}
 	}
@@ -554,7 +554,7 @@ internal partial class Module1
 	{
 		while (_First != _Last)
 		{
-			dfr(_First);
+			DestroyDialog(_First);
 			_First = (Dialog*)((int)_First + 60);
 		}
 	}
@@ -578,17 +578,17 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static NpcInfo* ddu(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest, std.nz* _Al)
+	internal unsafe static NpcInfo* UninitializedCopyNpcInfos(NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Dest, std.nz* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-		return det(_First, _Last, _Dest, _Al, 0, tag);
+		return UninitializedCopyNpcInfos(_First, _Last, _Dest, _Al, 0, tag);
 	}
 
-	internal unsafe static void dbq(NpcInfo* _First, NpcInfo* _Last, std.nz* _Al, std._Nonscalar_ptr_iterator_tag tag)
+	internal unsafe static void DestroyNpcInfos(NpcInfo* _First, NpcInfo* _Last, std.nz* _Al, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		while (_First != _Last)
 		{
-			cpq(_First);
+			DestroyNpcInfo(_First);
 			_First = (NpcInfo*)((int)_First + 228);
 		}
 	}
@@ -625,7 +625,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				cpp(_Ptr, _Val);
+				ConstructNpcInfo(_Ptr, _Val);
 				flag = true;
 			}
 			else
@@ -748,12 +748,12 @@ internal partial class Module1
 
 	internal unsafe static void dem(std.nr* _Alval, DemandResult* _Pdest)
 	{
-		cps(_Pdest);
+		DestroyDemandResult(_Pdest);
 	}
 
 	internal unsafe static void deo(std.nv* _Alval, Dialog* _Pdest)
 	{
-		dfr(_Pdest);
+		DestroyDialog(_Pdest);
 	}
 
 	internal unsafe static FOMsg** dep(FOMsg** value)
@@ -774,7 +774,7 @@ internal partial class Module1
 
 	internal unsafe static void deu(std.nz* _Alval, NpcInfo* _Pdest)
 	{
-		cpq(_Pdest);
+		DestroyNpcInfo(_Pdest);
 	}
 
 	internal unsafe static int* dev(int* value)
@@ -795,17 +795,17 @@ internal partial class Module1
 
 	internal unsafe static void dez(std.nr* allocator, DemandResult* _Ptr)
 	{
-		cps(_Ptr);
+		DestroyDemandResult(_Ptr);
 	}
 
 	internal unsafe static void dfb(std.nv* allocator, Dialog* _Ptr)
 	{
-		dfr(_Ptr);
+		DestroyDialog(_Ptr);
 	}
 
 	internal unsafe static void dfc(std.nz* allocator, NpcInfo* _Ptr)
 	{
-		cpq(_Ptr);
+		DestroyNpcInfo(_Ptr);
 	}
 
 	internal unsafe static void dfd(std.oz* allocator, std.oc* _Ptr, std.oc* _Val)
@@ -874,7 +874,7 @@ internal partial class Module1
 		{
 			if (_Pdest != null)
 			{
-				cpp(_Pdest, _Src);
+				ConstructNpcInfo(_Pdest, _Src);
 				flag = true;
 			}
 			else
@@ -893,17 +893,17 @@ internal partial class Module1
 
 	internal unsafe static void dfh(DemandResult* _Ptr)
 	{
-		cps(_Ptr);
+		DestroyDemandResult(_Ptr);
 	}
 
 	internal unsafe static void dfj(Dialog* _Ptr)
 	{
-		dfr(_Ptr);
+		DestroyDialog(_Ptr);
 	}
 
 	internal unsafe static void dfk(NpcInfo* _Ptr)
 	{
-		cpq(_Ptr);
+		DestroyNpcInfo(_Ptr);
 	}
 
 	/// <summary>
@@ -911,7 +911,7 @@ internal partial class Module1
 	/// </summary>
 	internal unsafe static void* dfm(DemandResult* item, uint flags)
 	{
-		cps(item);
+		DestroyDemandResult(item);
 		if ((flags & 1) != 0)
 		{
 			delete((void*)item);
@@ -921,7 +921,7 @@ internal partial class Module1
 
 	internal unsafe static void* dfo(Dialog* item, uint flags)
 	{
-		dfr(item);
+		DestroyDialog(item);
 		if ((flags & 1) != 0)
 		{
 			delete((void*)item);
@@ -931,7 +931,7 @@ internal partial class Module1
 
 	internal unsafe static void* dfp(NpcInfo* item, uint flags)
 	{
-		cpq(item);
+		DestroyNpcInfo(item);
 		if ((flags & 1) != 0)
 		{
 			delete((void*)item);
@@ -986,7 +986,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				cpp(_Ptr, _Val);
+				ConstructNpcInfo(_Ptr, _Val);
 				flag = true;
 			}
 			else
@@ -1142,7 +1142,7 @@ internal partial class Module1
 	/// character is not an operator. The manager argument is not used.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dhj(DialogManager* manager, sbyte oper)
+	internal unsafe static bool IsOperator(DialogManager* manager, sbyte oper)
 	{
 		switch (oper)
 		{
@@ -1166,7 +1166,7 @@ internal partial class Module1
 	/// Only the two speaker codes 112 and 110 are accepted. The manager argument is not used.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool dhk(DialogManager* manager, sbyte who)
+	internal unsafe static bool IsSpeaker(DialogManager* manager, sbyte who)
 	{
 		if (who != 112 && who != 110)
 		{
@@ -1179,7 +1179,7 @@ internal partial class Module1
 	/// Sets the begin, end and capacity pointers to zero. The list is empty and owns no storage
 	/// until the first append grows it.
 	/// </summary>
-	internal unsafe static std.ne* dhl(std.ne* vector)
+	internal unsafe static std.ne* ConstructDemandList(std.ne* vector)
 	{
 		*(int*)vector = 0;
 		*(int*)((int)vector + 4) = 0;
@@ -1191,7 +1191,7 @@ internal partial class Module1
 	/// Appends a copy of *_Val to the end of a list of 204-byte DemandResult records. _Val may
 	/// point into this same list, so that case is handled on its own path.
 	/// </summary>
-	internal unsafe static void dhm(std.ne* vector, DemandResult* _Val)
+	internal unsafe static void DemandListPushBack(std.ne* vector, DemandResult* _Val)
 	{
 		uint num = (uint)(*(int*)((int)vector + 4));
 		int num3;
@@ -1208,7 +1208,7 @@ internal partial class Module1
 		}
 		if ((byte)num3 != 0)
 		{
-			// The index is stored rather than the pointer, because did may move the storage when
+			// The index is stored rather than the pointer, because DemandListReserve may move the storage when
 			// it grows it. For example, with _Val at begin + 408, num2 is 2, and the source is
 			// rebuilt as new begin + 2 * 204.
 			int num2 = ((int)_Val - *(int*)vector) / 204;
@@ -1216,7 +1216,7 @@ internal partial class Module1
 			// free slot, so the list must grow by one before the copy.
 			if ((int)num == *(int*)((int)vector + 8))
 			{
-				did(vector, 1u);
+				DemandListReserve(vector, 1u);
 			}
 			// The source address is recomputed here, after any growth, so it never points into
 			// released storage.
@@ -1231,7 +1231,7 @@ internal partial class Module1
 				{
 					// The record is copied into the raw slot at the old end. The end pointer moves
 					// only after this copy has finished.
-					cpe(ptr3, ptr);
+					ConstructDemandResult(ptr3, ptr);
 					flag = true;
 				}
 				else
@@ -1251,10 +1251,10 @@ internal partial class Module1
 		else
 		{
 			// If _Val lies outside the list, growing cannot move it, so its pointer stays valid
-			// across did.
+			// across DemandListReserve.
 			if ((int)num == *(int*)((int)vector + 8))
 			{
-				did(vector, 1u);
+				DemandListReserve(vector, 1u);
 			}
 			void* pointerOperand = *(void**)((int)vector + 4);
 			DemandResult* ptr4 = (DemandResult*)pointerOperand;
@@ -1263,7 +1263,7 @@ internal partial class Module1
 			{
 				if (pointerOperand != null)
 				{
-					cpe((DemandResult*)pointerOperand, _Val);
+					ConstructDemandResult((DemandResult*)pointerOperand, _Val);
 					flag2 = true;
 				}
 				else
@@ -1292,9 +1292,9 @@ internal partial class Module1
 
 	/// <summary>
 	/// Appends a copy of *_Val to a list of 40-byte DialogAnswer records. The rule is the same as
-	/// in dhm: a value taken from inside the list is found again by its index after any growth.
+	/// in DemandListPushBack: a value taken from inside the list is found again by its index after any growth.
 	/// </summary>
-	internal unsafe static void dho(std.ng* vector, DialogAnswer* _Val)
+	internal unsafe static void AnswerListPushBack(std.ng* vector, DialogAnswer* _Val)
 	{
 		uint num = (uint)(*(int*)((int)vector + 4));
 		int num3;
@@ -1309,24 +1309,24 @@ internal partial class Module1
 		if ((byte)num3 != 0)
 		{
 			// For example, _Val at begin + 80 gives index 2, and the source becomes begin + 2 * 40
-			// after dih. The copy then goes through the allocator stored at offset 12.
+			// after AnswerListReserve. The copy then goes through the allocator stored at offset 12.
 			uint num2 = (uint)(((int)_Val - *(int*)vector) / 40);
 			if ((int)num == *(int*)((int)vector + 8))
 			{
-				dih(vector, 1u);
+				AnswerListReserve(vector, 1u);
 			}
-			// The address is taken after dih may have reallocated, so the old _Val pointer is not
+			// The address is taken after AnswerListReserve may have reallocated, so the old _Val pointer is not
 			// used here.
-			dnh((std.nt*)((int)vector + 12), *(int*)((int)vector + 4), (int)(num2 * 40u) + *(int*)vector);
+			ConstructDialogAnswer((std.nt*)((int)vector + 12), *(int*)((int)vector + 4), (int)(num2 * 40u) + *(int*)vector);
 			*(int*)((int)vector + 4) = *(int*)((int)vector + 4) + 40;
 		}
 		else
 		{
 			if ((int)num == *(int*)((int)vector + 8))
 			{
-				dih(vector, 1u);
+				AnswerListReserve(vector, 1u);
 			}
-			dnx(*(int*)((int)vector + 4), _Val);
+			ConstructDialogAnswer(*(int*)((int)vector + 4), _Val);
 			*(int*)((int)vector + 4) = *(int*)((int)vector + 4) + 40;
 		}
 	}

@@ -22,7 +22,7 @@ public unsafe class DialogRecordsTests
     public void ThreeDemandsAppendedToAnEmptyListKeepTheirContents()
     {
         byte* list = Alloc(16);
-        Module1.dhl((std.ne*)list);
+        Module1.ConstructDemandList((std.ne*)list);
         byte* demand = Alloc(204);
         Module1.StringConstruct((std.bh*)demand);
         for (int i = 0; i < 3; i++)
@@ -30,7 +30,7 @@ public unsafe class DialogRecordsTests
             Set(demand, Long + i);
             demand[28] = (byte)(i + 1);
             demand[203] = (byte)(i + 7);
-            Module1.dhm((std.ne*)list, (DemandResult*)demand);
+            Module1.DemandListPushBack((std.ne*)list, (DemandResult*)demand);
         }
         Assert.Equal(3, Count(list, 204));
         for (int i = 0; i < 3; i++)
@@ -40,7 +40,7 @@ public unsafe class DialogRecordsTests
             Assert.Equal(i + 1, d[28]);
             Assert.Equal(i + 7, d[203]);
         }
-        Module1.dbk((DemandResult*)First(list), (DemandResult*)(First(list) + 612), null);
+        Module1.DestroyDemandResults((DemandResult*)First(list), (DemandResult*)(First(list) + 612), null);
     }
 
     [Fact]
@@ -49,19 +49,19 @@ public unsafe class DialogRecordsTests
         byte* demands = Alloc(16);
         byte* demand = Alloc(204);
         Set(Module1.StringConstruct((std.bh*)demand), Long);
-        Module1.dhm((std.ne*)demands, (DemandResult*)demand);
+        Module1.DemandListPushBack((std.ne*)demands, (DemandResult*)demand);
         // The list is full: appending its own first record moves the storage under it.
-        Module1.dhm((std.ne*)demands, (DemandResult*)First(demands));
+        Module1.DemandListPushBack((std.ne*)demands, (DemandResult*)First(demands));
         Assert.Equal(2, Count(demands, 204));
         Assert.Equal(Long, Read(First(demands) + 204));
 
         // An answer owns its demands: the copy appended from the list has storage of its own.
         byte* answers = Alloc(16);
         byte* answer = Alloc(40);
-        Module1.dhm((std.ne*)answer, (DemandResult*)demand);
+        Module1.DemandListPushBack((std.ne*)answer, (DemandResult*)demand);
         answer[32] = 5;
-        Module1.dho((std.ng*)answers, (DialogAnswer*)answer);
-        Module1.dho((std.ng*)answers, (DialogAnswer*)First(answers));
+        Module1.AnswerListPushBack((std.ng*)answers, (DialogAnswer*)answer);
+        Module1.AnswerListPushBack((std.ng*)answers, (DialogAnswer*)First(answers));
         Assert.Equal(2, Count(answers, 40));
         byte* copy = First(answers) + 40;
         Assert.Equal(5, copy[32]);
@@ -76,7 +76,7 @@ public unsafe class DialogRecordsTests
         *(byte**)dialog = First(answers);
         *(byte**)(dialog + 4) = First(answers) + 80;
         Set(Module1.StringConstruct((std.bh*)(dialog + 16)), Long);
-        Module1.dfr((Dialog*)dialog);
+        Module1.DestroyDialog((Dialog*)dialog);
         Assert.Equal(0, *(int*)(dialog + 32));
     }
 
@@ -90,7 +90,7 @@ public unsafe class DialogRecordsTests
             source[i * 228 + 227] = (byte)(i + 3);
         }
         byte* copy = Alloc(456);
-        NpcInfo* end = Module1.ddu((NpcInfo*)source, (NpcInfo*)(source + 456), (NpcInfo*)copy, null);
+        NpcInfo* end = Module1.UninitializedCopyNpcInfos((NpcInfo*)source, (NpcInfo*)(source + 456), (NpcInfo*)copy, null);
         Assert.Equal((int)(copy + 456), (int)end);
         Set(source, "changed");
         Assert.Equal(Long + 0, Read(copy));
@@ -99,10 +99,10 @@ public unsafe class DialogRecordsTests
 
         // Assigning onto the copies replaces their text and their plain bytes.
         source[227] = 9;
-        Module1.dbf((NpcInfo*)source, (NpcInfo*)(source + 228), (NpcInfo*)copy);
+        Module1.CopyNpcInfos((NpcInfo*)source, (NpcInfo*)(source + 228), (NpcInfo*)copy);
         Assert.Equal("changed", Read(copy));
         Assert.Equal(9, copy[227]);
-        Module1.dbq((NpcInfo*)copy, (NpcInfo*)(copy + 456), null);
+        Module1.DestroyNpcInfos((NpcInfo*)copy, (NpcInfo*)(copy + 456), null);
         Assert.Equal(0, *(int*)(copy + 228 + 16));
     }
 
@@ -113,7 +113,7 @@ public unsafe class DialogRecordsTests
         Set(Module1.StringConstruct((std.bh*)source), Long);
         Set(Module1.StringConstruct((std.bh*)(source + 28)), "short");
         byte* copy = Alloc(56);
-        std.bh* end = Module1.ddf((std.bh*)source, (std.bh*)(source + 56), (std.bh*)copy, null);
+        std.bh* end = Module1.UninitializedCopyStrings((std.bh*)source, (std.bh*)(source + 56), (std.bh*)copy, null);
         Assert.Equal((int)(copy + 56), (int)end);
         Set(source, "changed");
         Assert.Equal(Long, Read(copy));
@@ -168,14 +168,14 @@ public unsafe class DialogRecordsTests
     {
         foreach (char c in "><=+-*/!}{")
         {
-            Assert.True(Module1.dhj(null, (sbyte)c));
+            Assert.True(Module1.IsOperator(null, (sbyte)c));
         }
         foreach (char c in "a%&( ")
         {
-            Assert.False(Module1.dhj(null, (sbyte)c));
+            Assert.False(Module1.IsOperator(null, (sbyte)c));
         }
-        Assert.True(Module1.dhk(null, (sbyte)'p'));
-        Assert.True(Module1.dhk(null, (sbyte)'n'));
-        Assert.False(Module1.dhk(null, (sbyte)'x'));
+        Assert.True(Module1.IsSpeaker(null, (sbyte)'p'));
+        Assert.True(Module1.IsSpeaker(null, (sbyte)'n'));
+        Assert.False(Module1.IsSpeaker(null, (sbyte)'x'));
     }
 }
