@@ -1,8 +1,8 @@
 using M = DialogEditor.Module1;
 
-// IniParser: +0 the text (from new[], freed by bro through delete[]), +4 its length, the text
-// followed by a NUL so brp hands out a C string; +8 the cached section name (128 bytes), +136 the
-// position after that section's header line (0: none), +156 a set of strings (bsg), 12 bytes: 168
+// IniParser: +0 the text (from new[], freed by IniUnload through delete[]), +4 its length, the text
+// followed by a NUL so IniText hands out a C string; +8 the cached section name (128 bytes), +136 the
+// position after that section's header line (0: none), +156 a set of strings (IniStrings), 12 bytes: 168
 // bytes in all. A position is a byte offset into the text. Lines end in "\r\n" or "\n"; a section
 // line is "[name]", a key line "key = value"; names match without regard to ASCII case.
 internal partial class Module1
@@ -54,11 +54,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Finds the line "[app_name]", searching from the text's start (bsa passes the cache slot, which
+    /// Finds the line "[app_name]", searching from the text's start (IniHasSection passes the cache slot, which
     /// holds an older position), and leaves *iter at the next line. A found section is cached at 8
-    /// and 136 for brt; a name too long for the 128 bytes clears the cache instead.
+    /// and 136 for IniFindValue; a name too long for the 128 bytes clears the cache instead.
     /// </summary>
-    internal static unsafe bool brr(IniParser* c, sbyte* app_name, uint* iter)
+    internal static unsafe bool IniFindSection(IniParser* c, sbyte* app_name, uint* iter)
     {
         sbyte* text = *(sbyte**)c;
         uint length = *(uint*)((byte*)c + 4);
@@ -98,7 +98,7 @@ internal partial class Module1
     /// Finds "key_name = value" from *iter up to the next section line and leaves *iter at the
     /// value's first non-blank byte.
     /// </summary>
-    internal static unsafe bool brs(IniParser* c, sbyte* key_name, uint* iter)
+    internal static unsafe bool IniFindKey(IniParser* c, sbyte* key_name, uint* iter)
     {
         sbyte* text = *(sbyte**)c;
         uint length = *(uint*)((byte*)c + 4);
@@ -125,10 +125,10 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe int bru(IniParser* c, sbyte* app_name, sbyte* key_name, int def_val)
+    internal static unsafe int IniGetInt(IniParser* c, sbyte* app_name, sbyte* key_name, int def_val)
     {
         uint iter;
-        if (!brt(c, app_name, key_name, &iter))
+        if (!IniFindValue(c, app_name, key_name, &iter))
         {
             return def_val;
         }
@@ -141,10 +141,10 @@ internal partial class Module1
     /// Copies the value, up to end or the line's end, into ret_buf; a missing key copies def_val
     /// and fails.
     /// </summary>
-    internal static unsafe bool brv(IniParser* c, sbyte* app_name, sbyte* key_name, sbyte* def_val, sbyte* ret_buf, sbyte end)
+    internal static unsafe bool IniGetString(IniParser* c, sbyte* app_name, sbyte* key_name, sbyte* def_val, sbyte* ret_buf, sbyte end)
     {
         uint iter;
-        if (!brt(c, app_name, key_name, &iter))
+        if (!IniFindValue(c, app_name, key_name, &iter))
         {
             eaj(ret_buf, M.StringLength(def_val) + 1, def_val);
             return false;
@@ -189,10 +189,10 @@ internal partial class Module1
     /// header line, else adds the section with the key at the text's end. Without a section the key
     /// goes to the text's start, before any section.
     /// </summary>
-    internal static unsafe void brw(IniParser* c, sbyte* app_name, sbyte* key_name, sbyte* val)
+    internal static unsafe void IniSetString(IniParser* c, sbyte* app_name, sbyte* key_name, sbyte* val)
     {
         uint iter;
-        if (brt(c, app_name, key_name, &iter))
+        if (IniFindValue(c, app_name, key_name, &iter))
         {
             IniSplice(c, iter, IniValueEnd(c, iter, 0) - iter, val);
             return;
@@ -201,7 +201,7 @@ internal partial class Module1
         uint size = (app_name != null ? M.StringLength(app_name) : 0) + M.StringLength(key_name) + M.StringLength(val) + 10;
         sbyte* add = (sbyte*)@new(size);
         sbyte* at = add;
-        bool found = app_name != null && brr(c, app_name, &iter);
+        bool found = app_name != null && IniFindSection(c, app_name, &iter);
         if (app_name == null)
         {
             iter = 0;

@@ -901,7 +901,7 @@ internal partial class Module1
         eaj((sbyte*)to, 4096u, from);
     }
 
-    internal static unsafe bool brh(IniParser* c)
+    internal static unsafe bool IniIsLoaded(IniParser* c)
     {
         int _Tmp;
         if ((*(int*)c) == 0)
@@ -920,7 +920,7 @@ internal partial class Module1
     /// Releases what offset 0 holds and clears the cached section name and position. This stops a
     /// later lookup from reusing a position into the released data.
     /// </summary>
-    internal static unsafe void bro(IniParser* c)
+    internal static unsafe void IniUnload(IniParser* c)
     {
         uint _Temp =*(uint*)c;
         if (_Temp != 0u)
@@ -934,7 +934,7 @@ internal partial class Module1
         *(uint*)((byte*)c + 136) = 0;
     }
 
-    internal static unsafe sbyte* brp(IniParser* c)
+    internal static unsafe sbyte* IniText(IniParser* c)
     {
         return (sbyte*)((nint)(*(int*)c));
     }
@@ -942,10 +942,10 @@ internal partial class Module1
     /// <summary>
     /// Finds key_name and leaves its position in *iter. A null or empty key always fails. With an
     /// app name, the search starts at that section. The position cached at offset 136 is reused
-    /// when StringEquals matches the name cached at offset 8; otherwise brr looks the section up. Without an
+    /// when StringEquals matches the name cached at offset 8; otherwise IniFindSection looks the section up. Without an
     /// app name the search starts at 0.
     /// </summary>
-    internal static unsafe bool brt(IniParser* c, sbyte* app_name, sbyte* key_name, uint* iter)
+    internal static unsafe bool IniFindValue(IniParser* c, sbyte* app_name, sbyte* key_name, uint* iter)
     {
 
         if (key_name != null && *key_name != 0)
@@ -957,14 +957,14 @@ internal partial class Module1
                 {
                     *(uint*)iter = *(uint*)((byte*)c + 136);
                 }
-                else if (!brr(c, app_name, iter))
+                else if (!IniFindSection(c, app_name, iter))
                 {
                     return false;
                 }
             }
 
             int _Tmp;
-            if (brs(c, key_name, iter))
+            if (IniFindKey(c, key_name, iter))
             {
                 _Tmp = 1;
             }
@@ -982,36 +982,36 @@ internal partial class Module1
     /// <summary>
     /// Forwards with a null section name.
     /// </summary>
-    internal static unsafe int bru(IniParser* c, sbyte* key_name, int def_val)
+    internal static unsafe int IniGetInt(IniParser* c, sbyte* key_name, int def_val)
     {
-        return bru(c, null, key_name, def_val);
+        return IniGetInt(c, null, key_name, def_val);
     }
 
-    internal static unsafe bool brv(IniParser* c, sbyte* key_name, sbyte* def_val, sbyte* ret_buf, sbyte end)
+    internal static unsafe bool IniGetString(IniParser* c, sbyte* key_name, sbyte* def_val, sbyte* ret_buf, sbyte end)
     {
-        return brv(c, null, key_name, def_val, ret_buf, end);
+        return IniGetString(c, null, key_name, def_val, ret_buf, end);
     }
 
-    internal static unsafe void brw(IniParser* c, sbyte* key_name, sbyte* val)
+    internal static unsafe void IniSetString(IniParser* c, sbyte* key_name, sbyte* val)
     {
-        brw(c, null, key_name, val);
+        IniSetString(c, null, key_name, val);
     }
 
     /// <summary>
-    /// Fails when nothing is held at offset 0. Otherwise brr writes the found position into the
-    /// cache slot at 136 that brt reads.
+    /// Fails when nothing is held at offset 0. Otherwise IniFindSection writes the found position into the
+    /// cache slot at 136 that IniFindValue reads.
     /// </summary>
-    internal static unsafe bool bsa(IniParser* c, sbyte* app_name)
+    internal static unsafe bool IniHasSection(IniParser* c, sbyte* app_name)
     {
         if (*(int*)c == 0)
         {
             return false;
         }
 
-        return brr(c, app_name, (uint*)((byte*)c + 136));
+        return IniFindSection(c, app_name, (uint*)((byte*)c + 136));
     }
 
-    internal static unsafe std.fm* bsg(IniParser* c)
+    internal static unsafe std.fm* IniStrings(IniParser* c)
     {
         return (std.fm*)((byte*)c + 156);
     }

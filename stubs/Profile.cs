@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    // Loads the file into a zeroed IniParser of 168 bytes (stackalloc comes zeroed); bro releases it.
+    // Loads the file into a zeroed IniParser of 168 bytes (stackalloc comes zeroed); IniUnload releases it.
     private static unsafe void ProfileLoad(IniParser* ini, sbyte* lpFileName)
     {
         string path = Marshal.PtrToStringAnsi((System.IntPtr)lpFileName);
@@ -24,8 +24,8 @@ internal partial class Module1
     {
         byte* ini = stackalloc byte[168];
         ProfileLoad((IniParser*)ini, lpFileName);
-        int result = bru((IniParser*)ini, lpAppName, lpKeyName, nDefault);
-        bro((IniParser*)ini);
+        int result = IniGetInt((IniParser*)ini, lpAppName, lpKeyName, nDefault);
+        IniUnload((IniParser*)ini);
         return (uint)result;
     }
 
@@ -40,7 +40,7 @@ internal partial class Module1
         sbyte* from = lpDefault != null ? lpDefault : &empty;
         uint count = DialogEditor.Module1.StringLength(from);
         uint iter;
-        if (brt((IniParser*)ini, lpAppName, lpKeyName, &iter))
+        if (IniFindValue((IniParser*)ini, lpAppName, lpKeyName, &iter))
         {
             from = *(sbyte**)ini + iter;
             count = IniValueEnd((IniParser*)ini, iter, 0) - iter;
@@ -70,7 +70,7 @@ internal partial class Module1
             memmove(lpReturnedString, from, count);
             lpReturnedString[count] = 0;
         }
-        bro((IniParser*)ini);
+        IniUnload((IniParser*)ini);
         return count;
     }
 }
