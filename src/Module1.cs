@@ -625,9 +625,9 @@ internal partial class Module1
     /// mode, and _Count replaces the default allocation size of 32 only when it is larger. With
     /// _Gp, a negative _Count means 2147483647 bytes and 0 means the length of the text at _Gp.
     /// </summary>
-    internal static unsafe void bqg(std.strstreambuf* c, long _Count, sbyte* _Gp, sbyte* _Pp, int _Mode)
+    internal static unsafe void StrStreamBufInit(std.strstreambuf* c, long _Count, sbyte* _Gp, sbyte* _Pp, int _Mode)
     {
-        elk((std.bu*)c);
+        ConstructStreamBuf((std.bu*)c);
         *(int*)((byte*)c + 60) = 32;
         *(int*)((byte*)c + 64) = 0;
         *(int*)((byte*)c + 68) = 0;
@@ -670,14 +670,14 @@ internal partial class Module1
             }
 
             // The end is stored at offset 68. Without _Pp, only reading is set up, over _Gp.._Epp.
-            // With _Pp, the pointer is first clamped into that range; then _Gp.._Pp goes to elp
-            // and _Pp.._Epp to elm. Example: _Count 10 and _Pp = _Gp + 4 give 4 bytes before and 6
+            // With _Pp, the pointer is first clamped into that range; then _Gp.._Pp goes to setg
+            // and _Pp.._Epp to setp. Example: _Count 10 and _Pp = _Gp + 4 give 4 bytes before and 6
             // after.
             sbyte* _Epp = (sbyte*)((nint)_Gp + (nint)_Count2);
             *(int*)((byte*)c + 68) = (int)_Epp;
             if (_Pp == null)
             {
-                elp((std.bu*)c, _Gp, _Gp, _Epp);
+                setg((std.bu*)c, _Gp, _Gp, _Epp);
             }
             else
             {
@@ -690,8 +690,8 @@ internal partial class Module1
                     _Pp = _Epp;
                 }
 
-                elm((std.bu*)c, _Pp, _Epp);
-                elp((std.bu*)c, _Gp, _Gp, _Pp);
+                setp((std.bu*)c, _Pp, _Epp);
+                setg((std.bu*)c, _Gp, _Gp, _Pp);
             }
         }
     }
@@ -701,17 +701,17 @@ internal partial class Module1
     /// and _Meta is -1, equals that byte, or mode bit value 2 is clear; otherwise the result is -1.
     /// A different _Meta overwrites the byte.
     /// </summary>
-    internal static unsafe int bqk(std.strstreambuf* c, int _Meta)
+    internal static unsafe int StrStreamBufPbackfail(std.strstreambuf* c, int _Meta)
     {
 
-        if ((els((std.bu*)c) != null) && (els((std.bu*)c) > ema((std.bu*)c)))
+        if ((gptr((std.bu*)c) != null) && (gptr((std.bu*)c) > eback((std.bu*)c)))
         {
-            if ((_Meta == -1) || ((byte)_Meta == (byte)els((std.bu*)c)[-1]) || ((*(int*)((byte*)c + 72) & 2) == 0))
+            if ((_Meta == -1) || ((byte)_Meta == (byte)gptr((std.bu*)c)[-1]) || ((*(int*)((byte*)c + 72) & 2) == 0))
             {
-                elq((std.bu*)c, -1);
+                gbump((std.bu*)c, -1);
                 if (_Meta != -1)
                 {
-                    sbyte* _Next = els((std.bu*)c);
+                    sbyte* _Next = gptr((std.bu*)c);
                     sbyte _Newch = (sbyte)_Meta;
                     if (*_Next != _Newch)
                     {
@@ -736,28 +736,28 @@ internal partial class Module1
     /// Returns the next byte as 0..255, or -1 when none is left. Once reading has caught up, it
     /// extends the readable end to the furthest point written so far, tracked at offset 68.
     /// </summary>
-    internal static unsafe int bql(std.strstreambuf* c)
+    internal static unsafe int StrStreamBufUnderflow(std.strstreambuf* c)
     {
 
-        if (els((std.bu*)c) == null)
+        if (gptr((std.bu*)c) == null)
         {
             return -1;
         }
 
-        if (els((std.bu*)c) < elo((std.bu*)c))
+        if (gptr((std.bu*)c) < egptr((std.bu*)c))
         {
-            return (int)((byte)els((std.bu*)c)[0]);
+            return (int)((byte)gptr((std.bu*)c)[0]);
         }
-        else if ((elv((std.bu*)c) != null) && ((elv((std.bu*)c) > els((std.bu*)c)) || (*(sbyte**)((byte*)c + 68) > els((std.bu*)c))))
+        else if ((pptr((std.bu*)c) != null) && ((pptr((std.bu*)c) > gptr((std.bu*)c)) || (*(sbyte**)((byte*)c + 68) > gptr((std.bu*)c))))
         {
-            // Offset 68 only grows: it is raised to elv when elv is further.
-            if (*(sbyte**)((byte*)c + 68) < elv((std.bu*)c))
+            // Offset 68 only grows: it is raised to pptr when pptr is further.
+            if (*(sbyte**)((byte*)c + 68) < pptr((std.bu*)c))
             {
-                *(sbyte**)((byte*)c + 68) = elv((std.bu*)c);
+                *(sbyte**)((byte*)c + 68) = pptr((std.bu*)c);
             }
 
-            elp((std.bu*)c, ema((std.bu*)c), els((std.bu*)c), *(sbyte**)((byte*)c + 68));
-            return (int)((byte)els((std.bu*)c)[0]);
+            setg((std.bu*)c, eback((std.bu*)c), gptr((std.bu*)c), *(sbyte**)((byte*)c + 68));
+            return (int)((byte)gptr((std.bu*)c)[0]);
         }
         else
         {
