@@ -16,7 +16,7 @@ internal partial class Module1
     /// (FILE_MAP_READ 4) and its first word copied to +12. False when the mutex or the view cannot
     /// be had; +12 then keeps its value.
     /// </summary>
-    internal static unsafe bool cds(InterprocessData* c)
+    internal static unsafe bool InterprocessRefresh(InterprocessData* c)
     {
         void* mutex = *(void**)((byte*)c + 4);
         if (WaitForSingleObject(mutex, 0xFFFFFFFFu) != 0)

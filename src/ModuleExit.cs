@@ -1,15 +1,15 @@
 // The module's global teardown.
 internal partial class Module1
 {
-    // The module's global kv (a byte array holder: +0 the array, freed by cgw). Zero until set, so
-    // its initializer cgo only registers its destructor cgp.
+    // The module's global kv (a byte array holder: +0 the array, freed by DestroyArrayOwner). Zero until set, so
+    // its initializer InitializeGlobalByteArray only registers its destructor DestroyGlobalByteArray.
     internal static unsafe byte* GlobalByteArray;
 
-    internal static unsafe void cgp()
+    internal static unsafe void DestroyGlobalByteArray()
     {
         fixed (byte** holder = &GlobalByteArray)
         {
-            cgw((kv*)holder);
+            DestroyArrayOwner((kv*)holder);
         }
     }
 }

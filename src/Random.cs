@@ -1,4 +1,4 @@
-// The Mersenne Twister (MT19937) behind cfz: 624 state words at +0, the read index at +2496.
+// The Mersenne Twister (MT19937) behind RandomizerNext: 624 state words at +0, the read index at +2496.
 internal partial class Module1
 {
     /// <summary>
@@ -6,7 +6,7 @@ internal partial class Module1
     /// shifted right and xored with the word 397 ahead, plus the matrix constant when the low bit
     /// was set. The index goes back to 0.
     /// </summary>
-    internal unsafe static void cga(Randomizer* c)
+    internal unsafe static void RandomizerGenerate(Randomizer* c)
     {
         System.UInt32* mt = (System.UInt32*)c;
         System.UInt32 y;
@@ -19,9 +19,9 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The standard MT19937 seeding; the index is left at 624, so the first cfz regenerates.
+    /// The standard MT19937 seeding; the index is left at 624, so the first RandomizerNext regenerates.
     /// </summary>
-    internal unsafe static void cgb(Randomizer* c, System.UInt32 _Seed)
+    internal unsafe static void RandomizerSeed(Randomizer* c, System.UInt32 _Seed)
     {
         System.UInt32* mt = (System.UInt32*)c;
         mt[0] = _Seed;

@@ -45,7 +45,7 @@ internal partial class Module1
     }
 
     // LanguageSupport::_Initialize. Each stage roots its failure message first, so a throw reports
-    // it. The module's initializers left are cgo (per process) and RegisterFacTidy (per appdomain);
+    // it. The module's initializers left are InitializeGlobalByteArray (per process) and RegisterFacTidy (per appdomain);
     // it has no native or vtable ones.
     internal static unsafe void eiy(CrtImplementationDetails.LanguageSupport* self)
     {
@@ -75,7 +75,7 @@ internal partial class Module1
             }
             GcRootAssign((GcRootString*)self, "The C++ module failed to load during process initialization.\n");
             axu = Progress.State.Started;
-            cgo();
+            InitializeGlobalByteArray();
             axu = Progress.State.Completed;
             aye = true;
         }
@@ -105,7 +105,7 @@ internal partial class Module1
         }
     }
 
-    // Whether the module has per-process initializers (cgo) / native initializers (none).
+    // Whether the module has per-process initializers (InitializeGlobalByteArray) / native initializers (none).
     internal static bool eig() => true;
 
     internal static bool eih() => false;

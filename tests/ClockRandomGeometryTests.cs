@@ -50,21 +50,21 @@ public unsafe class ClockRandomGeometryTests
     {
         var a = (Randomizer*)Alloc(2500);
         var b = (Randomizer*)Alloc(2500);
-        M.cgb(a, 42u);
-        M.cgb(b, 42u);
+        M.RandomizerSeed(a, 42u);
+        M.RandomizerSeed(b, 42u);
         for (int i = 0; i < 1300; i++)
         {
-            int x = M.cfz(a, -3, 3);
+            int x = M.RandomizerNext(a, -3, 3);
             Assert.InRange(x, -3, 3);
-            Assert.Equal(x, M.cfz(b, -3, 3));
+            Assert.Equal(x, M.RandomizerNext(b, -3, 3));
         }
         // Over 0..2^30-1 a draw is the tempered word >> 2; the standard's 10000th for seed 5489.
-        M.cgb(a, 5489u);
-        Assert.Equal((int)(3499211612u >> 2), M.cfz(a, 0, (1 << 30) - 1));
+        M.RandomizerSeed(a, 5489u);
+        Assert.Equal((int)(3499211612u >> 2), M.RandomizerNext(a, 0, (1 << 30) - 1));
         int last = 0;
         for (int i = 1; i < 10000; i++)
         {
-            last = M.cfz(a, 0, (1 << 30) - 1);
+            last = M.RandomizerNext(a, 0, (1 << 30) - 1);
         }
         Assert.Equal((int)(4123659995u >> 2), last);
     }

@@ -233,11 +233,11 @@ public unsafe class ContainersTests
         *(sbyte***)((byte*)vector + 8) = (sbyte**)40;
         Assert.Equal(15u, Module1.CStringVectorGrowTo(vector, 11));
         Assert.Equal(20u, Module1.CStringVectorGrowTo(vector, 20));
-        kv* owner = Module1.cgv((kv*)Alloc(4), (byte*)Module1.ell(8));
-        byte* held = Module1.cgx(owner);
-        Module1.cgz(owner, held);
-        Assert.True(Module1.cgy(owner) == held && !Module1.cha(owner));
-        Module1.cgz(owner, held);
-        Module1.cgw(owner);
+        kv* owner = Module1.ConstructArrayOwner((kv*)Alloc(4), (byte*)Module1.ell(8));
+        byte* held = Module1.ArrayOwnerGet(owner);
+        Module1.ArrayOwnerReset(owner, held);
+        Assert.True(Module1.ArrayOwnerRelease(owner) == held && !Module1.ArrayOwnerIsSet(owner));
+        Module1.ArrayOwnerReset(owner, held);
+        Module1.DestroyArrayOwner(owner);
     }
 }

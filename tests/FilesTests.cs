@@ -72,8 +72,8 @@ public unsafe class FilesTests
         *(int*)(c + 12) = 70;
         Assert.True(Module1.FileSetPointer(*(void**)(c + 4), 75, 0));
         Assert.True(Module1.FileSetPointer(*(void**)(c + 4), -5, 1));
-        Assert.Equal(40, Module1.chk((CPlainFile*)c));
-        Assert.Equal(70, Module1.chg((CFile*)c));
+        Assert.Equal(40, Module1.PlainFileGetPos((CPlainFile*)c));
+        Assert.Equal(70, Module1.FileGetSize((CFile*)c));
         Assert.False(Module1.FileSetPointer(*(void**)(c + 4), -200, 1));
     }
 
@@ -93,10 +93,10 @@ public unsafe class FilesTests
         }
         while (read != 0);
         Assert.Equal(data, Bytes(buf, total));
-        Assert.Equal(6000, Module1.chp((CPackedFile*)c));
+        Assert.Equal(6000, Module1.PackedFileGetPos((CPackedFile*)c));
 
-        Module1.cht((C_Z_PackedFile*)c);
-        Assert.Equal(0, Module1.chp((CPackedFile*)c));
+        Module1.PackedFileRewind((C_Z_PackedFile*)c);
+        Assert.Equal(0, Module1.PackedFileGetPos((CPackedFile*)c));
         Assert.Equal(1, Module1.PackedFileRead((C_Z_PackedFile*)c, buf, 6000, &read));
         Assert.Equal(data, Bytes(buf, read));
     }
@@ -151,12 +151,12 @@ public unsafe class FilesTests
         *(ulong*)(c + 56) = 1;
         *(ulong*)(c + 64) = 2;
         *(ulong*)(c + 72) = 3;
-        Assert.True(Module1.chv((FalloutDatFile*)c) == c + 20 && Module1.chw((ZipFile*)c) == c + 20);
+        Assert.True(Module1.DatFileName((FalloutDatFile*)c) == c + 20 && Module1.ZipFileName((ZipFile*)c) == c + 20);
         ulong create = 0, write = 0;
-        Module1.cil((FalloutDatFile*)c, &create, null, &write);
+        Module1.DatFileGetTime((FalloutDatFile*)c, &create, null, &write);
         Assert.Equal(1ul, create);
         Assert.Equal(3ul, write);
-        Module1.cit((ZipFile*)c, null, &create, null);
+        Module1.ZipFileGetTime((ZipFile*)c, null, &create, null);
         Assert.Equal(2ul, create);
     }
 
@@ -178,14 +178,14 @@ public unsafe class FilesTests
         int mutex;
         int map = SharedMemory(0x11223344, &mutex);
         byte* c = Alloc(16);
-        Assert.True(Module1.cdp((InterprocessData*)c, (void*)map));
+        Assert.True(Module1.InterprocessAttach((InterprocessData*)c, (void*)map));
         Assert.Equal(mutex, *(int*)(c + 4));
         Assert.Equal(0x11223344u, *(uint*)(c + 12));
         uint data = 0x55667788;
         pwrite(map, &data, 4, 0);
-        Assert.True(Module1.cds((InterprocessData*)c));
+        Assert.True(Module1.InterprocessRefresh((InterprocessData*)c));
         Assert.Equal(data, *(uint*)(c + 12));
-        Module1.cdo((InterprocessData*)c);
+        Module1.InterprocessClose((InterprocessData*)c);
         Assert.Equal(0, *(int*)(c + 8));
         Assert.Equal(0, *(int*)(c + 12));
     }
@@ -194,20 +194,20 @@ public unsafe class FilesTests
     public void SharedMemoryIsRefusedWithoutMapMutexOrView()
     {
         byte* c = Alloc(16);
-        Assert.False(Module1.cdp((InterprocessData*)c, null));
+        Assert.False(Module1.InterprocessAttach((InterprocessData*)c, null));
         int mutex;
         int map = SharedMemory(5, &mutex);
         *(uint*)(c + 12) = 9;
         uint zero = 0;
         pwrite(map, &zero, 4, 4);
-        Assert.False(Module1.cdp((InterprocessData*)c, (void*)map));
+        Assert.False(Module1.InterprocessAttach((InterprocessData*)c, (void*)map));
         Assert.Equal(map, *(int*)(c + 8));
         Assert.Equal(0, *(int*)(c + 12));
         *(int*)(c + 4) = -1;
-        Assert.False(Module1.cds((InterprocessData*)c));
+        Assert.False(Module1.InterprocessRefresh((InterprocessData*)c));
         *(int*)(c + 4) = mutex;
         *(int*)(c + 8) = -1;
-        Assert.False(Module1.cds((InterprocessData*)c));
+        Assert.False(Module1.InterprocessRefresh((InterprocessData*)c));
         Assert.Equal(0, *(int*)(c + 12));
     }
 

@@ -68,8 +68,8 @@ public unsafe class ModuleRuntimeTests
         Reset();
         Start();
         Start();
-        // cgo ran once: one cgp to run at exit.
-        Assert.Equal(new[] { (System.IntPtr)(delegate*<void>)&Module1.cgp }, Module1.ProcessExitCallbacks);
+        // InitializeGlobalByteArray ran once: one DestroyGlobalByteArray to run at exit.
+        Assert.Equal(new[] { (System.IntPtr)(delegate*<void>)&Module1.DestroyGlobalByteArray }, Module1.ProcessExitCallbacks);
         Assert.Equal(Progress.State.Completed, Module1.axu);
         Assert.False(Module1.NeedsInitialization());
         Assert.Equal(2, Module1.ayh);
@@ -99,7 +99,7 @@ public unsafe class ModuleRuntimeTests
         Module1.DomainUnload(null, null);
         Module1.RunAppExitCallback();
         Assert.Equal(new[] { 2, 1 }, Ran);
-        // The last load gone, the default domain ran the per-process list (cgp) and reset.
+        // The last load gone, the default domain ran the per-process list (DestroyGlobalByteArray) and reset.
         Assert.Empty(Module1.ProcessExitCallbacks);
         Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
     }

@@ -1151,12 +1151,12 @@ namespace DialogEditor
         }
 
         /// <summary>
-        /// Runs cdm on the logger first. The memory is freed only when bit 0 of flags is set, which
+        /// Runs DestroyFileLogger on the logger first. The memory is freed only when bit 0 of flags is set, which
         /// allows cleanup of an object that was not heap-allocated.
         /// </summary>
         internal unsafe static void* DeleteFileLogger(FileLogger* self, uint flags)
         {
-            cdm(self);
+            DestroyFileLogger(self);
             if ((flags & 1u) != 0u)
             {
                 delete((void*)self);
