@@ -5,7 +5,7 @@
 // 1 black) and the is-nil byte. The head is the nil node: its parent is the root, its left the
 // leftmost node, its right the rightmost; leaf links point at the head. The trees differ only in
 // their value, which owns one string:
-// - set of strings (std.fn): the string at +12, colour +40, nil +41 (44-byte node, bub);
+// - set of strings (std.fn): the string at +12, colour +40, nil +41 (44-byte node, AllocateSetNodes);
 // - FOMsg's multimap (std.gk) and the map of InsertPair (std.bd): a uint key at +12, the string at
 //   +16, colour +44, nil +45 (48 bytes, as the name map's nodes);
 // - FalloutDatFile's and ZipFile's indexes (std.lg, std.li) and the name map: keyed by the string at

@@ -79,7 +79,7 @@ internal partial class Module1
                     *iter = next;
                     if (M.StringLength(app_name) < 128)
                     {
-                        eaj((sbyte*)((byte*)c + 8), 128, app_name);
+                        strcpy_s((sbyte*)((byte*)c + 8), 128, app_name);
                         *(uint*)((byte*)c + 136) = next;
                     }
                     else
@@ -146,7 +146,7 @@ internal partial class Module1
         uint iter;
         if (!IniFindValue(c, app_name, key_name, &iter))
         {
-            eaj(ret_buf, M.StringLength(def_val) + 1, def_val);
+            strcpy_s(ret_buf, M.StringLength(def_val) + 1, def_val);
             return false;
         }
         uint count = IniValueEnd(c, iter, end) - iter;
@@ -169,14 +169,14 @@ internal partial class Module1
         uint length = *(uint*)((byte*)c + 4);
         uint addLength = M.StringLength(add);
         uint newLength = length - count + addLength;
-        sbyte* result = (sbyte*)ell(newLength + 1);
+        sbyte* result = (sbyte*)NewArray(newLength + 1);
         memmove(result, text, pos);
         memmove(result + pos, add, addLength);
         memmove(result + pos + addLength, text + pos + count, length - pos - count);
         result[newLength] = 0;
         if (text != null)
         {
-            emc((byte*)text);
+            DeleteArray((byte*)text);
         }
         *(sbyte**)c = result;
         *(uint*)((byte*)c + 4) = newLength;

@@ -472,7 +472,7 @@ partial class Module1
     {
         if (*(int*)c != 0)
         {
-            ekn((std._Container_base0*)c);
+            OrphanAll((std._Container_base0*)c);
             delete(*(void**)c);
         }
         *(int*)c = 0;
@@ -510,7 +510,7 @@ partial class Module1
     {
         if (*(int*)c != 0)
         {
-            ekn((std._Container_base0*)c);
+            OrphanAll((std._Container_base0*)c);
             delete(*(void**)c);
         }
         *(int*)c = 0;
@@ -600,7 +600,7 @@ partial class Module1
 
     internal unsafe static sbyte** cev(std.kg* c, System.UInt32 _Count)
     {
-        return cfh(_Count, 0);
+        return AllocateCStrings(_Count, 0);
     }
 
     internal unsafe static System.UInt32 cew(std.kg* c)
@@ -630,17 +630,17 @@ partial class Module1
     }
 
     /// <summary>
-    /// The size passed must match the buffer size of the target type: 8192 here, 4096 in cfc and 32
-    /// in chb.
+    /// The size passed must match the buffer size of the target type: 8192 here, 4096 in the next
+    /// overload and 32 in CopyToBuffer's 32-byte one.
     /// </summary>
-    internal unsafe static void cfb(a.ei* to, sbyte* from)
+    internal unsafe static void AppendToBuffer(a.ei* to, sbyte* from)
     {
-        eak((sbyte*)to, 8192u, from);
+        strcat_s((sbyte*)to, 8192u, from);
     }
 
-    internal unsafe static void cfc(a.ff* to, sbyte* from)
+    internal unsafe static void AppendToBuffer(a.ff* to, sbyte* from)
     {
-        eak((sbyte*)to, 4096u, from);
+        strcat_s((sbyte*)to, 4096u, from);
     }
 
     /// <summary>
@@ -1040,7 +1040,7 @@ partial class Module1
         _P1 = *(System.Byte**)c;
         if (_P1 != null)
         {
-            emc(_P1);
+            DeleteArray(_P1);
         }
     }
 
@@ -1072,7 +1072,7 @@ partial class Module1
         _P1 = *(System.Byte**)c;
         if (ptr != _P1 && _P1 != null)
         {
-            emc(_P1);
+            DeleteArray(_P1);
         }
         *(System.Byte**)c = ptr;
     }
@@ -1087,9 +1087,9 @@ partial class Module1
         return result;
     }
 
-    internal unsafe static void chb(a.eb* to, sbyte* from)
+    internal unsafe static void CopyToBuffer(a.eb* to, sbyte* from)
     {
-        eaj((sbyte*)to, 32u, from);
+        strcpy_s((sbyte*)to, 32u, from);
     }
 
     internal unsafe static int FileGetSize(CFile* c)

@@ -93,7 +93,7 @@ internal partial class Module1
 
     internal static unsafe TemplateVar** TemplateVarAllocate(std.TemplateVarAllocator* self, uint _Count)
     {
-        return Module1.egn(_Count, 0);
+        return Module1.AllocateTemplateVars(_Count, 0);
     }
 
     internal static unsafe uint TemplateVarMaxSize(std.TemplateVarAllocator* self)
@@ -141,7 +141,7 @@ internal partial class Module1
 
     internal static unsafe std.NameMapTreeVal._Node* NodeAllocate(std.NameMapNodeAllocator* self, uint _Count)
     {
-        return Module1.egr(_Count, 0);
+        return Module1.AllocateNameMapNodes(_Count, 0);
     }
 
     internal static unsafe std.TemplateVarConstIterator* AdvanceConstIterator(std.TemplateVarConstIterator* self, int _Off)
@@ -248,8 +248,8 @@ internal partial class Module1
 
     internal static unsafe void CopyToBuffer(NativeArrays.CharArray2048* to, sbyte* from)
     {
-        // The 2048-byte size of the destination array goes to eaj as its limit.
-        Module1.eaj((sbyte*)to, 2048u, from);
+        // The 2048-byte size of the destination array goes to strcpy_s as its limit.
+        Module1.strcpy_s((sbyte*)to, 2048u, from);
     }
 
     internal static unsafe TemplateVar** PassTemplateVar(TemplateVar** _Val)
@@ -564,7 +564,7 @@ internal partial class Module1
             // Each chunk below is capped at the same size so it always fits.
             if (*(int*)((nint)self + 20) == 0)
             {
-                *(int*)((nint)self + 20) = ell(262144u);
+                *(int*)((nint)self + 20) = NewArray(262144u);
             }
             *(int*)((nint)self + 44) = (int)buf;
             *(int*)((nint)self + 48) = toRead;
@@ -1029,7 +1029,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Pops and deletes every registered facet node while holding lock elw/elx.
+    /// Pops and deletes every registered facet node while holding lock _Lockit_ctor/_Lockit_dtor.
     /// </summary>
     internal static unsafe void FacTidy()
     {
@@ -1045,7 +1045,7 @@ internal partial class Module1
             }
             finally
             {
-                elw(lockId);
+                _Lockit_ctor(lockId);
                 locked = true;
             }
             while (ayv != null)
@@ -1061,15 +1061,15 @@ internal partial class Module1
         {
             if (locked)
             {
-                elx(lockId);
+                _Lockit_dtor(lockId);
             }
         }
     }
 
     internal static unsafe void* DeleteFacNode(std._Fac_node* self, uint flags)
     {
-        Module1.ejn(self);
-        // Bit 0 of flags also frees the node's own storage after ejn.
+        Module1.DestroyFacNode(self);
+        // Bit 0 of flags also frees the node's own storage after DestroyFacNode.
         if ((flags & 1u) != 0u)
         {
             delete((void*)self);

@@ -592,32 +592,32 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void bpr(std.locale.facet* c)
+    internal static unsafe void FacetRegister(std.locale.facet* c)
     {
         RegisterFacet((std.locale.facet*)c);
     }
 
-    internal static unsafe std.locale* bpt(std.locale* c, std.locale* _Right)
+    internal static unsafe std.locale* ConstructLocale(std.locale* c, std.locale* _Right)
     {
         int _Tmp =*(int*)_Right;
         *(int*)c = _Tmp;
-        elh(_Tmp);
+        LocaleIncref(_Tmp);
         return c;
     }
 
     internal static unsafe void bpu(std.ios_base.failure* c)
     {
-        elc((std.exception*)c);
+        DestroyException((std.exception*)c);
     }
 
     internal static unsafe void bpx(std.system_error* c)
     {
-        elc((std.exception*)c);
+        DestroyException((std.exception*)c);
     }
 
-    internal static unsafe void bqa(std.runtime_error* c)
+    internal static unsafe void DestroyRuntimeError(std.runtime_error* c)
     {
-        elc((std.exception*)c);
+        DestroyException((std.exception*)c);
     }
 
     /// <summary>
@@ -894,11 +894,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Copies into a destination sized as 4096 bytes, through eaj.
+    /// Copies into a destination sized as 4096 bytes, through strcpy_s.
     /// </summary>
-    internal static unsafe void brd(a.ff* to, sbyte* from)
+    internal static unsafe void CopyToBuffer(a.ff* to, sbyte* from)
     {
-        eaj((sbyte*)to, 4096u, from);
+        strcpy_s((sbyte*)to, 4096u, from);
     }
 
     internal static unsafe bool IniIsLoaded(IniParser* c)
@@ -925,7 +925,7 @@ internal partial class Module1
         uint _Temp =*(uint*)c;
         if (_Temp != 0u)
         {
-            emc(_Temp);
+            DeleteArray(_Temp);
         }
 
         *(int*)c = 0;
@@ -1087,7 +1087,7 @@ internal partial class Module1
 
     internal static unsafe std.fs._Node* NodeAllocate(std.fr* c, uint _Count)
     {
-        return bub(_Count, 0);
+        return AllocateSetNodes(_Count, 0);
     }
 
     internal static unsafe std.fl* btf(std.fl* c, std.fs._Node* _Pnode, std.fq* _Plist)
@@ -1174,11 +1174,11 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Copies into a destination sized as 128 bytes, through eaj.
+    /// Copies into a destination sized as 128 bytes, through strcpy_s.
     /// </summary>
-    internal static unsafe void btv(a.fw* to, sbyte* from)
+    internal static unsafe void CopyToBuffer(a.fw* to, sbyte* from)
     {
-        eaj((sbyte*)to, 128u, from);
+        strcpy_s((sbyte*)to, 128u, from);
     }
 
     internal static unsafe std.fx* StringSetInsert(std.fn* c, std.fx* d, std.bh* _Val)

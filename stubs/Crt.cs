@@ -27,8 +27,8 @@ internal partial class Module1
     [DllImport("libc", EntryPoint = "atoll")]
     internal static extern unsafe long _atoi64(sbyte* str);
 
-    [DllImport("libc", EntryPoint = "strstr")]
-    internal static extern unsafe sbyte* epf(sbyte* str, sbyte* strSearch);
+    [DllImport("libc")]
+    internal static extern unsafe sbyte* strstr(sbyte* str, sbyte* strSearch);
 
     // The FILE* is kept as a 32-bit value by its callers.
     [DllImport("libc")]
@@ -46,52 +46,52 @@ internal partial class Module1
     }
 
     // operator new[]; its caller keeps the pointer as a 32-bit int.
-    internal static unsafe int ell(uint size)
+    internal static unsafe int NewArray(uint size)
     {
         return (int)malloc(size);
     }
 
     // operator delete[], called with the pointer as a 32-bit value or as a byte pointer.
-    internal static unsafe void emc(uint ptr)
+    internal static unsafe void DeleteArray(uint ptr)
     {
         free((void*)ptr);
     }
 
-    internal static unsafe void emc(byte* ptr)
+    internal static unsafe void DeleteArray(byte* ptr)
     {
         free(ptr);
     }
 
     // _Allocate(count, (T*)0): room for count elements; the second argument is always 0.
     // A set node is 44 bytes: three links, the 28-byte string at +12, colour +40, nil +41.
-    internal static unsafe std.fs._Node* bub(uint _Count, int unused)
+    internal static unsafe std.fs._Node* AllocateSetNodes(uint _Count, int unused)
     {
         return (std.fs._Node*)@new(_Count * 44);
     }
 
-    internal static unsafe sbyte** cfh(uint _Count, int unused)
+    internal static unsafe sbyte** AllocateCStrings(uint _Count, int unused)
     {
         return (sbyte**)@new(_Count * 4);
     }
 
-    internal static unsafe TemplateVar** egn(uint _Count, int unused)
+    internal static unsafe TemplateVar** AllocateTemplateVars(uint _Count, int unused)
     {
         return (TemplateVar**)@new(_Count * 4);
     }
 
     // A name-map node is 48 bytes: three links, a 32-byte value at +12, colour +44, nil +45.
-    internal static unsafe std.NameMapTreeVal._Node* egr(uint _Count, int unused)
+    internal static unsafe std.NameMapTreeVal._Node* AllocateNameMapNodes(uint _Count, int unused)
     {
         return (std.NameMapTreeVal._Node*)@new(_Count * 48);
     }
 
-    internal static unsafe char* eai(uint _Count, int unused)
+    internal static unsafe char* AllocateWideChars(uint _Count, int unused)
     {
         return (char*)@new(_Count * 2);
     }
 
     // _Container_base0::_Orphan_all: a release build tracks no iterators.
-    internal static unsafe void ekn(std._Container_base0* c)
+    internal static unsafe void OrphanAll(std._Container_base0* c)
     {
     }
 
@@ -108,7 +108,7 @@ internal partial class Module1
 
     // strcpy_s: 0 on success; EINVAL (22) for a null or empty destination or a null source, ERANGE
     // (34) when the source does not fit. On either error a usable destination is left empty.
-    internal static unsafe int eaj(sbyte* dest, uint size, sbyte* src)
+    internal static unsafe int strcpy_s(sbyte* dest, uint size, sbyte* src)
     {
         if (dest == null || size == 0)
         {
@@ -132,7 +132,7 @@ internal partial class Module1
 
     // strcat_s: as strcpy_s, appending after the text already in the destination; a destination
     // with no terminator within size is EINVAL.
-    internal static unsafe int eak(sbyte* dest, uint size, sbyte* src)
+    internal static unsafe int strcat_s(sbyte* dest, uint size, sbyte* src)
     {
         if (dest == null || size == 0)
         {
@@ -148,7 +148,7 @@ internal partial class Module1
             *dest = 0;
             return 22;
         }
-        int result = eaj(dest + length, size - length, src);
+        int result = strcpy_s(dest + length, size - length, src);
         if (result != 0)
         {
             *dest = 0;

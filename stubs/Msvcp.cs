@@ -9,7 +9,7 @@ internal partial class Module1
     // lock nothing. Kind 0 is _LOCK_LOCALE.
     private static readonly object[] LockitLocks = { new object(), new object(), new object(), new object(), new object(), new object(), new object(), new object() };
 
-    internal static void elw(int _Kind)
+    internal static void _Lockit_ctor(int _Kind)
     {
         if ((uint)_Kind < (uint)LockitLocks.Length)
         {
@@ -17,7 +17,7 @@ internal partial class Module1
         }
     }
 
-    internal static void elx(int _Kind)
+    internal static void _Lockit_dtor(int _Kind)
     {
         if ((uint)_Kind < (uint)LockitLocks.Length)
         {
@@ -28,10 +28,10 @@ internal partial class Module1
     // _Fac_node's destructor, `delete _Facptr->_Decref()`: the count drops unless it is 0 or
     // uint.MaxValue (never freed), and a facet left at 0 is freed. Its virtual destructor can't be
     // called here, so it is freed with operator delete, as the files free their records.
-    internal static unsafe void ejn(std._Fac_node* c)
+    internal static unsafe void DestroyFacNode(std._Fac_node* c)
     {
         byte* facet = *(byte**)((nint)c + 4);
-        elw(0);
+        _Lockit_ctor(0);
         try
         {
             uint* refs = (uint*)(facet + 4);
@@ -46,14 +46,14 @@ internal partial class Module1
         }
         finally
         {
-            elx(0);
+            _Lockit_dtor(0);
         }
     }
 
     // The locale's _Locimp::_Incref (the count stops at uint.MaxValue).
-    internal static unsafe void elh(int _Ptr)
+    internal static unsafe void LocaleIncref(int _Ptr)
     {
-        elw(0);
+        _Lockit_ctor(0);
         try
         {
             uint* refs = (uint*)(_Ptr + 4);
@@ -64,12 +64,12 @@ internal partial class Module1
         }
         finally
         {
-            elx(0);
+            _Lockit_dtor(0);
         }
     }
 
     // std::exception's destructor: frees its message when it owns it.
-    internal static unsafe void elc(std.exception* c)
+    internal static unsafe void DestroyException(std.exception* c)
     {
         if (*((byte*)c + 8) != 0)
         {

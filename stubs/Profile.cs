@@ -12,7 +12,7 @@ internal partial class Module1
     {
         string path = Marshal.PtrToStringAnsi((System.IntPtr)lpFileName);
         byte[] bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
-        byte* text = (byte*)ell((uint)bytes.Length + 1);
+        byte* text = (byte*)NewArray((uint)bytes.Length + 1);
         Marshal.Copy(bytes, 0, (System.IntPtr)text, bytes.Length);
         text[bytes.Length] = 0;
         *(byte**)ini = text;

@@ -233,7 +233,7 @@ public unsafe class ContainersTests
         *(sbyte***)((byte*)vector + 8) = (sbyte**)40;
         Assert.Equal(15u, Module1.CStringVectorGrowTo(vector, 11));
         Assert.Equal(20u, Module1.CStringVectorGrowTo(vector, 20));
-        kv* owner = Module1.ConstructArrayOwner((kv*)Alloc(4), (byte*)Module1.ell(8));
+        kv* owner = Module1.ConstructArrayOwner((kv*)Alloc(4), (byte*)Module1.NewArray(8));
         byte* held = Module1.ArrayOwnerGet(owner);
         Module1.ArrayOwnerReset(owner, held);
         Assert.True(Module1.ArrayOwnerRelease(owner) == held && !Module1.ArrayOwnerIsSet(owner));

@@ -125,8 +125,8 @@ public unsafe class ModuleRuntimeTests
         *(uint*)(kept + 4) = 2;
         byte* permanent = Alloc(8);
         *(uint*)(permanent + 4) = uint.MaxValue;
-        Module1.bpr((std.locale.facet*)kept);
-        Module1.bpr((std.locale.facet*)permanent);
+        Module1.FacetRegister((std.locale.facet*)kept);
+        Module1.FacetRegister((std.locale.facet*)permanent);
         Module1.FacTidy();
         Assert.True(Module1.ayv == null);
         Assert.Equal(1u, *(uint*)(kept + 4));
@@ -135,7 +135,7 @@ public unsafe class ModuleRuntimeTests
         byte* locale = Alloc(4);
         *(int*)locale = (int)kept;
         byte* copy = Alloc(4);
-        Module1.bpt((std.locale*)copy, (std.locale*)locale);
+        Module1.ConstructLocale((std.locale*)copy, (std.locale*)locale);
         Assert.Equal((int)kept, *(int*)copy);
         Assert.Equal(2u, *(uint*)(kept + 4));
     }
@@ -146,7 +146,7 @@ public unsafe class ModuleRuntimeTests
         byte* e = Alloc(12);
         *(sbyte**)(e + 4) = Text("bad");
         e[8] = 1;
-        Module1.bqa((std.runtime_error*)e);
+        Module1.DestroyRuntimeError((std.runtime_error*)e);
         Assert.Equal(0, *(int*)(e + 4));
         Assert.Equal(0, e[8]);
         byte* count = Alloc(12);

@@ -172,7 +172,7 @@ namespace DialogEditor
 
         internal unsafe static char* AllocateChars(std.ui* self, uint _Count)
         {
-            return eai(_Count, 0);
+            return AllocateWideChars(_Count, 0);
         }
 
         internal unsafe static uint AllocatorMaxSize(std.ui* self)
@@ -214,12 +214,12 @@ namespace DialogEditor
 
         internal unsafe static sbyte* FindSubstring(sbyte* str, sbyte* sub_str)
         {
-            return epf(str, sub_str);
+            return strstr(str, sub_str);
         }
 
         internal unsafe static sbyte* FindText(sbyte* str, sbyte* sub_str)
         {
-            return epf(str, sub_str);
+            return strstr(str, sub_str);
         }
 
         /// <summary>
@@ -626,7 +626,7 @@ namespace DialogEditor
             {
                 return;
             }
-            sbyte* ptr = epf(str, word);
+            sbyte* ptr = strstr(str, word);
             if (ptr == null)
             {
                 return;
@@ -649,7 +649,7 @@ namespace DialogEditor
                     }
                     *target = 0;
                 }
-                ptr = epf(ptr, word);
+                ptr = strstr(ptr, word);
             } while (ptr != null);
         }
 
@@ -974,11 +974,11 @@ namespace DialogEditor
         }
 
         /// <summary>
-        /// The 8192 passed to eaj is the capacity of the fixed-size destination.
+        /// The 8192 passed to strcpy_s is the capacity of the fixed-size destination.
         /// </summary>
         internal unsafe static void CopyToFixedString(a.ei* to, sbyte* from)
         {
-            eaj((sbyte*)to, 8192u, from);
+            strcpy_s((sbyte*)to, 8192u, from);
         }
 
         internal unsafe static std.cs* InsertPair(std.bd* self, std.cs* result, std.hb* _Val)
@@ -989,7 +989,7 @@ namespace DialogEditor
 
         internal unsafe static sbyte* strstr(sbyte* _Str, sbyte* _SubStr)
         {
-            return epf(_Str, _SubStr);
+            return global::Module1.strstr(_Str, _SubStr);
         }
 
         internal static void EndTimerPeriod()
@@ -1187,7 +1187,7 @@ namespace DialogEditor
         {
             if (*(int*)self != 0)
             {
-                ekn((std._Container_base0*)self);
+                OrphanAll((std._Container_base0*)self);
                 delete((void*)(*(int*)self));
             }
             *(int*)self = 0;
@@ -1274,7 +1274,7 @@ namespace DialogEditor
         {
             if (*(int*)self != 0)
             {
-                ekn((std._Container_base0*)self);
+                OrphanAll((std._Container_base0*)self);
                 delete((void*)(*(int*)self));
             }
             *(int*)self = 0;
