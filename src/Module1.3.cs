@@ -790,9 +790,9 @@ internal partial class Module1
     internal static bool NeedsInitialization()
     {
         bool result;
-        // && binds tighter than ||, so this is either eig() without aye, or eih() without ayg
+        // && binds tighter than ||, so this is either HasPerProcessInitializers() without InitializedPerProcess, or HasNativeInitializers() without InitializedNative
         // while native start-up is still uninitialized.
-        if (eig() && !aye || eih() && !ayg && __native_startup_state == __enative_startup_state.__uninitialized)
+        if (HasPerProcessInitializers() && !InitializedPerProcess || HasNativeInitializers() && !InitializedNative && __native_startup_state == __enative_startup_state.__uninitialized)
         {
             result = true;
         }
@@ -806,49 +806,49 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool NeedsUninitialization()
     {
-        return ayf;
+        return DefaultDomainEntered;
     }
 
     internal static void ClearInitializedFlag()
     {
-        axw = 0;
+        Initialized = 0;
     }
 
     internal static void ClearUninitializedFlag()
     {
-        axm = 0;
+        Uninitialized = 0;
     }
 
     internal static void ClearPerAppDomainFlag()
     {
-        axr = false;
+        InitializedPerAppDomain = false;
     }
 
     internal static void ResetNativeProgress()
     {
-        axz = CrtImplementationDetails.Progress.State.NotStarted;
+        NativeProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetPerProcessProgress()
     {
-        axu = CrtImplementationDetails.Progress.State.NotStarted;
+        PerProcessProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetPerAppDomainProgress()
     {
-        ayc = CrtImplementationDetails.Progress.State.NotStarted;
+        PerAppDomainProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     internal static void ResetVtablesProgress()
     {
-        axp = CrtImplementationDetails.Progress.State.NotStarted;
+        VtablesProgress = CrtImplementationDetails.Progress.State.NotStarted;
     }
 
     [System.Security.SecurityCritical]
     internal unsafe static void InitializeDefaultAppDomain(CrtImplementationDetails.LanguageSupport* self)
     {
         Module1.GcRootAssign((GcRootString*)self, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
-        Module1.eik();
+        Module1.DefaultDomainInitialize();
     }
 
     [System.Diagnostics.DebuggerStepThrough]
@@ -868,17 +868,17 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal unsafe static int UninitializeDefaultDomain(void* cookie)
     {
-        // _cexit and the reset of the start-up state happen only when ayp is set, and they clear
+        // _cexit and the reset of the start-up state happen only when NativeStartedHere is set, and they clear
         // it, so they run at most once per set.
         _exit_callback();
-        aye = false;
-        if (ayp)
+        InitializedPerProcess = false;
+        if (NativeStartedHere)
         {
             _cexit();
             __native_startup_state = __enative_startup_state.__uninitialized;
-            ayp = false;
+            NativeStartedHere = false;
         }
-        ayg = false;
+        InitializedNative = false;
         return 0;
     }
 
@@ -887,17 +887,17 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static void DomainUnload(object source, System.EventArgs arguments)
     {
-        // The Exchange on axm lets only the first unload call run this body, and only once axw is
+        // The Exchange on Uninitialized lets only the first unload call run this body, and only once Initialized is
         // non-zero.
-        if (axw != 0 && System.Threading.Interlocked.Exchange(ref axm, 1) == 0)
+        if (Initialized != 0 && System.Threading.Interlocked.Exchange(ref Uninitialized, 1) == 0)
         {
-            // ayh counts loads of the module; only the call that brings it to zero runs ejb, after
+            // LoadCount counts loads of the module; only the call that brings it to zero runs DefaultDomainUninitialize, after
             // the exit callbacks.
-            bool lastReference = System.Threading.Interlocked.Decrement(ref ayh) == 0;
+            bool lastReference = System.Threading.Interlocked.Decrement(ref LoadCount) == 0;
             Module1.RunAppExitCallback();
             if (lastReference)
             {
-                Module1.ejb();
+                Module1.DefaultDomainUninitialize();
             }
         }
     }
@@ -911,11 +911,11 @@ internal partial class Module1
         {
             // Undoes the count taken in InitializeLanguageSupport. A failure here is rethrown with
             // the original failure attached as well.
-            bool lastReference = System.Threading.Interlocked.Decrement(ref ayh) == 0;
+            bool lastReference = System.Threading.Interlocked.Decrement(ref LoadCount) == 0;
             Module1.RunAppExitCallback();
             if (lastReference)
             {
-                Module1.ejb();
+                Module1.DefaultDomainUninitialize();
             }
         }
         catch (System.Exception nestedException)
@@ -959,10 +959,10 @@ internal partial class Module1
             }
             finally
             {
-                System.Threading.Interlocked.Increment(ref ayh);
+                System.Threading.Interlocked.Increment(ref LoadCount);
                 counted = true;
             }
-            Module1.eiy(self);
+            Module1.InitializeLanguageSupportStages(self);
         }
         catch (System.Exception innerException)
         {
@@ -1048,12 +1048,12 @@ internal partial class Module1
                 _Lockit_ctor(lockId);
                 locked = true;
             }
-            while (ayv != null)
+            while (FacetList != null)
             {
-                node = ayv;
+                node = FacetList;
                 // The head is advanced before the node is deleted, so the list never points at
                 // freed memory.
-                ayv = *(std._Fac_node**)ayv;
+                FacetList = *(std._Fac_node**)FacetList;
                 Module1.DeleteFacNode(node, 1u);
             }
         }
@@ -1094,7 +1094,7 @@ internal partial class Module1
 
     internal unsafe static void RegisterFacet(std.locale.facet* self)
     {
-        // Pushes an 8-byte node to the front of the list ayv: next pointer at 0, facet at 4. The
+        // Pushes an 8-byte node to the front of the list FacetList: next pointer at 0, facet at 4. The
         // node is freed only if construction did not complete.
         std._Fac_node* node = (std._Fac_node*)@new(8u);
         bool constructed = false;
@@ -1103,7 +1103,7 @@ internal partial class Module1
         {
             if (node != null)
             {
-                *(std._Fac_node**)node = ayv;
+                *(std._Fac_node**)node = FacetList;
                 *(std.locale.facet**)((nint)node + 4) = self;
                 result = node;
             }
@@ -1120,16 +1120,16 @@ internal partial class Module1
                 delete((void*)node);
             }
         }
-        ayv = result;
+        FacetList = result;
     }
 
     [System.Security.SecurityCritical]
     [System.Diagnostics.DebuggerStepThrough]
     internal unsafe static System.ValueType GetGlobalLockHandle()
     {
-        if (ayz != null)
+        if (GlobalLockHandle != null)
         {
-            System.IntPtr ptr = new System.IntPtr(ayz);
+            System.IntPtr ptr = new System.IntPtr(GlobalLockHandle);
             return (System.ValueType)System.Runtime.InteropServices.GCHandle.FromIntPtr(ptr);
         }
         return null;
@@ -1139,8 +1139,8 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal unsafe static void SetGlobalLock(object value)
     {
-        ayz = null;
-        Module1.ejw(value);
+        GlobalLockHandle = null;
+        Module1.AllocGlobalLockHandle(value);
     }
 
     [System.Security.SecuritySafeCritical]
@@ -1148,7 +1148,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static bool IsGlobalLockInitialized()
     {
-        return Module1.ejx() != null;
+        return Module1.GlobalLockObject() != null;
     }
 
     [System.Security.SecurityCritical]
@@ -1159,21 +1159,21 @@ internal partial class Module1
         if (!Module1.IsGlobalLockInitialized())
         {
             Module1.SetGlobalLock(new object());
-            aza = 0;
+            GlobalLockReferences = 0;
         }
-        aza = aza + 1;
+        GlobalLockReferences = GlobalLockReferences + 1;
     }
 
     [System.Diagnostics.DebuggerStepThrough]
     [System.Security.SecurityCritical]
     internal static void ReleaseGlobalLock()
     {
-        // Dropping the last reference calls ejy; each AddRefGlobalLock must be paired with exactly
+        // Dropping the last reference calls FreeGlobalLockHandle; each AddRefGlobalLock must be paired with exactly
         // one release.
-        aza = aza - 1;
-        if (aza == 0)
+        GlobalLockReferences = GlobalLockReferences - 1;
+        if (GlobalLockReferences == 0)
         {
-            Module1.ejy();
+            Module1.FreeGlobalLockHandle();
         }
     }
 
@@ -1181,14 +1181,14 @@ internal partial class Module1
     [System.Diagnostics.DebuggerStepThrough]
     internal static void EnterGlobalLock()
     {
-        System.Threading.Monitor.Enter(Module1.ejx());
+        System.Threading.Monitor.Enter(Module1.GlobalLockObject());
     }
 
     [System.Security.SecurityCritical]
     [System.Diagnostics.DebuggerStepThrough]
     internal static void ExitGlobalLock()
     {
-        System.Threading.Monitor.Exit(Module1.ejx());
+        System.Threading.Monitor.Exit(Module1.GlobalLockObject());
     }
 
     [System.Security.SecurityCritical]

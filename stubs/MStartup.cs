@@ -8,15 +8,14 @@ using Progress = CrtImplementationDetails.Progress;
 
 internal partial class Module1
 {
-    // axw initialized, axm uninitialized (DomainUnload ran), ayh loads of the module, aza global
-    // lock references; axr / aye / ayg per-appdomain / per-process / native part initialized, ayf
-    // default domain entered, ayp native part started by this start-up (so _cexit is owed);
-    // progress of the native (axz), per-process (axu), per-appdomain (ayc) and vtable (axp) stages.
-    internal static int axw, axm, ayh, aza;
-    internal static bool axr, aye, ayf, ayg, ayp;
-    internal static Progress.State axz, axu, ayc, axp;
-    internal static unsafe std._Fac_node* ayv;
-    internal static unsafe void* ayz;
+    // Initialized, Uninitialized (DomainUnload ran), the loads of the module and the global lock's
+    // references; the parts initialized, the default domain entered, the native part started by this
+    // start-up (NativeStartedHere: _cexit is owed); the progress of each stage.
+    internal static int Initialized, Uninitialized, LoadCount, GlobalLockReferences;
+    internal static bool InitializedPerAppDomain, InitializedPerProcess, DefaultDomainEntered, InitializedNative, NativeStartedHere;
+    internal static Progress.State NativeProgress, PerProcessProgress, PerAppDomainProgress, VtablesProgress;
+    internal static unsafe std._Fac_node* FacetList;
+    internal static unsafe void* GlobalLockHandle;
     internal static __enative_startup_state __native_startup_state;
     internal static uint __native_dllmain_reason = uint.MaxValue;
     internal static uint __native_vcclrit_reason = uint.MaxValue;
@@ -47,19 +46,19 @@ internal partial class Module1
     // LanguageSupport::_Initialize. Each stage roots its failure message first, so a throw reports
     // it. The module's initializers left are InitializeGlobalByteArray (per process) and RegisterFacTidy (per appdomain);
     // it has no native or vtable ones.
-    internal static unsafe void eiy(CrtImplementationDetails.LanguageSupport* self)
+    internal static unsafe void InitializeLanguageSupportStages(CrtImplementationDetails.LanguageSupport* self)
     {
         if (System.AppDomain.CurrentDomain.IsDefaultAppDomain())
         {
             InitializeDefaultAppDomain(self);
         }
         GcRootAssign((GcRootString*)self, "The C++ module failed to load during vtable initialization.\n");
-        axp = Progress.State.Started;
-        axp = Progress.State.Completed;
+        VtablesProgress = Progress.State.Started;
+        VtablesProgress = Progress.State.Completed;
         if (NeedsInitialization())
         {
             GcRootAssign((GcRootString*)self, "The C++ module failed to load during native initialization.\n");
-            ayg = true;
+            InitializedNative = true;
             // MSVC ends the process here (_amsg_exit) when called under the loader lock; here the
             // stage fails.
             if (!IsSafeForManagedCode())
@@ -68,36 +67,36 @@ internal partial class Module1
             }
             if (__native_startup_state == __enative_startup_state.__uninitialized)
             {
-                axz = Progress.State.Started;
+                NativeProgress = Progress.State.Started;
                 __native_startup_state = __enative_startup_state.__initialized;
-                ayp = true;
-                axz = Progress.State.Completed;
+                NativeStartedHere = true;
+                NativeProgress = Progress.State.Completed;
             }
             GcRootAssign((GcRootString*)self, "The C++ module failed to load during process initialization.\n");
-            axu = Progress.State.Started;
+            PerProcessProgress = Progress.State.Started;
             InitializeGlobalByteArray();
-            axu = Progress.State.Completed;
-            aye = true;
+            PerProcessProgress = Progress.State.Completed;
+            InitializedPerProcess = true;
         }
         GcRootAssign((GcRootString*)self, "The C++ module failed to load during appdomain initialization.\n");
-        ayc = Progress.State.Started;
+        PerAppDomainProgress = Progress.State.Started;
         RegisterFacTidy();
-        ayc = Progress.State.Completed;
-        axr = true;
-        axw = 1;
+        PerAppDomainProgress = Progress.State.Completed;
+        InitializedPerAppDomain = true;
+        Initialized = 1;
         InitializeUninitializer(self);
     }
 
     // DefaultDomain::Initialize: runs the do-nothing callback in the default domain (the only one
-    // here) and marks it entered, so ejb owes its uninitialize.
-    internal static unsafe void eik()
+    // here) and marks it entered, so DefaultDomainUninitialize owes its uninitialize.
+    internal static unsafe void DefaultDomainInitialize()
     {
         KeepAliveCallback(null);
-        ayf = true;
+        DefaultDomainEntered = true;
     }
 
     // DefaultDomain::Uninitialize.
-    internal static unsafe void ejb()
+    internal static unsafe void DefaultDomainUninitialize()
     {
         if (NeedsUninitialization())
         {
@@ -106,9 +105,9 @@ internal partial class Module1
     }
 
     // Whether the module has per-process initializers (InitializeGlobalByteArray) / native initializers (none).
-    internal static bool eig() => true;
+    internal static bool HasPerProcessInitializers() => true;
 
-    internal static bool eih() => false;
+    internal static bool HasNativeInitializers() => false;
 
     internal static unsafe int _atexit_m(delegate*<void> func) => AddExitCallback(ProcessExitCallbacks, func);
 
@@ -154,20 +153,20 @@ internal partial class Module1
         fflush(null);
     }
 
-    // The global lock object behind a GC handle; ayz holds the handle's value.
-    internal static unsafe void ejw(object value)
+    // The global lock object behind a GC handle; GlobalLockHandle holds the handle's value.
+    internal static unsafe void AllocGlobalLockHandle(object value)
     {
-        ayz = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
+        GlobalLockHandle = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToPointer();
     }
 
-    internal static unsafe object ejx()
+    internal static unsafe object GlobalLockObject()
     {
-        return ayz == null ? null : GCHandle.FromIntPtr(new System.IntPtr(ayz)).Target;
+        return GlobalLockHandle == null ? null : GCHandle.FromIntPtr(new System.IntPtr(GlobalLockHandle)).Target;
     }
 
-    internal static unsafe void ejy()
+    internal static unsafe void FreeGlobalLockHandle()
     {
-        GCHandle.FromIntPtr(new System.IntPtr(ayz)).Free();
-        ayz = null;
+        GCHandle.FromIntPtr(new System.IntPtr(GlobalLockHandle)).Free();
+        GlobalLockHandle = null;
     }
 }

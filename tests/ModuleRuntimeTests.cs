@@ -16,8 +16,8 @@ public unsafe class ModuleRuntimeTests
     {
         Module1.ClearInitializedFlag();
         Module1.ClearUninitializedFlag();
-        Module1.aye = Module1.ayf = Module1.ayg = Module1.ayp = false;
-        Module1.ayh = 0;
+        Module1.InitializedPerProcess = Module1.DefaultDomainEntered = Module1.InitializedNative = Module1.NativeStartedHere = false;
+        Module1.LoadCount = 0;
         Module1.__native_startup_state = __enative_startup_state.__uninitialized;
         Module1.__native_dllmain_reason = uint.MaxValue;
         Module1.ProcessExitCallbacks.Clear();
@@ -58,7 +58,7 @@ public unsafe class ModuleRuntimeTests
 
     private static void ReportStarted()
     {
-        bool started = Module1.axw == 1 && Module1.ProcessExitCallbacks.Count == 1 && Module1.AppDomainExitCallbacks.Count == 1;
+        bool started = Module1.Initialized == 1 && Module1.ProcessExitCallbacks.Count == 1 && Module1.AppDomainExitCallbacks.Count == 1;
         System.AppDomain.CurrentDomain.SetData("started", started);
     }
 
@@ -70,9 +70,9 @@ public unsafe class ModuleRuntimeTests
         Start();
         // InitializeGlobalByteArray ran once: one DestroyGlobalByteArray to run at exit.
         Assert.Equal(new[] { (System.IntPtr)(delegate*<void>)&Module1.DestroyGlobalByteArray }, Module1.ProcessExitCallbacks);
-        Assert.Equal(Progress.State.Completed, Module1.axu);
+        Assert.Equal(Progress.State.Completed, Module1.PerProcessProgress);
         Assert.False(Module1.NeedsInitialization());
-        Assert.Equal(2, Module1.ayh);
+        Assert.Equal(2, Module1.LoadCount);
     }
 
     [Fact]
@@ -85,7 +85,7 @@ public unsafe class ModuleRuntimeTests
         Assert.Equal("The C++ module failed to load during native initialization.\n", e.Message);
         Assert.IsType<System.InvalidOperationException>(e.InnerException);
         // Cleanup gave back the load count.
-        Assert.Equal(0, Module1.ayh);
+        Assert.Equal(0, Module1.LoadCount);
     }
 
     [Fact]
@@ -128,7 +128,7 @@ public unsafe class ModuleRuntimeTests
         Module1.FacetRegister((std.locale.facet*)kept);
         Module1.FacetRegister((std.locale.facet*)permanent);
         Module1.FacTidy();
-        Assert.True(Module1.ayv == null);
+        Assert.True(Module1.FacetList == null);
         Assert.Equal(1u, *(uint*)(kept + 4));
         Assert.Equal(uint.MaxValue, *(uint*)(permanent + 4));
         // A locale copy shares the _Locimp and takes a reference on it.
