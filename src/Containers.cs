@@ -5,11 +5,13 @@
 // 1 black) and the is-nil byte. The head is the nil node: its parent is the root, its left the
 // leftmost node, its right the rightmost; leaf links point at the head. The trees differ only in
 // their value, which owns one string:
-// - set of strings (std.fn): the string at +12, colour +40, nil +41 (44-byte node, AllocateSetNodes);
-// - FOMsg's multimap (std.gk) and the map of InsertPair (std.bd): a uint key at +12, the string at
-//   +16, colour +44, nil +45 (48 bytes, as the name map's nodes);
-// - FalloutDatFile's and ZipFile's indexes (std.lg, std.li) and the name map: keyed by the string at
-//   +12; the rest of their value is not in the files and is taken to own nothing.
+// - set of strings (std.StringSetTree): the string at +12, colour +40, nil +41 (44-byte node,
+//   AllocateSetNodes);
+// - FOMsg's multimap (std.MessageMapTree) and the map of InsertPair (std.NumberMapTree): a uint key
+//   at +12, the string at +16, colour +44, nil +45 (48 bytes, as the name map's nodes);
+// - FalloutDatFile's and ZipFile's indexes (std.DatIndexTree, std.ZipIndexTree) and the name map:
+//   keyed by the string at +12; the rest of their value is not in the files and is taken to own
+//   nothing.
 internal partial class Module1
 {
     private static unsafe byte** TreeLeft(byte* node) => (byte**)node;
@@ -75,7 +77,7 @@ internal partial class Module1
         return *TreeParent(node);
     }
 
-    private static unsafe bool StringKeyLess(byte* left, byte* right) => StringCompare((std.bh*)left, (std.bh*)right) < 0;
+    private static unsafe bool StringKeyLess(byte* left, byte* right) => StringCompare((std.NarrowString*)left, (std.NarrowString*)right) < 0;
 
     private static unsafe bool NumberKeyLess(byte* left, byte* right) => *(uint*)left < *(uint*)right;
 
@@ -102,7 +104,7 @@ internal partial class Module1
     }
 
     // find: the lower bound when its key is equal, else the head.
-    private static unsafe byte* TreeFind(void* tree, std.bh* key)
+    private static unsafe byte* TreeFind(void* tree, std.NarrowString* key)
     {
         byte* head = *(byte**)((byte*)tree + 4);
         byte* where = TreeBound(tree, (byte*)key, false, &StringKeyLess);
@@ -169,7 +171,7 @@ internal partial class Module1
             byte* before = addLeft ? TreeDecrement(where) : where;
             if (!less(before + 12, node + 12))
             {
-                DestroyString((std.bh*)(node + 12 + stringAt));
+                DestroyString((std.NarrowString*)(node + 12 + stringAt));
                 delete(node);
                 *(byte**)result = before;
                 *((bool*)result + 4) = false;
@@ -244,7 +246,7 @@ internal partial class Module1
         {
             TreeErase(head, *TreeRight(node), stringAt);
             byte* left = *TreeLeft(node);
-            DestroyString((std.bh*)(node + 12 + stringAt));
+            DestroyString((std.NarrowString*)(node + 12 + stringAt));
             delete(node);
             node = left;
         }
@@ -259,23 +261,23 @@ internal partial class Module1
     }
 
     // set<string>
-    internal static unsafe std.fp* StringSetBounds(std.fn* c, std.fp* d, std.bh* _Keyval)
+    internal static unsafe std.StringSetRange* StringSetBounds(std.StringSetTree* c, std.StringSetRange* d, std.NarrowString* _Keyval)
     {
         ((byte**)d)[0] = TreeBound(c, (byte*)_Keyval, false, &StringKeyLess);
         ((byte**)d)[1] = TreeBound(c, (byte*)_Keyval, true, &StringKeyLess);
         return d;
     }
 
-    internal static unsafe std.fx* StringSetInsertNode(std.fn* c, std.fx* d, std.fs._Node* _Newnode, bool _Leftish)
+    internal static unsafe std.StringSetInsertResult* StringSetInsertNode(std.StringSetTree* c, std.StringSetInsertResult* d, std.fs._Node* _Newnode, bool _Leftish)
     {
         TreeInsert(c, d, (byte*)_Newnode, _Leftish, false, 40, 0, &StringKeyLess);
         return d;
     }
 
-    internal static unsafe std.fs._Node* StringSetBuyNode(std.fq* c, std.bh* _Val)
+    internal static unsafe std.fs._Node* StringSetBuyNode(std.StringSetContainer* c, std.NarrowString* _Val)
     {
-        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)NodeAllocate((std.fr*)c, 1u), 40);
-        std.bh* value = NodeValue(node);
+        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)NodeAllocate((std.StringSetNodeAllocator*)c, 1u), 40);
+        std.NarrowString* value = NodeValue(node);
         *(int*)((byte*)value + 20) = 15;
         *(int*)((byte*)value + 16) = 0;
         *(sbyte*)value = 0;
@@ -283,71 +285,71 @@ internal partial class Module1
         return node;
     }
 
-    internal static unsafe std.fs._Node* StringSetBuyNode(std.fq* c, a.ei* _Val)
+    internal static unsafe std.fs._Node* StringSetBuyNode(std.StringSetContainer* c, NativeArrays.CharArray8192* _Val)
     {
-        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)NodeAllocate((std.fr*)c, 1u), 40);
+        std.fs._Node* node = (std.fs._Node*)TreeNewNode(c, (byte*)NodeAllocate((std.StringSetNodeAllocator*)c, 1u), 40);
         ConstructString(null, NodeValue(node), _Val);
         return node;
     }
 
-    internal static unsafe std.fv* IncrementIterator(std.fv* c)
+    internal static unsafe std.StringSetUncheckedIterator* IncrementIterator(std.StringSetUncheckedIterator* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe std.fv* DecrementIterator(std.fv* c)
+    internal static unsafe std.StringSetUncheckedIterator* DecrementIterator(std.StringSetUncheckedIterator* c)
     {
         *(byte**)c = TreeDecrement(*(byte**)c);
         return c;
     }
 
     // FOMsg's multimap of uint to string
-    internal static unsafe void* MessageMapLowerBoundNode(std.gk* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, false, &NumberKeyLess);
+    internal static unsafe void* MessageMapLowerBoundNode(std.MessageMapTree* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, false, &NumberKeyLess);
 
-    internal static unsafe void* MessageMapUpperBoundNode(std.gk* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, true, &NumberKeyLess);
+    internal static unsafe void* MessageMapUpperBoundNode(std.MessageMapTree* c, uint* _Keyval) => TreeBound(c, (byte*)_Keyval, true, &NumberKeyLess);
 
-    internal static unsafe std.gv* IncrementIterator(std.gv* c)
+    internal static unsafe std.MessageMapUncheckedIterator* IncrementIterator(std.MessageMapUncheckedIterator* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe std.he* MessageMapInsertNode(std.gk* c, std.he* d, void* _Newnode, bool _Leftish)
+    internal static unsafe std.MessageMapInsertResult* MessageMapInsertNode(std.MessageMapTree* c, std.MessageMapInsertResult* d, void* _Newnode, bool _Leftish)
     {
         TreeInsert(c, d, (byte*)_Newnode, _Leftish, true, 44, 4, &NumberKeyLess);
         return d;
     }
 
-    internal static unsafe void* MessageMapBuyNode(std.gt* c, std.bj* _Val)
+    internal static unsafe void* MessageMapBuyNode(std.MessageMapContainer* c, std.NumberStringPair* _Val)
     {
         byte* node = TreeNewNode(c, (byte*)@new(48u), 44);
-        AllocatorConstruct(null, (std.bj*)(node + 12), _Val);
+        AllocatorConstruct(null, (std.NumberStringPair*)(node + 12), _Val);
         return node;
     }
 
-    internal static unsafe void DestroyTree(std.gk* c) => TreeDestroy(c, 4);
+    internal static unsafe void DestroyTree(std.MessageMapTree* c) => TreeDestroy(c, 4);
 
     // FalloutDatFile's and ZipFile's indexes
-    internal static unsafe void* DatIndexFindNode(std.lg* c, std.bh* _Keyval) => TreeFind(c, _Keyval);
+    internal static unsafe void* DatIndexFindNode(std.DatIndexTree* c, std.NarrowString* _Keyval) => TreeFind(c, _Keyval);
 
-    internal static unsafe void* ZipIndexFindNode(std.li* c, std.bh* _Keyval) => TreeFind(c, _Keyval);
+    internal static unsafe void* ZipIndexFindNode(std.ZipIndexTree* c, std.NarrowString* _Keyval) => TreeFind(c, _Keyval);
 
-    internal static unsafe std.lw* IncrementIterator(std.lw* c)
+    internal static unsafe std.DatIndexUncheckedIterator* IncrementIterator(std.DatIndexUncheckedIterator* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe std.lx* IncrementIterator(std.lx* c)
+    internal static unsafe std.ZipIndexUncheckedIterator* IncrementIterator(std.ZipIndexUncheckedIterator* c)
     {
         *(byte**)c = TreeIncrement(*(byte**)c);
         return c;
     }
 
-    internal static unsafe void DestroyTree(std.lg* c) => TreeDestroy(c, 0);
+    internal static unsafe void DestroyTree(std.DatIndexTree* c) => TreeDestroy(c, 0);
 
-    internal static unsafe void DestroyTree(std.li* c) => TreeDestroy(c, 0);
+    internal static unsafe void DestroyTree(std.ZipIndexTree* c) => TreeDestroy(c, 0);
 
     // the template variables' name map
     internal static unsafe std.NameMapConstIterator* IncrementIterator(std.NameMapConstIterator* c)
@@ -357,21 +359,21 @@ internal partial class Module1
     }
 
     // InsertPair's map of uint to string, unique keys
-    internal static unsafe std.cs* NumberMapInsertNode(std.bd* c, std.cs* d, void* _Newnode, bool _Leftish)
+    internal static unsafe std.NumberMapInsertResult* NumberMapInsertNode(std.NumberMapTree* c, std.NumberMapInsertResult* d, void* _Newnode, bool _Leftish)
     {
         TreeInsert(c, d, (byte*)_Newnode, _Leftish, false, 44, 4, &NumberKeyLess);
         return d;
     }
 
-    internal static unsafe void* NumberMapBuyNode(std.ca* c, std.hb* _Val)
+    internal static unsafe void* NumberMapBuyNode(std.NumberMapContainer* c, std.NumberCStringPair* _Val)
     {
         byte* node = TreeNewNode(c, (byte*)@new(48u), 44);
-        AllocatorConstruct(null, (std.bj*)(node + 12), _Val);
+        AllocatorConstruct(null, (std.NumberStringPair*)(node + 12), _Val);
         return node;
     }
 
     // vector<TemplateVar*>::_Reserve: room for _Count more, the capacity grown as VectorGrowTo says.
-    internal static unsafe void VarListReserve(std.my* c, uint _Count)
+    internal static unsafe void VarListReserve(std.TemplateVarVector* c, uint _Count)
     {
         std.TemplateVarVector* vector = (std.TemplateVarVector*)c;
         uint size = (uint)(*(int*)((byte*)c + 4) - *(int*)c >> 2);

@@ -6,14 +6,15 @@
 //   DialogAnswer (40):  +0 vector of demands, +16 vector of results (both DemandResult), +32
 //                       8 plain bytes.
 //   Dialog (60):        +0 vector of DialogAnswer, +16 string, +44 16 plain bytes.
-//   oc (36, the option record of list<oc>): +0 4 plain bytes, +4 string, +32 4 plain bytes.
-//   list<oc> node (44): +0 next, +4 prev, +8 the record.
+//   OptionRecord (36, the option list's record): +0 4 plain bytes, +4 string, +32 4 plain
+//                       bytes.
+//   option list node (44): +0 next, +4 prev, +8 the record.
 internal partial class Module1
 {
     // A record that is a string at +0 followed by plain bytes up to size: copy-construct it.
     internal static unsafe void CopyStringRecord(byte* _Dest, byte* _Src, uint size)
     {
-        StringAssign(StringConstruct((std.bh*)_Dest), (std.bh*)_Src, 0u, uint.MaxValue);
+        StringAssign(StringConstruct((std.NarrowString*)_Dest), (std.NarrowString*)_Src, 0u, uint.MaxValue);
         memmove(_Dest + 28, _Src + 28, size - 28);
     }
 
@@ -24,7 +25,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyDemandResult(DemandResult* c)
     {
-        StringTidy((std.bh*)c);
+        StringTidy((std.NarrowString*)c);
     }
 
     internal static unsafe void ConstructNpcInfo(NpcInfo* _Dest, NpcInfo* _Src)
@@ -34,7 +35,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyNpcInfo(NpcInfo* c)
     {
-        StringTidy((std.bh*)c);
+        StringTidy((std.NarrowString*)c);
     }
 
     internal static unsafe void DestroyDialog(Dialog* c)
@@ -42,20 +43,20 @@ internal partial class Module1
         DialogAnswer* first = *(DialogAnswer**)c;
         if (first != null)
         {
-            DestroyDialogAnswers(first, *(DialogAnswer**)((int)c + 4), (std.nt*)((int)c + 12));
+            DestroyDialogAnswers(first, *(DialogAnswer**)((int)c + 4), (std.DialogAnswerAllocator*)((int)c + 12));
             delete(first);
         }
-        StringTidy((std.bh*)((int)c + 16));
+        StringTidy((std.NarrowString*)((int)c + 16));
     }
 
     // Room for _Count more DemandResult records.
-    internal static unsafe void DemandListReserve(std.ne* c, uint _Count)
+    internal static unsafe void DemandListReserve(std.DemandResultVector* c, uint _Count)
     {
         GrowRecords((byte*)c, _Count, 204u);
     }
 
     // Room for _Count more DialogAnswer records.
-    internal static unsafe void AnswerListReserve(std.ng* c, uint _Count)
+    internal static unsafe void AnswerListReserve(std.DialogAnswerVector* c, uint _Count)
     {
         GrowRecords((byte*)c, _Count, 40u);
     }
@@ -101,7 +102,7 @@ internal partial class Module1
             }
             else
             {
-                DestroyDialogAnswers((DialogAnswer*)first, (DialogAnswer*)(first + count * size), (std.nt*)(c + 12));
+                DestroyDialogAnswers((DialogAnswer*)first, (DialogAnswer*)(first + count * size), (std.DialogAnswerAllocator*)(c + 12));
             }
             delete(first);
         }
@@ -110,7 +111,7 @@ internal partial class Module1
         *(int*)(c + 8) = (int)(storage + newCapacity * size);
     }
 
-    internal static unsafe void ConstructDialogAnswer(std.nt* _Alval, int _Pdest, int _Src)
+    internal static unsafe void ConstructDialogAnswer(std.DialogAnswerAllocator* _Alval, int _Pdest, int _Src)
     {
         ConstructDialogAnswer(_Pdest, (DialogAnswer*)_Src);
     }
@@ -144,7 +145,7 @@ internal partial class Module1
     /// <summary>
     /// Destroys each answer: the records of its two vectors, then their storage.
     /// </summary>
-    internal static unsafe void DestroyDialogAnswers(DialogAnswer* _First, DialogAnswer* _Last, std.nt* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe void DestroyDialogAnswers(DialogAnswer* _First, DialogAnswer* _Last, std.DialogAnswerAllocator* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
         for (; _First != _Last; _First = (DialogAnswer*)((int)_First + 40))
         {
@@ -168,7 +169,7 @@ internal partial class Module1
     {
         for (; _First != _Last; _First = (NpcInfo*)((int)_First + 228))
         {
-            StringAssign((std.bh*)_Dest, (std.bh*)_First, 0u, uint.MaxValue);
+            StringAssign((std.NarrowString*)_Dest, (std.NarrowString*)_First, 0u, uint.MaxValue);
             memmove((byte*)_Dest + 28, (byte*)_First + 28, 200u);
             _Dest = (NpcInfo*)((int)_Dest + 228);
         }
@@ -185,42 +186,42 @@ internal partial class Module1
         return _Dest;
     }
 
-    internal static unsafe std.bh* UninitializedCopyStrings(std.ap _First, std.ap _Last, std.bh* _Dest, std.bp* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe std.NarrowString* UninitializedCopyStrings(std.StringVectorIterator _First, std.StringVectorIterator _Last, std.NarrowString* _Dest, std.StringAllocator* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
         return UninitializedCopyStrings(_First._Ptr, _Last._Ptr, _Dest, _Al, tag);
     }
 
     // Copies strings 28 bytes apart into raw memory; returns the end of the target range.
-    internal static unsafe std.bh* UninitializedCopyStrings(std.bh* _First, std.bh* _Last, std.bh* _Dest, std.bp* _Al, std._Nonscalar_ptr_iterator_tag tag)
+    internal static unsafe std.NarrowString* UninitializedCopyStrings(std.NarrowString* _First, std.NarrowString* _Last, std.NarrowString* _Dest, std.StringAllocator* _Al, std._Nonscalar_ptr_iterator_tag tag)
     {
-        for (; _First != _Last; _First = (std.bh*)((int)_First + 28))
+        for (; _First != _Last; _First = (std.NarrowString*)((int)_First + 28))
         {
             StringAssign(StringConstruct(_Dest), _First, 0u, uint.MaxValue);
-            _Dest = (std.bh*)((int)_Dest + 28);
+            _Dest = (std.NarrowString*)((int)_Dest + 28);
         }
         return _Dest;
     }
 
     // A list node with the record moved out of _Val; OptionListInsertNode links it.
-    internal static unsafe void* OptionListBuyNode(std.pe* c, std.ob* _Val)
+    internal static unsafe void* OptionListBuyNode(std.OptionListContainer* c, std.OptionRecordRvalue* _Val)
     {
         byte* node = (byte*)@new(44u);
-        ConstructOption(null, (std.oc*)(node + 8), _Val);
+        ConstructOption(null, (std.OptionRecord*)(node + 8), _Val);
         return node;
     }
 
     // A list node with a copy of _Val; OptionListInsertNode links it.
-    internal static unsafe void* OptionListBuyNode(std.pe* c, std.oc* _Val)
+    internal static unsafe void* OptionListBuyNode(std.OptionListContainer* c, std.OptionRecord* _Val)
     {
         byte* node = (byte*)@new(44u);
-        ConstructOption(null, (std.oc*)(node + 8), _Val);
+        ConstructOption(null, (std.OptionRecord*)(node + 8), _Val);
         return node;
     }
 
     /// <summary>
     /// Links _Newnode before _Where, counts it (size at +8) and returns an iterator to it.
     /// </summary>
-    internal static unsafe void OptionListInsertNode(std.nl* c, std.pc* result, std.mr _Where, void* _Newnode)
+    internal static unsafe void OptionListInsertNode(std.OptionList* c, std.OptionListIterator* result, std.OptionListConstIterator _Where, void* _Newnode)
     {
         int where = (int)_Where._Ptr;
         int prev = *(int*)(where + 4);
@@ -232,24 +233,24 @@ internal partial class Module1
         *(int*)result = (int)_Newnode;
     }
 
-    internal static unsafe std.pg* IncrementIterator(std.pg* c)
+    internal static unsafe std.OptionListUncheckedIterator* IncrementIterator(std.OptionListUncheckedIterator* c)
     {
         *(int*)c = *(int*)(*(int*)c);
         return c;
     }
 
     // Move-constructs an option record: the string's text changes owner, _Src's is left empty.
-    internal static unsafe void ConstructOption(std.oc* _Dest, std.ob* _Src)
+    internal static unsafe void ConstructOption(std.OptionRecord* _Dest, std.OptionRecordRvalue* _Src)
     {
         *(int*)_Dest = *(int*)_Src;
-        StringMoveAssign(StringConstruct((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4));
+        StringMoveAssign(StringConstruct((std.NarrowString*)((int)_Dest + 4)), (std.NarrowString*)((int)_Src + 4));
         *(int*)((int)_Dest + 32) = *(int*)((int)_Src + 32);
     }
 
-    internal static unsafe void ConstructOption(std.oc* _Dest, std.oc* _Src)
+    internal static unsafe void ConstructOption(std.OptionRecord* _Dest, std.OptionRecord* _Src)
     {
         *(int*)_Dest = *(int*)_Src;
-        StringAssign(StringConstruct((std.bh*)((int)_Dest + 4)), (std.bh*)((int)_Src + 4), 0u, uint.MaxValue);
+        StringAssign(StringConstruct((std.NarrowString*)((int)_Dest + 4)), (std.NarrowString*)((int)_Src + 4), 0u, uint.MaxValue);
         *(int*)((int)_Dest + 32) = *(int*)((int)_Src + 32);
     }
 }

@@ -3,7 +3,7 @@ using System.Linq;
 
 partial class Module1
 {
-    internal unsafe static std.gl* cct(std.gl* _Arg)
+    internal unsafe static std.MessageMapIterator* cct(std.MessageMapIterator* _Arg)
     {
         return _Arg;
     }
@@ -12,18 +12,18 @@ partial class Module1
     /// If construction at _Ptr throws, the finally block frees _Ptr. __ignoreLeaks is set only
     /// after success, so a constructed object is kept.
     /// </summary>
-    internal unsafe static void ccv(std.bv* c, std.bj* _Ptr, std.ha* _Val)
+    internal unsafe static void ccv(std.NumberStringPairAllocator* c, std.NumberStringPair* _Ptr, std.NumberCharArrayPair* _Val)
     {
-        a.de* d;
-        std.bj* __owner = _Ptr;
+        NativeArrays.CharArray* d;
+        std.NumberStringPair* __owner = _Ptr;
         bool __ignoreLeaks = false;
 
         try
         {
         if (_Ptr != null)
         {
-            d = *(a.de**)((byte*)_Val + 4);
-            ConstructPair((std.dc*)_Ptr, (System.UInt32*)_Val, d);
+            d = *(NativeArrays.CharArray**)((byte*)_Val + 4);
+            ConstructPair((std.NumberStringPairBase*)_Ptr, (System.UInt32*)_Val, d);
         }
         __ignoreLeaks = true;
 
@@ -34,16 +34,16 @@ partial class Module1
         }
     }
 
-    internal unsafe static void AllocatorConstruct(std.bv* c, std.bj* _Ptr, std.hb* _Val)
+    internal unsafe static void AllocatorConstruct(std.NumberStringPairAllocator* c, std.NumberStringPair* _Ptr, std.NumberCStringPair* _Val)
     {
-        std.bj* __owner = _Ptr;
+        std.NumberStringPair* __owner = _Ptr;
         bool __ignoreLeaks = false;
 
         try
         {
         if (_Ptr != null)
         {
-            ConstructPair((std.dc*)_Ptr, (System.UInt32*)_Val, (sbyte**)((byte*)_Val + 4));
+            ConstructPair((std.NumberStringPairBase*)_Ptr, (System.UInt32*)_Val, (sbyte**)((byte*)_Val + 4));
         }
         __ignoreLeaks = true;
         
@@ -54,9 +54,9 @@ partial class Module1
         }
     }
 
-    internal unsafe static void ccx(std.bv* c, std.bj* _Ptr, std.hc* _Val)
+    internal unsafe static void ccx(std.NumberStringPairAllocator* c, std.NumberStringPair* _Ptr, std.NumberStringRefPair* _Val)
     {
-        std.bj* __owner = _Ptr;
+        std.NumberStringPair* __owner = _Ptr;
         bool __ignoreLeaks = false;
 
         try
@@ -74,27 +74,27 @@ partial class Module1
         }
     }
 
-    internal unsafe static std.bj* ccy(std.bj* c, std.ha* _Right)
+    internal unsafe static std.NumberStringPair* ccy(std.NumberStringPair* c, std.NumberCharArrayPair* _Right)
     {
-        a.de* d;
-        d = *(a.de**)((byte*)_Right + 4);
-        ConstructPair((std.dc*)c, (System.UInt32*)_Right, d);
+        NativeArrays.CharArray* d;
+        d = *(NativeArrays.CharArray**)((byte*)_Right + 4);
+        ConstructPair((std.NumberStringPairBase*)c, (System.UInt32*)_Right, d);
         return c;
     }
 
-    internal unsafe static std.bj* ccz(std.bj* c, std.hb* _Right)
+    internal unsafe static std.NumberStringPair* ccz(std.NumberStringPair* c, std.NumberCStringPair* _Right)
     {
-        ConstructPair((std.dc*)c, (System.UInt32*)_Right, (sbyte**)((byte*)_Right + 4));
+        ConstructPair((std.NumberStringPairBase*)c, (System.UInt32*)_Right, (sbyte**)((byte*)_Right + 4));
         return c;
     }
 
-    internal unsafe static std.bj* ConstructPair(std.bj* c, std.hc* _Right)
+    internal unsafe static std.NumberStringPair* ConstructPair(std.NumberStringPair* c, std.NumberStringRefPair* _Right)
     {
-        std.bh* _Val_2;
-        std.bh* _Right_2;
-        _Right_2 = *(std.bh**)((byte*)_Right + 4);
+        std.NarrowString* _Val_2;
+        std.NarrowString* _Right_2;
+        _Right_2 = *(std.NarrowString**)((byte*)_Right + 4);
         *(int*)c = *(int*)_Right;
-        _Val_2 = (std.bh*)((byte*)c + 4);
+        _Val_2 = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)_Val_2 + 20) = 15;
         *(int*)((byte*)_Val_2 + 16) = 0;
         *(sbyte*)_Val_2 = (sbyte)0;
@@ -107,20 +107,20 @@ partial class Module1
         return _Arg;
     }
 
-    internal unsafe static std.dc* ConstructPair(std.dc* c, System.UInt32* _Val1, a.de* _Val2)
+    internal unsafe static std.NumberStringPairBase* ConstructPair(std.NumberStringPairBase* c, System.UInt32* _Val1, NativeArrays.CharArray* _Val2)
     {
-        a.de* _First;
+        NativeArrays.CharArray* _First;
         int _Count;
-        std.bh* _Val_3;
+        std.NarrowString* _Val_3;
         *(System.UInt32*)c = *_Val1;
-        _Val_3 = (std.bh*)((byte*)c + 4);
+        _Val_3 = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)_Val_3 + 20) = 15;
         *(int*)((byte*)_Val_3 + 16) = 0;
         *(sbyte*)_Val_3 = (sbyte)0;
         _First = _Val2;
         if (*(sbyte*)_Val2 != 0)
         do
-        _First = (a.de*)((byte*)_First + 1);
+        _First = (NativeArrays.CharArray*)((byte*)_First + 1);
         while (*(sbyte*)_First != 0);
 
         _Count = (int)_First-(int)_Val2;
@@ -128,15 +128,15 @@ partial class Module1
         return c;
     }
 
-    internal unsafe static std.dc* ConstructPair(std.dc* c, System.UInt32* _Val1, sbyte** _Val2)
+    internal unsafe static std.NumberStringPairBase* ConstructPair(std.NumberStringPairBase* c, System.UInt32* _Val1, sbyte** _Val2)
     {
-        std.bh* _Val_3;
+        std.NarrowString* _Val_3;
         sbyte* _First_2;
         int _Count_2;
         *(System.UInt32*)c = *_Val1;
         sbyte* _P3 = *_Val2;
         sbyte* _Right_3 = _P3;
-        _Val_3 = (std.bh*)((byte*)c + 4);
+        _Val_3 = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)_Val_3 + 20) = 15;
         *(int*)((byte*)_Val_3 + 16) = 0;
         *(sbyte*)_Val_3 = (sbyte)0;
@@ -151,11 +151,11 @@ partial class Module1
         return c;
     }
 
-    internal unsafe static std.dc* cde(std.dc* c, System.UInt32* _Val1, std.bh* _Val2)
+    internal unsafe static std.NumberStringPairBase* cde(std.NumberStringPairBase* c, System.UInt32* _Val1, std.NarrowString* _Val2)
     {
-        std.bh* _Val_3;
+        std.NarrowString* _Val_3;
         *(System.UInt32*)c = *_Val1;
-        _Val_3 = (std.bh*)((byte*)c + 4);
+        _Val_3 = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)_Val_3 + 20) = 15;
         *(int*)((byte*)_Val_3 + 16) = 0;
         *(sbyte*)_Val_3 = (sbyte)0;
@@ -163,17 +163,17 @@ partial class Module1
         return c;
     }
 
-    internal unsafe static std.bh* StringAppend(std.bh* c, std.bh* _Right)
+    internal unsafe static std.NarrowString* StringAppend(std.NarrowString* c, std.NarrowString* _Right)
     {
         return StringAppend(c, _Right, 0u, 4294967295u);
     }
 
-    internal unsafe static std.bh* StringAddAssign(std.bh* c, std.bh* _Right)
+    internal unsafe static std.NarrowString* StringAddAssign(std.NarrowString* c, std.NarrowString* _Right)
     {
         return StringAppend(c, _Right, 0u, 4294967295u);
     }
 
-    internal unsafe static System.UInt32 cdf(std.bh* c)
+    internal unsafe static System.UInt32 cdf(std.NarrowString* c)
     {
         return (System.UInt32)(*(int*)((byte*)c + 16));
     }
@@ -443,7 +443,7 @@ partial class Module1
         }
     }
 
-    internal unsafe static std.bh* blp(std.bh* c, sbyte* _Ptr)
+    internal unsafe static std.NarrowString* blp(std.NarrowString* c, sbyte* _Ptr)
     {
         sbyte* _First;
         int _Count;
@@ -633,12 +633,12 @@ partial class Module1
     /// The size passed must match the buffer size of the target type: 8192 here, 4096 in the next
     /// overload and 32 in CopyToBuffer's 32-byte one.
     /// </summary>
-    internal unsafe static void AppendToBuffer(a.ei* to, sbyte* from)
+    internal unsafe static void AppendToBuffer(NativeArrays.CharArray8192* to, sbyte* from)
     {
         strcat_s((sbyte*)to, 8192u, from);
     }
 
-    internal unsafe static void AppendToBuffer(a.ff* to, sbyte* from)
+    internal unsafe static void AppendToBuffer(NativeArrays.CharArray4096* to, sbyte* from)
     {
         strcat_s((sbyte*)to, 4096u, from);
     }
@@ -718,11 +718,11 @@ partial class Module1
         return (sbyte**)((int)memmove(_Dest, _First, _Count)+(int)_Count);
     }
 
-    internal unsafe static void cfo(std.ab* c, std.ab* d)
+    internal unsafe static void cfo(std.StringConstIterator* c, std.StringConstIterator* d)
     {
     }
 
-    internal unsafe static int cfp(std.ab* c, std.ab* _Right)
+    internal unsafe static int cfp(std.StringConstIterator* c, std.StringConstIterator* _Right)
     {
         int agg_result;
 
@@ -730,25 +730,25 @@ partial class Module1
         return agg_result;
     }
 
-    internal unsafe static std.ab* cfs(std.ab* c, int _Off)
+    internal unsafe static std.StringConstIterator* cfs(std.StringConstIterator* c, int _Off)
     {
         *(int*)c = *(int*)c + _Off;
         return c;
     }
 
-    internal unsafe static std.ko* cft(std.ko* c, int _Off)
+    internal unsafe static std.StringIterator* cft(std.StringIterator* c, int _Off)
     {
         *(int*)c = *(int*)c + _Off;
         return c;
     }
 
-    internal unsafe static std.ab* cfv(std.ab* c, sbyte* _Parg, std._Container_base0* _Pstring)
+    internal unsafe static std.StringConstIterator* cfv(std.StringConstIterator* c, sbyte* _Parg, std._Container_base0* _Pstring)
     {
         *(sbyte**)c = _Parg;
         return c;
     }
 
-    internal unsafe static std.ko* cfw(std.ko* c, sbyte* _Parg, std._Container_base0* _Pstring)
+    internal unsafe static std.StringIterator* cfw(std.StringIterator* c, sbyte* _Parg, std._Container_base0* _Pstring)
     {
         *(sbyte**)c = _Parg;
         return c;
@@ -758,7 +758,7 @@ partial class Module1
     /// A capacity of 16 or more at offset 20 means the characters live in a separate buffer whose
     /// address is the first word. Below that they are stored inline at c itself.
     /// </summary>
-    internal unsafe static std.ko* cfx(std.bh* c, std.ko* d)
+    internal unsafe static std.StringIterator* cfx(std.NarrowString* c, std.StringIterator* d)
     {
         sbyte* _Ptr;
         if (16u <= *(System.UInt32*)((byte*)c + 20))
@@ -1028,13 +1028,13 @@ partial class Module1
         _atexit_m((delegate*<void>)&DestroyGlobalByteArray);
     }
 
-    internal unsafe static kv* ConstructArrayOwner(kv* c, System.Byte* ptr)
+    internal unsafe static ArrayOwner* ConstructArrayOwner(ArrayOwner* c, System.Byte* ptr)
     {
         *(System.Byte**)c = ptr;
         return c;
     }
 
-    internal unsafe static void DestroyArrayOwner(kv* c)
+    internal unsafe static void DestroyArrayOwner(ArrayOwner* c)
     {
         System.Byte* _P1;
         _P1 = *(System.Byte**)c;
@@ -1044,7 +1044,7 @@ partial class Module1
         }
     }
 
-    internal unsafe static Byte* ArrayOwnerGet(kv* c)
+    internal unsafe static Byte* ArrayOwnerGet(ArrayOwner* c)
     {
         return *(Byte**)c;
     }
@@ -1053,7 +1053,7 @@ partial class Module1
     /// Hands ownership to the caller: the slot is cleared so DestroyArrayOwner will not free the returned
     /// pointer.
     /// </summary>
-    internal unsafe static System.Byte* ArrayOwnerRelease(kv* c)
+    internal unsafe static System.Byte* ArrayOwnerRelease(ArrayOwner* c)
     {
         System.Byte* result;
 
@@ -1066,7 +1066,7 @@ partial class Module1
     /// The old buffer is freed unless it is the same pointer being set, so passing the held pointer
     /// again keeps it alive.
     /// </summary>
-    internal unsafe static void ArrayOwnerReset(kv* c, System.Byte* ptr)
+    internal unsafe static void ArrayOwnerReset(ArrayOwner* c, System.Byte* ptr)
     {
         System.Byte* _P1;
         _P1 = *(System.Byte**)c;
@@ -1077,7 +1077,7 @@ partial class Module1
         *(System.Byte**)c = ptr;
     }
 
-    internal unsafe static bool ArrayOwnerIsSet(kv* c)
+    internal unsafe static bool ArrayOwnerIsSet(ArrayOwner* c)
     {
         bool result;
         if (*(int*)c == 0)
@@ -1087,7 +1087,7 @@ partial class Module1
         return result;
     }
 
-    internal unsafe static void CopyToBuffer(a.eb* to, sbyte* from)
+    internal unsafe static void CopyToBuffer(NativeArrays.CharArray32* to, sbyte* from)
     {
         strcpy_s((sbyte*)to, 32u, from);
     }
@@ -1128,24 +1128,24 @@ partial class Module1
         *(int*)((byte*)c + 36) = 0;
     }
 
-    internal unsafe static std.bh* DatFileName(FalloutDatFile* c)
+    internal unsafe static std.NarrowString* DatFileName(FalloutDatFile* c)
     {
-        return (std.bh*)((byte*)c + 20);
+        return (std.NarrowString*)((byte*)c + 20);
     }
 
-    internal unsafe static std.bh* ZipFileName(ZipFile* c)
+    internal unsafe static std.NarrowString* ZipFileName(ZipFile* c)
     {
-        return (std.bh*)((byte*)c + 20);
+        return (std.NarrowString*)((byte*)c + 20);
     }
 
-    internal unsafe static void DestroyDatIndex(std.la* c)
+    internal unsafe static void DestroyDatIndex(std.DatIndex* c)
     {
-        DestroyTree((std.lg*)c);
+        DestroyTree((std.DatIndexTree*)c);
     }
 
-    internal unsafe static void cid(std.lb* c)
+    internal unsafe static void cid(std.ZipIndex* c)
     {
-        DestroyTree((std.li*)c);
+        DestroyTree((std.ZipIndexTree*)c);
     }
 
     /// <summary>
@@ -1232,7 +1232,7 @@ partial class Module1
         }
     }
 
-    internal unsafe static int StringCompare(std.bh* c, System.UInt32 _Off, System.UInt32 _N0, sbyte* _Ptr)
+    internal unsafe static int StringCompare(std.NarrowString* c, System.UInt32 _Off, System.UInt32 _N0, sbyte* _Ptr)
     {
         sbyte* _First;
         System.UInt32 _Count;
@@ -1247,69 +1247,69 @@ partial class Module1
         return StringCompare(c, _Off, _N0, _Ptr, _Count);
     }
 
-    internal unsafe static std.lh* DatIndexEnd(std.lg* c, std.lh* d)
+    internal unsafe static std.DatIndexIterator* DatIndexEnd(std.DatIndexTree* c, std.DatIndexIterator* d)
     {
         *(void**)d = *(void**)((byte*)c + 4);
         return d;
     }
 
-    internal unsafe static std.lj* cjd(std.li* c, std.lj* d)
+    internal unsafe static std.ZipIndexIterator* cjd(std.ZipIndexTree* c, std.ZipIndexIterator* d)
     {
         *(void**)d = *(void**)((byte*)c + 4);
         return d;
     }
 
-    internal unsafe static std.lk* IteratorValue(std.lh* c)
+    internal unsafe static std.DatIndexEntry* IteratorValue(std.DatIndexIterator* c)
     {
-        return (std.lk*)(*(byte**)c + 3*4);
+        return (std.DatIndexEntry*)(*(byte**)c + 3*4);
     }
 
-    internal unsafe static std.lh* IncrementIterator(std.lh* c)
+    internal unsafe static std.DatIndexIterator* IncrementIterator(std.DatIndexIterator* c)
     {
-        IncrementIterator((std.lw*)c);
+        IncrementIterator((std.DatIndexUncheckedIterator*)c);
         return c;
     }
 
-    internal unsafe static bool cji(std.ky* c, std.ky* _Right)
+    internal unsafe static bool cji(std.DatIndexConstIterator* c, std.DatIndexConstIterator* _Right)
     {
         return (byte)(*(int*)c == *(int*)_Right ? 1 : 0) != 0;
     }
 
-    internal unsafe static bool cjj(std.ky* c, std.ky* _Right)
+    internal unsafe static bool cjj(std.DatIndexConstIterator* c, std.DatIndexConstIterator* _Right)
     {
         return (byte)(*(int*)c != *(int*)_Right ? 1 : 0) != 0;
     }
 
-    internal unsafe static std.ll* IteratorValue(std.lj* c)
+    internal unsafe static std.ZipIndexEntry* IteratorValue(std.ZipIndexIterator* c)
     {
-        return (std.ll*)(*(byte**)c + 3*4);
+        return (std.ZipIndexEntry*)(*(byte**)c + 3*4);
     }
 
-    internal unsafe static std.lj* IncrementIterator(std.lj* c)
+    internal unsafe static std.ZipIndexIterator* IncrementIterator(std.ZipIndexIterator* c)
     {
-        IncrementIterator((std.lx*)c);
+        IncrementIterator((std.ZipIndexUncheckedIterator*)c);
         return c;
     }
 
-    internal unsafe static bool cjm(std.kz* c, std.kz* _Right)
+    internal unsafe static bool cjm(std.ZipIndexConstIterator* c, std.ZipIndexConstIterator* _Right)
     {
         return (byte)(*(int*)c == *(int*)_Right ? 1 : 0) != 0;
     }
 
-    internal unsafe static bool cjn(std.kz* c, std.kz* _Right)
+    internal unsafe static bool cjn(std.ZipIndexConstIterator* c, std.ZipIndexConstIterator* _Right)
     {
         return (byte)(*(int*)c != *(int*)_Right ? 1 : 0) != 0;
     }
 
-    internal unsafe static std.lh* DatIndexFind(std.lg* c, std.lh* d, std.bh* _Keyval)
+    internal unsafe static std.DatIndexIterator* DatIndexFind(std.DatIndexTree* c, std.DatIndexIterator* d, std.NarrowString* _Keyval)
     {
         *(void**)d = DatIndexFindNode(c, _Keyval);
         return d;
     }
 
-    internal unsafe static std.lp._Node** cjr(std.lg* c)
+    internal unsafe static std.DatIndexTreeVal._Node** cjr(std.DatIndexTree* c)
     {
-        return (std.lp._Node**)*(void**)((byte*)c + 4);
+        return (std.DatIndexTreeVal._Node**)*(void**)((byte*)c + 4);
     }
 
     internal unsafe static void cjt(std.lq* c)
@@ -1320,9 +1320,9 @@ partial class Module1
     /// <summary>
     /// A node's value starts after its three leading pointers, 12 bytes in.
     /// </summary>
-    internal unsafe static std.bh* cju(std.lp._Node* _Pnode)
+    internal unsafe static std.NarrowString* cju(std.DatIndexTreeVal._Node* _Pnode)
     {
-        return (std.bh*)((byte*)_Pnode+3*4);
+        return (std.NarrowString*)((byte*)_Pnode+3*4);
     }
 
     internal unsafe static std.lm* cjv(std.lm* c)
@@ -1330,7 +1330,7 @@ partial class Module1
         return c;
     }
 
-    internal unsafe static std.lj* ZipIndexFind(std.li* c, std.lj* d, std.bh* _Keyval)
+    internal unsafe static std.ZipIndexIterator* ZipIndexFind(std.ZipIndexTree* c, std.ZipIndexIterator* d, std.NarrowString* _Keyval)
     {
         *(void**)d = ZipIndexFindNode(c, _Keyval);
         return d;

@@ -1,6 +1,6 @@
 internal partial class Module1
 {
-    internal static unsafe std.at* bnb(std.bf* c, std.at* d)
+    internal static unsafe std.StringLess* bnb(std.bf* c, std.StringLess* d)
     {
         return d;
     }
@@ -9,11 +9,11 @@ internal partial class Module1
     /// Builds a key/string pair in place at _Ptr. The int key goes at offset 0 and a string at
     /// offset 4 is moved out of _Val, which is left empty. A null _Ptr builds nothing.
     /// </summary>
-    internal static unsafe void bnc(std.bv* c, std.bj* _Ptr, std.ax* _Val)
+    internal static unsafe void bnc(std.NumberStringPairAllocator* c, std.NumberStringPair* _Ptr, std.IntStringPair* _Val)
     {
-        std.bj* e;
+        std.NumberStringPair* e;
         bool f;
-        std.bh* g;
+        std.NarrowString* g;
         e = _Ptr;
         f = false;
         try
@@ -23,11 +23,11 @@ internal partial class Module1
                 *(int*)_Ptr = *(int*)_Val;
                 // The string part is made empty before StringMoveAssign for the same reason: StringMoveAssign would
                 // otherwise free whatever pointer the raw bytes held.
-                g = (std.bh*)((byte*)_Ptr + 4);
+                g = (std.NarrowString*)((byte*)_Ptr + 4);
                 *(int*)((byte*)g + 20) = 15;
                 *(int*)((byte*)g + 16) = 0;
                 *(sbyte*)g = 0;
-                StringMoveAssign(g, (std.bh*)((byte*)_Val + 4));
+                StringMoveAssign(g, (std.NarrowString*)((byte*)_Val + 4));
             }
 
             f = true;
@@ -43,9 +43,9 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void bne(std.bv* c, std.bj* _Ptr, std.cu* _Val)
+    internal static unsafe void bne(std.NumberStringPairAllocator* c, std.NumberStringPair* _Ptr, std.IntCStringPair* _Val)
     {
-        std.bj* d;
+        std.NumberStringPair* d;
         bool e;
         d = _Ptr;
         e = false;
@@ -53,7 +53,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                ConstructPair((std.dc*)_Ptr, (int*)_Val, (sbyte**)((byte*)_Val + 4));
+                ConstructPair((std.NumberStringPairBase*)_Ptr, (int*)_Val, (sbyte**)((byte*)_Val + 4));
             }
 
             e = true;
@@ -67,9 +67,9 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void bnf(std.cb* c, std.bk* _Ptr, std.cv* _Val)
+    internal static unsafe void bnf(std.StringIntPairAllocator* c, std.StringIntPair* _Ptr, std.CStringIntPair* _Val)
     {
-        std.bk* d;
+        std.StringIntPair* d;
         bool e;
         d = _Ptr;
         e = false;
@@ -77,7 +77,7 @@ internal partial class Module1
         {
             if (_Ptr != null)
             {
-                ConstructPair((std.dd*)_Ptr, (sbyte**)_Val, (int*)((byte*)_Val + 4));
+                ConstructPair((std.StringIntPairBase*)_Ptr, (sbyte**)_Val, (int*)((byte*)_Val + 4));
             }
 
             e = true;
@@ -96,22 +96,22 @@ internal partial class Module1
         return _Arg;
     }
 
-    internal static unsafe std.bj* bnh(std.bj* _Arg)
+    internal static unsafe std.NumberStringPair* bnh(std.NumberStringPair* _Arg)
     {
         return _Arg;
     }
 
-    internal static unsafe void bni(std.bv* _Alval, std.bj* _Pdest, std.bj* _Src)
+    internal static unsafe void bni(std.NumberStringPairAllocator* _Alval, std.NumberStringPair* _Pdest, std.NumberStringPair* _Src)
     {
         AllocatorConstruct(_Alval, _Pdest, _Src);
     }
 
-    internal static unsafe std.bk* bnj(std.bk* _Arg)
+    internal static unsafe std.StringIntPair* bnj(std.StringIntPair* _Arg)
     {
         return _Arg;
     }
 
-    internal static unsafe void ConstructPair(std.cb* _Alval, std.bk* _Pdest, std.bk* _Src)
+    internal static unsafe void ConstructPair(std.StringIntPairAllocator* _Alval, std.StringIntPair* _Pdest, std.StringIntPair* _Src)
     {
         AllocatorConstruct(_Alval, _Pdest, _Src);
     }
@@ -120,7 +120,7 @@ internal partial class Module1
     /// Frees the heap buffer only when the capacity is 16 or more; inline text has nothing to free.
     /// Afterwards the string is empty with capacity 15.
     /// </summary>
-    internal static unsafe void DestroyString(std.bh* _Ptr)
+    internal static unsafe void DestroyString(std.NarrowString* _Ptr)
     {
         if (16u <= *(uint*)((byte*)_Ptr + 20))
         {
@@ -136,7 +136,7 @@ internal partial class Module1
     /// Destroys the string. When bit 0 of d is set, c itself is freed as well, and the returned
     /// pointer must not be used after that.
     /// </summary>
-    internal static unsafe void* bno(std.bh* c, uint d)
+    internal static unsafe void* bno(std.NarrowString* c, uint d)
     {
         if (16u <= *(uint*)((byte*)c + 20))
         {
@@ -154,27 +154,27 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.bj* bnp(std.bj* c, std.ax* _Right)
+    internal static unsafe std.NumberStringPair* bnp(std.NumberStringPair* c, std.IntStringPair* _Right)
     {
-        std.bh* d;
+        std.NarrowString* d;
         *(int*)c = *(int*)_Right;
-        d = (std.bh*)((byte*)c + 4);
+        d = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
-        StringMoveAssign(d, (std.bh*)((byte*)_Right + 4));
+        StringMoveAssign(d, (std.NarrowString*)((byte*)_Right + 4));
         return c;
     }
 
-    internal static unsafe std.bj* bnr(std.bj* c, std.cu* _Right)
+    internal static unsafe std.NumberStringPair* bnr(std.NumberStringPair* c, std.IntCStringPair* _Right)
     {
-        ConstructPair((std.dc*)c, (int*)_Right, (sbyte**)((byte*)_Right + 4));
+        ConstructPair((std.NumberStringPairBase*)c, (int*)_Right, (sbyte**)((byte*)_Right + 4));
         return c;
     }
 
-    internal static unsafe std.bk* ConstructPair(std.bk* c, std.cv* _Right)
+    internal static unsafe std.StringIntPair* ConstructPair(std.StringIntPair* c, std.CStringIntPair* _Right)
     {
-        ConstructPair((std.dd*)c, (sbyte**)_Right, (int*)((byte*)_Right + 4));
+        ConstructPair((std.StringIntPairBase*)c, (sbyte**)_Right, (int*)((byte*)_Right + 4));
         return c;
     }
 
@@ -182,11 +182,11 @@ internal partial class Module1
     /// Like bnc, but copies the source string and leaves _Val intact. Position 0 with count
     /// uint.MaxValue asks for the text to its end.
     /// </summary>
-    internal static unsafe void AllocatorConstruct(std.bv* c, std.bj* _Ptr, std.bj* _Val)
+    internal static unsafe void AllocatorConstruct(std.NumberStringPairAllocator* c, std.NumberStringPair* _Ptr, std.NumberStringPair* _Val)
     {
-        std.bj* e;
+        std.NumberStringPair* e;
         bool f;
-        std.bh* g;
+        std.NarrowString* g;
         e = _Ptr;
         f = false;
         try
@@ -194,11 +194,11 @@ internal partial class Module1
             if (_Ptr != null)
             {
                 *(int*)_Ptr = *(int*)_Val;
-                g = (std.bh*)((byte*)_Ptr + 4);
+                g = (std.NarrowString*)((byte*)_Ptr + 4);
                 *(int*)((byte*)g + 20) = 15;
                 *(int*)((byte*)g + 16) = 0;
                 *(sbyte*)g = 0;
-                StringAssign(g, (std.bh*)((byte*)_Val + 4), 0u, uint.MaxValue);
+                StringAssign(g, (std.NarrowString*)((byte*)_Val + 4), 0u, uint.MaxValue);
             }
 
             f = true;
@@ -212,11 +212,11 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.dc* bnv(std.dc* c, int* _Val1, std.bh* _Val2)
+    internal static unsafe std.NumberStringPairBase* bnv(std.NumberStringPairBase* c, int* _Val1, std.NarrowString* _Val2)
     {
-        std.bh* d;
+        std.NarrowString* d;
         *(int*)c = *_Val1;
-        d = (std.bh*)((byte*)c + 4);
+        d = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
@@ -233,15 +233,15 @@ internal partial class Module1
     /// Builds a key/string pair from an int key and a NUL-terminated string. The length excludes
     /// the terminator, so "" gives 0. *_Val2 must not be null.
     /// </summary>
-    internal static unsafe std.dc* ConstructPair(std.dc* c, int* _Val1, sbyte** _Val2)
+    internal static unsafe std.NumberStringPairBase* ConstructPair(std.NumberStringPairBase* c, int* _Val1, sbyte** _Val2)
     {
         sbyte* _First1;
         sbyte* _Next;
         uint _Count;
-        std.bh* d;
+        std.NarrowString* d;
         *(int*)c = *_Val1;
         _First1 = *(sbyte**)_Val2;
-        d = (std.bh*)((byte*)c + 4);
+        d = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
@@ -260,23 +260,23 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.bj* boa(std.bj* c, std.bj* _Right)
+    internal static unsafe std.NumberStringPair* boa(std.NumberStringPair* c, std.NumberStringPair* _Right)
     {
-        std.bh* d;
+        std.NarrowString* d;
         *(int*)c = *(int*)_Right;
-        d = (std.bh*)((byte*)c + 4);
+        d = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         *(sbyte*)d = 0;
-        StringAssign(d, (std.bh*)((byte*)_Right + 4), 0u, uint.MaxValue);
+        StringAssign(d, (std.NarrowString*)((byte*)_Right + 4), 0u, uint.MaxValue);
         return c;
     }
 
-    internal static unsafe std.dc* boc(std.dc* c, uint* _Val1, std.bh* _Val2)
+    internal static unsafe std.NumberStringPairBase* boc(std.NumberStringPairBase* c, uint* _Val1, std.NarrowString* _Val2)
     {
-        std.bh* d;
+        std.NarrowString* d;
         *(int*)c = *(int*)_Val1;
-        d = (std.bh*)((byte*)c + 4);
+        d = (std.NarrowString*)((byte*)c + 4);
         *(int*)((byte*)d + 20) = 15;
         *(int*)((byte*)d + 16) = 0;
         ((sbyte*)d)[0] = 0;
@@ -352,7 +352,7 @@ internal partial class Module1
     /// Compares all of c with all of _Right. _Right's text is read from the heap pointer or from
     /// the inline bytes, depending on its capacity.
     /// </summary>
-    internal static unsafe int StringCompare(std.bh* c, std.bh* _Right)
+    internal static unsafe int StringCompare(std.NarrowString* c, std.NarrowString* _Right)
     {
         sbyte* _First2;
         uint _Count2;
@@ -401,17 +401,17 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe std.dz* bom(std.bh* c, std.dz* d)
+    internal static unsafe std.dz* bom(std.NarrowString* c, std.dz* d)
     {
         return d;
     }
 
-    internal static unsafe std.bh* StringAssign(std.bh* c, std.bh* _Right)
+    internal static unsafe std.NarrowString* StringAssign(std.NarrowString* c, std.NarrowString* _Right)
     {
         return StringAssign(c, _Right, 0u, uint.MaxValue);
     }
 
-    internal static unsafe std.bh* eom(std.bh* c, std.bh* _Right)
+    internal static unsafe std.NarrowString* eom(std.NarrowString* c, std.NarrowString* _Right)
     {
         return StringAssign(c, _Right, 0u, uint.MaxValue);
     }
@@ -421,7 +421,7 @@ internal partial class Module1
     /// inline, or, when the capacity at offset 20 is 16 or more, a heap pointer sits at offset 0.
     /// Offset 16 holds the length. Assigning a string to itself does nothing.
     /// </summary>
-    internal static unsafe std.bh* StringMoveAssign(std.bh* c, std.bh* _Right)
+    internal static unsafe std.NarrowString* StringMoveAssign(std.NarrowString* c, std.NarrowString* _Right)
     {
         if ((c) != (_Right))
         {
@@ -456,7 +456,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.bh* boo(std.bh* _Arg)
+    internal static unsafe std.NarrowString* boo(std.NarrowString* _Arg)
     {
         return _Arg;
     }
@@ -465,7 +465,7 @@ internal partial class Module1
     /// c is first set to the empty inline state because StringMoveAssign frees c's buffer whenever its capacity
     /// reads 16 or more, and uninitialised bytes could read that way.
     /// </summary>
-    internal static unsafe std.bh* eol(std.bh* c, std.bh* _Right)
+    internal static unsafe std.NarrowString* eol(std.NarrowString* c, std.NarrowString* _Right)
     {
         *(int*)((byte*)c + 20) = 15;
         *(int*)((byte*)c + 16) = 0;
@@ -483,7 +483,7 @@ internal partial class Module1
     /// including the length. A null pointer gives false. Example: with length 5, _First + 4 is
     /// inside and _First + 5 is not.
     /// </summary>
-    internal static unsafe bool StringInside(std.bh* c, sbyte* _Ptr)
+    internal static unsafe bool StringInside(std.NarrowString* c, sbyte* _Ptr)
     {
         sbyte* _First, _Last;
         uint _Count, i;
@@ -518,7 +518,7 @@ internal partial class Module1
         return false;
     }
 
-    internal static unsafe uint StringSize(std.bh* c)
+    internal static unsafe uint StringSize(std.NarrowString* c)
     {
         return *(uint*)((byte*)c + 16);
     }
@@ -533,7 +533,7 @@ internal partial class Module1
         return 4294967295u;
     }
 
-    internal static unsafe uint StringMaxSize(std.bh* c)
+    internal static unsafe uint StringMaxSize(std.NarrowString* c)
     {
         return 4294967294u;
     }
@@ -556,7 +556,7 @@ internal partial class Module1
         return (uint)((nint)_UFirst - (nint)_First);
     }
 
-    internal static unsafe std.bh* StringAssign(std.bh* c, sbyte* _Ptr)
+    internal static unsafe std.NarrowString* StringAssign(std.NarrowString* c, sbyte* _Ptr)
     {
         sbyte* _UFirst = _Ptr;
         if (*_Ptr != 0)
@@ -572,7 +572,7 @@ internal partial class Module1
         return StringAssign(c, _Ptr, _Count2);
     }
 
-    internal static unsafe std.bh* StringConstruct(std.bh* c, sbyte* _Ptr)
+    internal static unsafe std.NarrowString* StringConstruct(std.NarrowString* c, sbyte* _Ptr)
     {
         *(int*)((byte*)c + 20) = 15;
         *(int*)((byte*)c + 16) = 0;
@@ -627,7 +627,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe void StrStreamBufInit(std.strstreambuf* c, long _Count, sbyte* _Gp, sbyte* _Pp, int _Mode)
     {
-        ConstructStreamBuf((std.bu*)c);
+        ConstructStreamBuf((std.streambuf*)c);
         *(int*)((byte*)c + 60) = 32;
         *(int*)((byte*)c + 64) = 0;
         *(int*)((byte*)c + 68) = 0;
@@ -677,7 +677,7 @@ internal partial class Module1
             *(int*)((byte*)c + 68) = (int)_Epp;
             if (_Pp == null)
             {
-                setg((std.bu*)c, _Gp, _Gp, _Epp);
+                setg((std.streambuf*)c, _Gp, _Gp, _Epp);
             }
             else
             {
@@ -690,8 +690,8 @@ internal partial class Module1
                     _Pp = _Epp;
                 }
 
-                setp((std.bu*)c, _Pp, _Epp);
-                setg((std.bu*)c, _Gp, _Gp, _Pp);
+                setp((std.streambuf*)c, _Pp, _Epp);
+                setg((std.streambuf*)c, _Gp, _Gp, _Pp);
             }
         }
     }
@@ -704,14 +704,14 @@ internal partial class Module1
     internal static unsafe int StrStreamBufPbackfail(std.strstreambuf* c, int _Meta)
     {
 
-        if ((gptr((std.bu*)c) != null) && (gptr((std.bu*)c) > eback((std.bu*)c)))
+        if ((gptr((std.streambuf*)c) != null) && (gptr((std.streambuf*)c) > eback((std.streambuf*)c)))
         {
-            if ((_Meta == -1) || ((byte)_Meta == (byte)gptr((std.bu*)c)[-1]) || ((*(int*)((byte*)c + 72) & 2) == 0))
+            if ((_Meta == -1) || ((byte)_Meta == (byte)gptr((std.streambuf*)c)[-1]) || ((*(int*)((byte*)c + 72) & 2) == 0))
             {
-                gbump((std.bu*)c, -1);
+                gbump((std.streambuf*)c, -1);
                 if (_Meta != -1)
                 {
-                    sbyte* _Next = gptr((std.bu*)c);
+                    sbyte* _Next = gptr((std.streambuf*)c);
                     sbyte _Newch = (sbyte)_Meta;
                     if (*_Next != _Newch)
                     {
@@ -739,25 +739,25 @@ internal partial class Module1
     internal static unsafe int StrStreamBufUnderflow(std.strstreambuf* c)
     {
 
-        if (gptr((std.bu*)c) == null)
+        if (gptr((std.streambuf*)c) == null)
         {
             return -1;
         }
 
-        if (gptr((std.bu*)c) < egptr((std.bu*)c))
+        if (gptr((std.streambuf*)c) < egptr((std.streambuf*)c))
         {
-            return (int)((byte)gptr((std.bu*)c)[0]);
+            return (int)((byte)gptr((std.streambuf*)c)[0]);
         }
-        else if ((pptr((std.bu*)c) != null) && ((pptr((std.bu*)c) > gptr((std.bu*)c)) || (*(sbyte**)((byte*)c + 68) > gptr((std.bu*)c))))
+        else if ((pptr((std.streambuf*)c) != null) && ((pptr((std.streambuf*)c) > gptr((std.streambuf*)c)) || (*(sbyte**)((byte*)c + 68) > gptr((std.streambuf*)c))))
         {
             // Offset 68 only grows: it is raised to pptr when pptr is further.
-            if (*(sbyte**)((byte*)c + 68) < pptr((std.bu*)c))
+            if (*(sbyte**)((byte*)c + 68) < pptr((std.streambuf*)c))
             {
-                *(sbyte**)((byte*)c + 68) = pptr((std.bu*)c);
+                *(sbyte**)((byte*)c + 68) = pptr((std.streambuf*)c);
             }
 
-            setg((std.bu*)c, eback((std.bu*)c), gptr((std.bu*)c), *(sbyte**)((byte*)c + 68));
-            return (int)((byte)gptr((std.bu*)c)[0]);
+            setg((std.streambuf*)c, eback((std.streambuf*)c), gptr((std.streambuf*)c), *(sbyte**)((byte*)c + 68));
+            return (int)((byte)gptr((std.streambuf*)c)[0]);
         }
         else
         {
@@ -780,7 +780,7 @@ internal partial class Module1
         return -1;
     }
 
-    internal static unsafe void StringTidy(std.bh* c)
+    internal static unsafe void StringTidy(std.NarrowString* c)
     {
         if (16u <= *(uint*)((byte*)c + 20))
         {
@@ -797,7 +797,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.fa* bqx(std.fa* c, std.dz* _Al)
+    internal static unsafe std.StringVal* bqx(std.StringVal* c, std.dz* _Al)
     {
         return c;
     }
@@ -807,7 +807,7 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe void bqy(std.fa* c)
+    internal static unsafe void bqy(std.StringVal* c)
     {
     }
 
@@ -821,7 +821,7 @@ internal partial class Module1
         *(sbyte*)_Left = *(sbyte*)_Right;
     }
 
-    internal static unsafe std.bh* StringConstruct(std.bh* c)
+    internal static unsafe std.NarrowString* StringConstruct(std.NarrowString* c)
     {
         *(int*)((byte*)c + 20) = 15;
         *(int*)((byte*)c + 16) = 0;
@@ -896,7 +896,7 @@ internal partial class Module1
     /// <summary>
     /// Copies into a destination sized as 4096 bytes, through strcpy_s.
     /// </summary>
-    internal static unsafe void CopyToBuffer(a.ff* to, sbyte* from)
+    internal static unsafe void CopyToBuffer(NativeArrays.CharArray4096* to, sbyte* from)
     {
         strcpy_s((sbyte*)to, 4096u, from);
     }
@@ -1011,39 +1011,39 @@ internal partial class Module1
         return IniFindSection(c, app_name, (uint*)((byte*)c + 136));
     }
 
-    internal static unsafe std.fm* IniStrings(IniParser* c)
+    internal static unsafe std.StringSet* IniStrings(IniParser* c)
     {
-        return (std.fm*)((byte*)c + 156);
+        return (std.StringSet*)((byte*)c + 156);
     }
 
-    internal static unsafe std.fp* StringSetEqualRange(std.fn* c, std.fp* d, std.bh* _Keyval)
+    internal static unsafe std.StringSetRange* StringSetEqualRange(std.StringSetTree* c, std.StringSetRange* d, std.NarrowString* _Keyval)
     {
         StringSetBounds(c, d, _Keyval);
         return d;
     }
 
-    internal static unsafe void bsn(std.fq* c)
+    internal static unsafe void bsn(std.StringSetContainer* c)
     {
         delete(((void**)c)[1]);
     }
 
-    internal static unsafe std.fl* StringSetEnd(std.fn* c, std.fl* d)
+    internal static unsafe std.StringSetConstIterator* StringSetEnd(std.StringSetTree* c, std.StringSetConstIterator* d)
     {
         *(int*)d = *(int*)((byte*)c + 4);
         return d;
     }
 
-    internal static unsafe void bst(std.fr* c, std.fs._Node* _Ptr, uint __unnamed001)
+    internal static unsafe void bst(std.StringSetNodeAllocator* c, std.fs._Node* _Ptr, uint __unnamed001)
     {
         delete((void*)_Ptr);
     }
 
-    internal static unsafe std.fs._Node** bsv(std.fn* c)
+    internal static unsafe std.fs._Node** bsv(std.StringSetTree* c)
     {
         return (std.fs._Node**)*(int*)((byte*)c + 4);
     }
 
-    internal static unsafe std.fs._Node** bsw(std.fn* c)
+    internal static unsafe std.fs._Node** bsw(std.StringSetTree* c)
     {
         return (std.fs._Node**)((byte*)(*(int*)((byte*)c + 4)) + 4);
     }
@@ -1058,9 +1058,9 @@ internal partial class Module1
         return (sbyte*)((byte*)_Pnode + 41);
     }
 
-    internal static unsafe std.bh* NodeValue(std.fs._Node* _Pnode)
+    internal static unsafe std.NarrowString* NodeValue(std.fs._Node* _Pnode)
     {
-        return (std.bh*)((byte*)_Pnode + 12);
+        return (std.NarrowString*)((byte*)_Pnode + 12);
     }
 
     internal static unsafe std.fs._Node** bta(std.fs._Node* _Pnode)
@@ -1078,30 +1078,30 @@ internal partial class Module1
         return (std.fs._Node**)((byte*)_Pnode + 8);
     }
 
-    internal static unsafe std.fs* btd(std.fs* c, std.at* _Parg, std.bp* _Al)
+    internal static unsafe std.fs* btd(std.fs* c, std.StringLess* _Parg, std.StringAllocator* _Al)
     {
-        std.at _Alty;
+        std.StringLess _Alty;
         _Alty = *_Parg;
         return c;
     }
 
-    internal static unsafe std.fs._Node* NodeAllocate(std.fr* c, uint _Count)
+    internal static unsafe std.fs._Node* NodeAllocate(std.StringSetNodeAllocator* c, uint _Count)
     {
         return AllocateSetNodes(_Count, 0);
     }
 
-    internal static unsafe std.fl* btf(std.fl* c, std.fs._Node* _Pnode, std.fq* _Plist)
+    internal static unsafe std.StringSetConstIterator* btf(std.StringSetConstIterator* c, std.fs._Node* _Pnode, std.StringSetContainer* _Plist)
     {
         *(int*)c = (int)_Pnode;
         return c;
     }
 
-    internal static unsafe bool bth(std.fl* c, std.fl* _Right)
+    internal static unsafe bool bth(std.StringSetConstIterator* c, std.StringSetConstIterator* _Right)
     {
         return ((*(int*)c) == (*(int*)_Right));
     }
 
-    internal static unsafe bool bti(std.fl* c, std.fl* _Right)
+    internal static unsafe bool bti(std.StringSetConstIterator* c, std.StringSetConstIterator* _Right)
     {
         return (((*(int*)c) == (*(int*)_Right)) == false);
     }
@@ -1112,7 +1112,7 @@ internal partial class Module1
     /// 41 marks the sentinel and ends the walk. Each node's string at offset 12 is released before
     /// the node itself.
     /// </summary>
-    internal static unsafe void EraseSubtree(std.fn* c, std.fs._Node* _Rootnode)
+    internal static unsafe void EraseSubtree(std.StringSetTree* c, std.fs._Node* _Rootnode)
     {
         std.fs._Node* _Node = _Rootnode;
         if (*((sbyte*)_Rootnode + 41) == 0)
@@ -1136,39 +1136,39 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.fs._Node** btl(std.fn* c)
+    internal static unsafe std.fs._Node** btl(std.StringSetTree* c)
     {
         return (std.fs._Node**)((byte*)(*(int*)((byte*)c + 4)) + 8);
     }
 
-    internal static unsafe std.bh* btn(std.fs._Node* _Pnode)
+    internal static unsafe std.NarrowString* btn(std.fs._Node* _Pnode)
     {
-        return (std.bh*)((byte*)_Pnode + 12);
+        return (std.NarrowString*)((byte*)_Pnode + 12);
     }
 
-    internal static unsafe std.fu* btq(std.fu* c, std.at _Parg)
+    internal static unsafe std.StringSetCompare* btq(std.StringSetCompare* c, std.StringLess _Parg)
     {
         return c;
     }
 
-    internal static unsafe std.bh* btr(std.bh* _Val)
+    internal static unsafe std.NarrowString* btr(std.NarrowString* _Val)
     {
         return _Val;
     }
 
-    internal static unsafe std.fl* IncrementIterator(std.fl* c)
+    internal static unsafe std.StringSetConstIterator* IncrementIterator(std.StringSetConstIterator* c)
     {
-        IncrementIterator((std.fv*)c);
+        IncrementIterator((std.StringSetUncheckedIterator*)c);
         return c;
     }
 
-    internal static unsafe std.fv* bts(std.fv* c, std.fs._Node* _Pnode, std.fq* _Plist)
+    internal static unsafe std.StringSetUncheckedIterator* bts(std.StringSetUncheckedIterator* c, std.fs._Node* _Pnode, std.StringSetContainer* _Plist)
     {
         *(int*)c = (int)_Pnode;
         return c;
     }
 
-    internal static unsafe std.fs._Node* btt(std.fv* c)
+    internal static unsafe std.fs._Node* btt(std.StringSetUncheckedIterator* c)
     {
         return (std.fs._Node*)*(int*)c;
     }
@@ -1176,64 +1176,64 @@ internal partial class Module1
     /// <summary>
     /// Copies into a destination sized as 128 bytes, through strcpy_s.
     /// </summary>
-    internal static unsafe void CopyToBuffer(a.fw* to, sbyte* from)
+    internal static unsafe void CopyToBuffer(NativeArrays.CharArray128* to, sbyte* from)
     {
         strcpy_s((sbyte*)to, 128u, from);
     }
 
-    internal static unsafe std.fx* StringSetInsert(std.fn* c, std.fx* d, std.bh* _Val)
+    internal static unsafe std.StringSetInsertResult* StringSetInsert(std.StringSetTree* c, std.StringSetInsertResult* d, std.NarrowString* _Val)
     {
-        std.fr* _Palloc;
-        _Palloc = (std.fr*)c;
-        StringSetInsertNode(c, d, StringSetBuyNode((std.fq*)_Palloc, _Val), false);
+        std.StringSetNodeAllocator* _Palloc;
+        _Palloc = (std.StringSetNodeAllocator*)c;
+        StringSetInsertNode(c, d, StringSetBuyNode((std.StringSetContainer*)_Palloc, _Val), false);
         return d;
     }
 
-    internal static unsafe std.fx* StringSetInsert(std.fn* c, std.fx* d, a.ei* _Val)
+    internal static unsafe std.StringSetInsertResult* StringSetInsert(std.StringSetTree* c, std.StringSetInsertResult* d, NativeArrays.CharArray8192* _Val)
     {
-        std.fr* _Palloc;
-        _Palloc = (std.fr*)c;
-        StringSetInsertNode(c, d, StringSetBuyNode((std.fq*)_Palloc, _Val), false);
+        std.StringSetNodeAllocator* _Palloc;
+        _Palloc = (std.StringSetNodeAllocator*)c;
+        StringSetInsertNode(c, d, StringSetBuyNode((std.StringSetContainer*)_Palloc, _Val), false);
         return d;
     }
 
-    internal static unsafe std.fr* bua(std.fr* c, std.bp* d)
+    internal static unsafe std.StringSetNodeAllocator* bua(std.StringSetNodeAllocator* c, std.StringAllocator* d)
     {
         return c;
     }
 
-    internal static unsafe std.fl* DecrementIterator(std.fl* c)
+    internal static unsafe std.StringSetConstIterator* DecrementIterator(std.StringSetConstIterator* c)
     {
-        DecrementIterator((std.fv*)c);
+        DecrementIterator((std.StringSetUncheckedIterator*)c);
         return c;
     }
 
-    internal static unsafe uint buh(std.fn* c)
+    internal static unsafe uint buh(std.StringSetTree* c)
     {
         return 153391689;
     }
 
-    internal static unsafe std.bidirectional_iterator_tag* bun(std.bidirectional_iterator_tag* c, std.fl* d)
+    internal static unsafe std.bidirectional_iterator_tag* bun(std.bidirectional_iterator_tag* c, std.StringSetConstIterator* d)
     {
         return c;
     }
 
-    internal static unsafe a.ei* bul(a.ei* _Arg)
+    internal static unsafe NativeArrays.CharArray8192* bul(NativeArrays.CharArray8192* _Arg)
     {
         return _Arg;
     }
 
-    internal static unsafe std.fl* bup(std.fl* _Arg)
+    internal static unsafe std.StringSetConstIterator* bup(std.StringSetConstIterator* _Arg)
     {
         return _Arg;
     }
 
-    internal static unsafe std.fl* bus(std.fl* _Arg)
+    internal static unsafe std.StringSetConstIterator* bus(std.StringSetConstIterator* _Arg)
     {
         return _Arg;
     }
 
-    internal static unsafe void ConstructString(std.bp* _Alval, std.bh* _Pdest, a.ei* _Src)
+    internal static unsafe void ConstructString(std.StringAllocator* _Alval, std.NarrowString* _Pdest, NativeArrays.CharArray8192* _Src)
     {
         AllocatorConstruct(_Alval, _Pdest, _Src);
     }
@@ -1242,10 +1242,10 @@ internal partial class Module1
     /// Constructs a string in place from the NUL-terminated text at _Val. A null _Ptr builds
     /// nothing.
     /// </summary>
-    internal static unsafe void AllocatorConstruct(std.bp* c, std.bh* _Ptr, a.ei* _Val)
+    internal static unsafe void AllocatorConstruct(std.StringAllocator* c, std.NarrowString* _Ptr, NativeArrays.CharArray8192* _Val)
     {
-        a.ei* _Next;
-        std.bh* e;
+        NativeArrays.CharArray8192* _Next;
+        std.NarrowString* e;
         bool f;
         uint i;
         e = _Ptr;
@@ -1262,13 +1262,13 @@ internal partial class Module1
                 {
                     do
                     {
-                        _Next = (a.ei*)((byte*)_Next + 1);
+                        _Next = (NativeArrays.CharArray8192*)((byte*)_Next + 1);
                     }
                     while (*(sbyte*)_Next != 0);
                 }
 
                 i = (uint)((byte*)_Next - (byte*)_Val);
-                StringAssign((std.bh*)_Ptr, (sbyte*)_Val, i);
+                StringAssign((std.NarrowString*)_Ptr, (sbyte*)_Val, i);
             }
 
             f = true;
@@ -1282,9 +1282,9 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void DestroyMessageMap(std.gi* c)
+    internal static unsafe void DestroyMessageMap(std.MessageMap* c)
     {
-        DestroyTree((std.gk*)c);
+        DestroyTree((std.MessageMapTree*)c);
     }
 
     internal static unsafe uint buy(FileManager* c)
@@ -1305,12 +1305,12 @@ internal partial class Module1
         return *(uint*)c;
     }
 
-    internal static unsafe std.gi* bvn(FOMsg* c)
+    internal static unsafe std.MessageMap* bvn(FOMsg* c)
     {
-        return (std.gi*)((byte*)c + 4);
+        return (std.MessageMap*)((byte*)c + 4);
     }
 
-    internal static unsafe std.bh* StringAddAssign(std.bh* c, sbyte* _Ptr)
+    internal static unsafe std.NarrowString* StringAddAssign(std.NarrowString* c, sbyte* _Ptr)
     {
         sbyte* _UFirst = _Ptr;
         if (_Ptr[0] != 0)
@@ -1323,33 +1323,33 @@ internal partial class Module1
         }
 
         uint _Count = (uint)(_UFirst - _Ptr);
-        return StringAppend((std.bh*)c, _Ptr, _Count);
+        return StringAppend((std.NarrowString*)c, _Ptr, _Count);
     }
 
-    internal static unsafe std.gl* MessageMapEnd(std.gk* c, std.gl* d)
+    internal static unsafe std.MessageMapIterator* MessageMapEnd(std.MessageMapTree* c, std.MessageMapIterator* d)
     {
         *(int*)d = *(int*)((byte*)c + 4);
         return d;
     }
 
-    internal static unsafe std.ge* MessageMapEnd(std.gk* c, std.ge* d)
+    internal static unsafe std.MessageMapConstIterator* MessageMapEnd(std.MessageMapTree* c, std.MessageMapConstIterator* d)
     {
         *(int*)d = *(int*)((byte*)c + 4);
         return d;
     }
 
-    internal static unsafe uint bwa(std.gk* c)
+    internal static unsafe uint bwa(std.MessageMapTree* c)
     {
         return *(uint*)((byte*)c + 8);
     }
 
-    internal static unsafe std.gl* MessageMapLowerBound(std.gk* c, std.gl* d, uint* _Keyval)
+    internal static unsafe std.MessageMapIterator* MessageMapLowerBound(std.MessageMapTree* c, std.MessageMapIterator* d, uint* _Keyval)
     {
         *(int*)d = (int)MessageMapLowerBoundNode(c, _Keyval);
         return d;
     }
 
-    internal static unsafe std.gl* MessageMapUpperBound(std.gk* c, std.gl* d, uint* _Keyval)
+    internal static unsafe std.MessageMapIterator* MessageMapUpperBound(std.MessageMapTree* c, std.MessageMapIterator* d, uint* _Keyval)
     {
         *(int*)d = (int)MessageMapUpperBoundNode(c, _Keyval);
         return d;
@@ -1358,35 +1358,35 @@ internal partial class Module1
     /// <summary>
     /// The node value begins at offset 12: an int key, then the string.
     /// </summary>
-    internal static unsafe std.bj* IteratorValue(std.ge* c)
+    internal static unsafe std.NumberStringPair* IteratorValue(std.MessageMapConstIterator* c)
     {
-        return (std.bj*)((byte*)(*(int*)c) + 12);
+        return (std.NumberStringPair*)((byte*)(*(int*)c) + 12);
     }
 
-    internal static unsafe std.ge* IncrementIterator(std.ge* c)
+    internal static unsafe std.MessageMapConstIterator* IncrementIterator(std.MessageMapConstIterator* c)
     {
-        IncrementIterator((std.gv*)c);
+        IncrementIterator((std.MessageMapUncheckedIterator*)c);
         return c;
     }
 
-    internal static unsafe bool bwj(std.ge* c, std.ge* _Right)
+    internal static unsafe bool bwj(std.MessageMapConstIterator* c, std.MessageMapConstIterator* _Right)
     {
         return ((*(int*)c) == (*(int*)_Right));
     }
 
-    internal static unsafe bool bwk(std.ge* c, std.ge* _Right)
+    internal static unsafe bool bwk(std.MessageMapConstIterator* c, std.MessageMapConstIterator* _Right)
     {
         return (((*(int*)c) == (*(int*)_Right)) == false);
     }
 
-    internal static unsafe std.bj* IteratorValue(std.gl* c)
+    internal static unsafe std.NumberStringPair* IteratorValue(std.MessageMapIterator* c)
     {
-        return (std.bj*)((byte*)(*(int*)c) + 12);
+        return (std.NumberStringPair*)((byte*)(*(int*)c) + 12);
     }
 
-    internal static unsafe std.gl* bwm(std.gl* c)
+    internal static unsafe std.MessageMapIterator* bwm(std.MessageMapIterator* c)
     {
-        IncrementIterator((std.gv*)c);
+        IncrementIterator((std.MessageMapUncheckedIterator*)c);
         return c;
     }
 

@@ -1,7 +1,7 @@
 // The module's global teardown.
 internal partial class Module1
 {
-    // The module's global kv (a byte array holder: +0 the array, freed by DestroyArrayOwner). Zero until set, so
+    // The module's global ArrayOwner (a byte array holder: +0 the array, freed by DestroyArrayOwner). Zero until set, so
     // its initializer InitializeGlobalByteArray only registers its destructor DestroyGlobalByteArray.
     internal static unsafe byte* GlobalByteArray;
 
@@ -9,7 +9,7 @@ internal partial class Module1
     {
         fixed (byte** holder = &GlobalByteArray)
         {
-            DestroyArrayOwner((kv*)holder);
+            DestroyArrayOwner((ArrayOwner*)holder);
         }
     }
 }

@@ -79,7 +79,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe std.bh* StringAssign(std.bh* c, sbyte* _Ptr, uint _Count)
+    internal static unsafe std.NarrowString* StringAssign(std.NarrowString* c, sbyte* _Ptr, uint _Count)
     {
         if (StringInside(c, _Ptr))
         {
@@ -95,13 +95,13 @@ internal partial class Module1
         return c;
     }
 
-    internal static unsafe std.bh* StringAssign(std.bh* c, std.bh* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.NarrowString* StringAssign(std.NarrowString* c, std.NarrowString* _Right, uint _Roff, uint _Count)
     {
         StringAssign(c, _Right, _Roff, _Count, 1, StringMaxSize(c));
         return c;
     }
 
-    internal static unsafe std.bh* StringAppend(std.bh* c, sbyte* _Ptr, uint _Count)
+    internal static unsafe std.NarrowString* StringAppend(std.NarrowString* c, sbyte* _Ptr, uint _Count)
     {
         if (StringInside(c, _Ptr))
         {
@@ -124,7 +124,7 @@ internal partial class Module1
     }
 
     // _Right may be c itself: its text is read after the growth.
-    internal static unsafe std.bh* StringAppend(std.bh* c, std.bh* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.NarrowString* StringAppend(std.NarrowString* c, std.NarrowString* _Right, uint _Roff, uint _Count)
     {
         uint rightSize = *(uint*)((byte*)_Right + 16);
         if (rightSize < _Roff)
@@ -154,7 +154,7 @@ internal partial class Module1
 
     // compare(_Off, _N0, _Ptr, _Count): _N0 is clipped to what follows _Off; equal leading bytes
     // leave the shorter one less.
-    internal static unsafe int StringCompare(std.bh* c, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
+    internal static unsafe int StringCompare(std.NarrowString* c, uint _Off, uint _N0, sbyte* _Ptr, uint _Count)
     {
         uint size = *(uint*)((byte*)c + 16);
         if (size < _Off)
@@ -171,25 +171,25 @@ internal partial class Module1
         return answer != 0 ? answer : _N0 < _Count ? -1 : _N0 == _Count ? 0 : 1;
     }
 
-    internal static unsafe std.tq* WideStringAssign(std.tq* c, std.tq* _Right, uint _Roff, uint _Count)
+    internal static unsafe std.WideString* WideStringAssign(std.WideString* c, std.WideString* _Right, uint _Roff, uint _Count)
     {
         StringAssign(c, _Right, _Roff, _Count, 2, DialogEditor.Module1.WideStringMaxSize(c));
         return c;
     }
 
     // The pair of string (+0) and int (+28), copied into raw memory at _Pdest.
-    internal static unsafe void AllocatorConstruct(std.cb* _Alval, std.bk* _Pdest, std.bk* _Src)
+    internal static unsafe void AllocatorConstruct(std.StringIntPairAllocator* _Alval, std.StringIntPair* _Pdest, std.StringIntPair* _Src)
     {
         if (_Pdest != null)
         {
-            StringAssign(StringConstruct((std.bh*)_Pdest), (std.bh*)_Src, 0u, uint.MaxValue);
+            StringAssign(StringConstruct((std.NarrowString*)_Pdest), (std.NarrowString*)_Src, 0u, uint.MaxValue);
             *(int*)((byte*)_Pdest + 28) = *(int*)((byte*)_Src + 28);
         }
     }
 
-    internal static unsafe std.dd* ConstructPair(std.dd* c, sbyte** _Val1, int* _Val2)
+    internal static unsafe std.StringIntPairBase* ConstructPair(std.StringIntPairBase* c, sbyte** _Val1, int* _Val2)
     {
-        StringConstruct((std.bh*)c, *_Val1);
+        StringConstruct((std.NarrowString*)c, *_Val1);
         *(int*)((byte*)c + 28) = *_Val2;
         return c;
     }

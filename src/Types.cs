@@ -1,5 +1,6 @@
 // The module's own native records. The code reaches every field by raw 32-bit offsets, so each
 // stays an opaque struct: its layout lives in the functions that read it.
+internal struct ArrayOwner { }
 internal struct CFile { }
 internal struct CPackedFile { }
 internal struct CPlainFile { }
@@ -28,4 +29,3 @@ internal struct TemplateVar { }
 internal struct VarManager { }
 internal struct ZipFile { }
 internal struct block { }
-internal struct kv { }

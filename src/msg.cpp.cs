@@ -39,15 +39,15 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.pc* OptionListInsert(std.nl* container, std.pc* result, std.mr _Where, std.ob* _Val)
+	internal unsafe static std.OptionListIterator* OptionListInsert(std.OptionList* container, std.OptionListIterator* result, std.OptionListConstIterator _Where, std.OptionRecordRvalue* _Val)
 	{
-		OptionListInsertNode(container, result, _Where, OptionListBuyNode((std.pe*)container, _Val));
+		OptionListInsertNode(container, result, _Where, OptionListBuyNode((std.OptionListContainer*)container, _Val));
 		return result;
 	}
 
-	internal unsafe static std.pc* OptionListInsert(std.nl* container, std.pc* result, std.mr _Where, std.oc* _Val)
+	internal unsafe static std.OptionListIterator* OptionListInsert(std.OptionList* container, std.OptionListIterator* result, std.OptionListConstIterator _Where, std.OptionRecord* _Val)
 	{
-		OptionListInsertNode(container, result, _Where, OptionListBuyNode((std.pe*)container, _Val));
+		OptionListInsertNode(container, result, _Where, OptionListBuyNode((std.OptionListContainer*)container, _Val));
 		return result;
 	}
 
@@ -88,12 +88,12 @@ internal partial class Module1
 		return CopyNpcInfos(_First, _Last, _Dest, tag);
 	}
 
-	internal unsafe static std.oc* dbg(std.oc* _Val)
+	internal unsafe static std.OptionRecord* dbg(std.OptionRecord* _Val)
 	{
 		return _Val;
 	}
 
-	internal unsafe static void dbh(std.oz* _Alval, std.oc* _Pdest)
+	internal unsafe static void dbh(std.OptionRecordAllocator* _Alval, std.OptionRecord* _Pdest)
 	{
 		// The string sits 4 bytes into the record. Its buffer or pointer is at +0, its length at
 		// +16 and its capacity at +20.
@@ -110,7 +110,7 @@ internal partial class Module1
 		*(sbyte*)obj = 0;
 	}
 
-	internal unsafe static uint* dbi(std.oc* _Val)
+	internal unsafe static uint* dbi(std.OptionRecord* _Val)
 	{
 		return (uint*)_Val;
 	}
@@ -124,7 +124,7 @@ internal partial class Module1
 	/// Walks DemandResult records 204 bytes apart and releases each one. An empty range, with
 	/// _First equal to _Last, does nothing.
 	/// </summary>
-	internal unsafe static void DestroyDemandResults(DemandResult* _First, DemandResult* _Last, std.nr* _Al)
+	internal unsafe static void DestroyDemandResults(DemandResult* _First, DemandResult* _Last, std.DemandResultAllocator* _Al)
 	{
 		DemandResult* ptr2;
 		for (ptr2 = _First; ptr2 != _Last; ptr2 = (DemandResult*)((int)ptr2 + 204))
@@ -133,7 +133,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void DestroyDialogAnswers(DialogAnswer* _First, DialogAnswer* _Last, std.nt* _Al)
+	internal unsafe static void DestroyDialogAnswers(DialogAnswer* _First, DialogAnswer* _Last, std.DialogAnswerAllocator* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
 		DestroyDialogAnswers(_First, _Last, _Al, tag);
@@ -155,7 +155,7 @@ internal partial class Module1
 	/// Moves pointer-sized items with memmove, so the source and target ranges may overlap. The
 	/// result points one past the last item written.
 	/// </summary>
-	internal unsafe static FOMsg** dbn(std.nj* container, FOMsg** _First, FOMsg** _Last, FOMsg** _Ptr)
+	internal unsafe static FOMsg** dbn(std.FOMsgVector* container, FOMsg** _First, FOMsg** _Last, FOMsg** _Ptr)
 	{
 		// Shifting the byte distance right by 2 and multiplying by 4 rounds it down to whole
 		// 4-byte items. For example, a 12-byte span copies 3 items, 12 bytes.
@@ -170,7 +170,7 @@ internal partial class Module1
 	{
 	}
 
-	internal unsafe static NpcInfo* dbp(std.nk* container, NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Ptr)
+	internal unsafe static NpcInfo* dbp(std.NpcInfoVector* container, NpcInfo* _First, NpcInfo* _Last, NpcInfo* _Ptr)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
 		return UninitializedCopyNpcInfos(_First, _Last, _Ptr, (std.nz*)((int)container + 12), 0, tag);
@@ -189,7 +189,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static int* dbr(std.nm* container, int* _First, int* _Last, int* _Ptr)
+	internal unsafe static int* dbr(std.IntVector* container, int* _First, int* _Last, int* _Ptr)
 	{
 		uint num = (uint)((((int)_Last - (int)_First) >> 2) * 4);
 		return (int*)((int)memmove(_Ptr, _First, num) + (int)num);
@@ -227,7 +227,7 @@ internal partial class Module1
 		return self;
 	}
 
-	internal unsafe static std.pn* dce(std.pn* self, std.oz* allocator)
+	internal unsafe static std.OptionListNodeAllocator* dce(std.OptionListNodeAllocator* self, std.OptionRecordAllocator* allocator)
 	{
 		return self;
 	}
@@ -292,7 +292,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dcm(std.oz* allocator, std.oc* _Ptr)
+	internal unsafe static void dcm(std.OptionRecordAllocator* allocator, std.OptionRecord* _Ptr)
 	{
 		DialogOpt* ptr = (DialogOpt*)((int)_Ptr + 4);
 		DialogOpt* ptr2 = (DialogOpt*)((int)ptr + 20);
@@ -334,41 +334,41 @@ internal partial class Module1
 	/// <summary>
 	/// Reads the item count stored at offset 8 of the container.
 	/// </summary>
-	internal unsafe static uint OptionListSize(std.nl* container)
+	internal unsafe static uint OptionListSize(std.OptionList* container)
 	{
 		return (uint)(*(int*)((int)container + 8));
 	}
 
-	internal unsafe static std.mr* ConstructIterator(std.mr* iterator)
+	internal unsafe static std.OptionListConstIterator* ConstructIterator(std.OptionListConstIterator* iterator)
 	{
 		*(int*)iterator = 0;
 		return iterator;
 	}
 
-	internal unsafe static std.mr* IncrementIterator(std.mr* iterator)
+	internal unsafe static std.OptionListConstIterator* IncrementIterator(std.OptionListConstIterator* iterator)
 	{
-		IncrementIterator((std.pg*)iterator);
+		IncrementIterator((std.OptionListUncheckedIterator*)iterator);
 		return iterator;
 	}
 
-	internal unsafe static uint dcr(std.nl* container)
+	internal unsafe static uint dcr(std.OptionList* container)
 	{
 		return 119304647u;
 	}
 
-	internal unsafe static std.pc* dcs(std.pc* self)
+	internal unsafe static std.OptionListIterator* dcs(std.OptionListIterator* self)
 	{
-		IncrementIterator((std.pg*)self);
+		IncrementIterator((std.OptionListUncheckedIterator*)self);
 		return self;
 	}
 
-	internal unsafe static std.pg* daa(std.pg* self)
+	internal unsafe static std.OptionListUncheckedIterator* daa(std.OptionListUncheckedIterator* self)
 	{
 		*(int*)self = 0;
 		return self;
 	}
 
-	internal unsafe static uint dcv(std.oz* allocator)
+	internal unsafe static uint dcv(std.OptionRecordAllocator* allocator)
 	{
 		return 119304647u;
 	}
@@ -382,10 +382,10 @@ internal partial class Module1
 	/// Fills a pair: the number goes at +0 and the string starts at +4. The string is first set to
 	/// the empty inline state, because the copy that follows expects an initialised target.
 	/// </summary>
-	internal unsafe static std.dc* dcy(std.dc* pair, uint* _Val1, std.bh* _Val2)
+	internal unsafe static std.NumberStringPairBase* dcy(std.NumberStringPairBase* pair, uint* _Val1, std.NarrowString* _Val2)
 	{
 		*(int*)pair = *(int*)_Val1;
-		std.bh* ptr = (std.bh*)((int)pair + 4);
+		std.NarrowString* ptr = (std.NarrowString*)((int)pair + 4);
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
@@ -394,14 +394,14 @@ internal partial class Module1
 		return pair;
 	}
 
-	internal unsafe static std.bj* dcz(std.bj* _Arg)
+	internal unsafe static std.NumberStringPair* dcz(std.NumberStringPair* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static std.he* MessageMapInsert(std.gk* tree, std.he* result, std.bj* _Val)
+	internal unsafe static std.MessageMapInsertResult* MessageMapInsert(std.MessageMapTree* tree, std.MessageMapInsertResult* result, std.NumberStringPair* _Val)
 	{
-		MessageMapInsertNode(tree, result, MessageMapBuyNode((std.gt*)tree, _Val), false);
+		MessageMapInsertNode(tree, result, MessageMapBuyNode((std.MessageMapContainer*)tree, _Val), false);
 		return result;
 	}
 
@@ -410,10 +410,10 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.dc* ddc(std.dc* pair, uint* _Val1, std.bh* _Val2)
+	internal unsafe static std.NumberStringPairBase* ddc(std.NumberStringPairBase* pair, uint* _Val1, std.NarrowString* _Val2)
 	{
 		*(int*)pair = *(int*)_Val1;
-		std.bh* ptr = (std.bh*)((int)pair + 4);
+		std.NarrowString* ptr = (std.NarrowString*)((int)pair + 4);
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
@@ -426,7 +426,7 @@ internal partial class Module1
 	/// against the whole of _Left, whose length is read from +16.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal unsafe static bool StringEqualsCString(std.bh* _Left, sbyte* _Right)
+	internal unsafe static bool StringEqualsCString(std.NarrowString* _Left, sbyte* _Right)
 	{
 		sbyte* ptr = _Right;
 		// An empty text leaves ptr at _Right, so the length is 0 and the result is true only when
@@ -448,7 +448,7 @@ internal partial class Module1
 		return StringCompare(_Left, 0u, (uint)(*(int*)((int)_Left + 16)), _Right, (uint)num) == 0;
 	}
 
-	internal unsafe static std.bh* dde(std.ap _First, std.ap _Last, std.bh* _Dest, std.bp* _Al)
+	internal unsafe static std.NarrowString* dde(std.StringVectorIterator _First, std.StringVectorIterator _Last, std.NarrowString* _Dest, std.StringAllocator* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
 		return UninitializedCopyStrings(_First, _Last, _Dest, _Al, tag);
@@ -458,18 +458,18 @@ internal partial class Module1
 	/// Copies strings 28 bytes apart into targets that already exist, and returns the end of the
 	/// target range.
 	/// </summary>
-	internal unsafe static std.bh* daq(std.bh* _First, std.bh* _Last, std.bh* _Dest, std._Nonscalar_ptr_iterator_tag tag)
+	internal unsafe static std.NarrowString* daq(std.NarrowString* _First, std.NarrowString* _Last, std.NarrowString* _Dest, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		while (_First != _Last)
 		{
 			StringAssign(_Dest, _First, 0u, uint.MaxValue);
-			_Dest = (std.bh*)((int)_Dest + 28);
-			_First = (std.bh*)((int)_First + 28);
+			_Dest = (std.NarrowString*)((int)_Dest + 28);
+			_First = (std.NarrowString*)((int)_First + 28);
 		}
 		return _Dest;
 	}
 
-	internal unsafe static std.bh* UninitializedCopyStrings(std.bh* _First, std.bh* _Last, std.bh* _Dest, std.bp* _Al)
+	internal unsafe static std.NarrowString* UninitializedCopyStrings(std.NarrowString* _First, std.NarrowString* _Last, std.NarrowString* _Dest, std.StringAllocator* _Al)
 	{
 		std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
 		return UninitializedCopyStrings(_First, _Last, _Dest, _Al, tag);
@@ -511,12 +511,12 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.ob* ddk(std.ob* _Arg)
+	internal unsafe static std.OptionRecordRvalue* ddk(std.OptionRecordRvalue* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static std.oc* ddm(std.oc* _Arg)
+	internal unsafe static std.OptionRecord* ddm(std.OptionRecord* _Arg)
 	{
 		return _Arg;
 	}
@@ -531,7 +531,7 @@ internal partial class Module1
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static void DestroyDemandResults(DemandResult* _First, DemandResult* _Last, std.nr* _Al, std._Nonscalar_ptr_iterator_tag tag)
+	internal unsafe static void DestroyDemandResults(DemandResult* _First, DemandResult* _Last, std.DemandResultAllocator* _Al, std._Nonscalar_ptr_iterator_tag tag)
 	{
 		while (_First != _Last)
 		{
@@ -642,7 +642,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dea(std.oc* _Ptr)
+	internal unsafe static void dea(std.OptionRecord* _Ptr)
 	{
 		DialogOpt* ptr = (DialogOpt*)((int)_Ptr + 4);
 		DialogOpt* ptr2 = (DialogOpt*)((int)ptr + 20);
@@ -655,7 +655,7 @@ internal partial class Module1
 		*(sbyte*)ptr = 0;
 	}
 
-	internal unsafe static std.pc* dec(std.pc* _Arg)
+	internal unsafe static std.OptionListIterator* dec(std.OptionListIterator* _Arg)
 	{
 		return _Arg;
 	}
@@ -664,7 +664,7 @@ internal partial class Module1
 	/// Clears the string inside the record. When bit 0 of flags is set, it also frees the record
 	/// itself, so only pass that bit for records that came from the heap.
 	/// </summary>
-	internal unsafe static void* DeleteOption(std.oc* item, uint flags)
+	internal unsafe static void* DeleteOption(std.OptionRecord* item, uint flags)
 	{
 		DialogOpt* ptr = (DialogOpt*)((int)item + 4);
 		DialogOpt* ptr2 = (DialogOpt*)((int)ptr + 20);
@@ -684,14 +684,14 @@ internal partial class Module1
 		return item;
 	}
 
-	internal unsafe static std._Nonscalar_ptr_iterator_tag deg(std.ap* left, std.bh** right)
+	internal unsafe static std._Nonscalar_ptr_iterator_tag deg(std.StringVectorIterator* left, std.NarrowString** right)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal unsafe static void ConstructOption(std.oz* _Alval, std.oc* _Pdest, std.ob* _Src)
+	internal unsafe static void ConstructOption(std.OptionRecordAllocator* _Alval, std.OptionRecord* _Pdest, std.OptionRecordRvalue* _Src)
 	{
-		std.oc* ptr;
+		std.OptionRecord* ptr;
 		ptr = _Pdest;
 		bool flag = false;
 		try
@@ -715,9 +715,9 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void ConstructOption(std.oz* _Alval, std.oc* _Pdest, std.oc* _Src)
+	internal unsafe static void ConstructOption(std.OptionRecordAllocator* _Alval, std.OptionRecord* _Pdest, std.OptionRecord* _Src)
 	{
-		std.oc* ptr;
+		std.OptionRecord* ptr;
 		ptr = _Pdest;
 		bool flag = false;
 		try
@@ -746,7 +746,7 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static void dem(std.nr* _Alval, DemandResult* _Pdest)
+	internal unsafe static void dem(std.DemandResultAllocator* _Alval, DemandResult* _Pdest)
 	{
 		DestroyDemandResult(_Pdest);
 	}
@@ -788,12 +788,12 @@ internal partial class Module1
 		return (int*)((int)memmove(_Dest, _First, num) + (int)num);
 	}
 
-	internal unsafe static std.pc* dex(std.pc* _Arg)
+	internal unsafe static std.OptionListIterator* dex(std.OptionListIterator* _Arg)
 	{
 		return _Arg;
 	}
 
-	internal unsafe static void dez(std.nr* allocator, DemandResult* _Ptr)
+	internal unsafe static void dez(std.DemandResultAllocator* allocator, DemandResult* _Ptr)
 	{
 		DestroyDemandResult(_Ptr);
 	}
@@ -808,9 +808,9 @@ internal partial class Module1
 		DestroyNpcInfo(_Ptr);
 	}
 
-	internal unsafe static void dfd(std.oz* allocator, std.oc* _Ptr, std.oc* _Val)
+	internal unsafe static void dfd(std.OptionRecordAllocator* allocator, std.OptionRecord* _Ptr, std.OptionRecord* _Val)
 	{
-		std.oc* ptr;
+		std.OptionRecord* ptr;
 		ptr = _Ptr;
 		bool flag = false;
 		try
@@ -834,14 +834,14 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static void dfe(std.bv* _Alval, std.bj* _Pdest, std.bj* _Src)
+	internal unsafe static void dfe(std.NumberStringPairAllocator* _Alval, std.NumberStringPair* _Pdest, std.NumberStringPair* _Src)
 	{
 		AllocatorConstructMoved(_Alval, _Pdest, _Src);
 	}
 
-	internal unsafe static void dff(std.oz* allocator, std.oc* _Ptr, std.ob* _Val)
+	internal unsafe static void dff(std.OptionRecordAllocator* allocator, std.OptionRecord* _Ptr, std.OptionRecordRvalue* _Val)
 	{
-		std.oc* ptr;
+		std.OptionRecord* ptr;
 		ptr = _Ptr;
 		bool flag = false;
 		try
@@ -943,10 +943,10 @@ internal partial class Module1
 	/// Builds a copy of the pair in place at _Ptr. A null _Ptr is skipped and leaves nothing to
 	/// undo.
 	/// </summary>
-	internal unsafe static void AllocatorConstructMoved(std.bv* allocator, std.bj* _Ptr, std.bj* _Val)
+	internal unsafe static void AllocatorConstructMoved(std.NumberStringPairAllocator* allocator, std.NumberStringPair* _Ptr, std.NumberStringPair* _Val)
 	{
-		std.bj* ptr;
-		std.bh* ptr2;
+		std.NumberStringPair* ptr;
+		std.NarrowString* ptr2;
 		ptr = _Ptr;
 		bool flag = false;
 		try
@@ -954,13 +954,13 @@ internal partial class Module1
 			if (_Ptr != null)
 			{
 				*(int*)_Ptr = *(int*)_Val;
-				ptr2 = (std.bh*)((int)_Ptr + 4);
+				ptr2 = (std.NarrowString*)((int)_Ptr + 4);
 				*(int*)((int)ptr2 + 20) = 15;
 				*(int*)((int)ptr2 + 16) = 0;
 				*(sbyte*)ptr2 = 0;
 				// The target string has to be empty and inline before StringMoveAssign runs, so its fields are
 				// set just above rather than left holding leftover memory.
-				StringMoveAssign(ptr2, (std.bh*)((int)_Val + 4));
+				StringMoveAssign(ptr2, (std.NarrowString*)((int)_Val + 4));
 				flag = true;
 			}
 			else
@@ -1018,14 +1018,14 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.bj* eon(std.bj* pair, std.bj* _Right)
+	internal unsafe static std.NumberStringPair* eon(std.NumberStringPair* pair, std.NumberStringPair* _Right)
 	{
 		*(int*)pair = *(int*)_Right;
-		std.bh* ptr = (std.bh*)((int)pair + 4);
+		std.NarrowString* ptr = (std.NarrowString*)((int)pair + 4);
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
-		StringMoveAssign(ptr, (std.bh*)((int)_Right + 4));
+		StringMoveAssign(ptr, (std.NarrowString*)((int)_Right + 4));
 		return pair;
 	}
 
@@ -1034,10 +1034,10 @@ internal partial class Module1
 		return _Arg;
 	}
 
-	internal unsafe static std.dc* dfy(std.dc* pair, uint* _Val1, std.bh* _Val2)
+	internal unsafe static std.NumberStringPairBase* dfy(std.NumberStringPairBase* pair, uint* _Val1, std.NarrowString* _Val2)
 	{
 		*(int*)pair = *(int*)_Val1;
-		std.bh* ptr = (std.bh*)((int)pair + 4);
+		std.NarrowString* ptr = (std.NarrowString*)((int)pair + 4);
 		*(int*)((int)ptr + 20) = 15;
 		*(int*)((int)ptr + 16) = 0;
 		*(sbyte*)ptr = 0;
@@ -1059,7 +1059,7 @@ internal partial class Module1
 	/// Returns the raw compare result against the whole string, not just whether the two are equal.
 	/// Callers may rely on its sign.
 	/// </summary>
-	internal unsafe static int StringCompare(std.bh* str, sbyte* _Ptr)
+	internal unsafe static int StringCompare(std.NarrowString* str, sbyte* _Ptr)
 	{
 		sbyte* ptr = _Ptr;
 		if (*_Ptr != 0)
@@ -1179,7 +1179,7 @@ internal partial class Module1
 	/// Sets the begin, end and capacity pointers to zero. The list is empty and owns no storage
 	/// until the first append grows it.
 	/// </summary>
-	internal unsafe static std.ne* ConstructDemandList(std.ne* vector)
+	internal unsafe static std.DemandResultVector* ConstructDemandList(std.DemandResultVector* vector)
 	{
 		*(int*)vector = 0;
 		*(int*)((int)vector + 4) = 0;
@@ -1191,7 +1191,7 @@ internal partial class Module1
 	/// Appends a copy of *_Val to the end of a list of 204-byte DemandResult records. _Val may
 	/// point into this same list, so that case is handled on its own path.
 	/// </summary>
-	internal unsafe static void DemandListPushBack(std.ne* vector, DemandResult* _Val)
+	internal unsafe static void DemandListPushBack(std.DemandResultVector* vector, DemandResult* _Val)
 	{
 		uint num = (uint)(*(int*)((int)vector + 4));
 		int num3;
@@ -1282,7 +1282,7 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static std.ng* dhn(std.ng* vector)
+	internal unsafe static std.DialogAnswerVector* dhn(std.DialogAnswerVector* vector)
 	{
 		*(int*)vector = 0;
 		*(int*)((int)vector + 4) = 0;
@@ -1294,7 +1294,7 @@ internal partial class Module1
 	/// Appends a copy of *_Val to a list of 40-byte DialogAnswer records. The rule is the same as
 	/// in DemandListPushBack: a value taken from inside the list is found again by its index after any growth.
 	/// </summary>
-	internal unsafe static void AnswerListPushBack(std.ng* vector, DialogAnswer* _Val)
+	internal unsafe static void AnswerListPushBack(std.DialogAnswerVector* vector, DialogAnswer* _Val)
 	{
 		uint num = (uint)(*(int*)((int)vector + 4));
 		int num3;
@@ -1317,7 +1317,7 @@ internal partial class Module1
 			}
 			// The address is taken after AnswerListReserve may have reallocated, so the old _Val pointer is not
 			// used here.
-			ConstructDialogAnswer((std.nt*)((int)vector + 12), *(int*)((int)vector + 4), (int)(num2 * 40u) + *(int*)vector);
+			ConstructDialogAnswer((std.DialogAnswerAllocator*)((int)vector + 12), *(int*)((int)vector + 4), (int)(num2 * 40u) + *(int*)vector);
 			*(int*)((int)vector + 4) = *(int*)((int)vector + 4) + 40;
 		}
 		else

@@ -4,7 +4,7 @@
 // +8 get next, +12 get end, +16 put first, +20 put next, +24 put end; the rest stays zero.
 internal partial class Module1
 {
-    internal static unsafe void ConstructStreamBuf(std.bu* c)
+    internal static unsafe void ConstructStreamBuf(std.streambuf* c)
     {
         for (int i = 0; i < 60; i += 4)
         {
@@ -12,29 +12,29 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe sbyte* eback(std.bu* c) => *(sbyte**)((byte*)c + 4);
+    internal static unsafe sbyte* eback(std.streambuf* c) => *(sbyte**)((byte*)c + 4);
 
-    internal static unsafe sbyte* gptr(std.bu* c) => *(sbyte**)((byte*)c + 8);
+    internal static unsafe sbyte* gptr(std.streambuf* c) => *(sbyte**)((byte*)c + 8);
 
-    internal static unsafe sbyte* egptr(std.bu* c) => *(sbyte**)((byte*)c + 12);
+    internal static unsafe sbyte* egptr(std.streambuf* c) => *(sbyte**)((byte*)c + 12);
 
-    internal static unsafe sbyte* pptr(std.bu* c) => *(sbyte**)((byte*)c + 20);
+    internal static unsafe sbyte* pptr(std.streambuf* c) => *(sbyte**)((byte*)c + 20);
 
-    internal static unsafe void setg(std.bu* c, sbyte* _First, sbyte* _Next, sbyte* _Last)
+    internal static unsafe void setg(std.streambuf* c, sbyte* _First, sbyte* _Next, sbyte* _Last)
     {
         *(sbyte**)((byte*)c + 4) = _First;
         *(sbyte**)((byte*)c + 8) = _Next;
         *(sbyte**)((byte*)c + 12) = _Last;
     }
 
-    internal static unsafe void setp(std.bu* c, sbyte* _First, sbyte* _Last)
+    internal static unsafe void setp(std.streambuf* c, sbyte* _First, sbyte* _Last)
     {
         *(sbyte**)((byte*)c + 16) = _First;
         *(sbyte**)((byte*)c + 20) = _First;
         *(sbyte**)((byte*)c + 24) = _Last;
     }
 
-    internal static unsafe void gbump(std.bu* c, int _Off)
+    internal static unsafe void gbump(std.streambuf* c, int _Off)
     {
         *(sbyte**)((byte*)c + 8) += _Off;
     }

@@ -79,25 +79,25 @@ public unsafe class CStringTests
     public void BoundedCopies()
     {
         sbyte* buffer = Text("", 8192);
-        Module1.CopyToBuffer((a.ff*)buffer, Text("ini"));
+        Module1.CopyToBuffer((NativeArrays.CharArray4096*)buffer, Text("ini"));
         Assert.Equal("ini", Str(buffer));
-        Module1.AppendToBuffer((a.ff*)buffer, Text("+more"));
+        Module1.AppendToBuffer((NativeArrays.CharArray4096*)buffer, Text("+more"));
         Assert.Equal("ini+more", Str(buffer));
-        Module1.AppendToBuffer((a.ei*)buffer, Text("!"));
+        Module1.AppendToBuffer((NativeArrays.CharArray8192*)buffer, Text("!"));
         Assert.Equal("ini+more!", Str(buffer));
-        M.CopyToFixedString((a.ei*)buffer, Text("fixed"));
+        M.CopyToFixedString((NativeArrays.CharArray8192*)buffer, Text("fixed"));
         Assert.Equal("fixed", Str(buffer));
         Module1.CopyToBuffer((NativeArrays.CharArray2048*)buffer, Text("name"));
         Assert.Equal("name", Str(buffer));
-        Module1.CopyToBuffer((a.fw*)buffer, Text(new string('x', 127)));
+        Module1.CopyToBuffer((NativeArrays.CharArray128*)buffer, Text(new string('x', 127)));
         Assert.Equal(127, Str(buffer).Length);
         // A source that does not fit leaves the buffer empty instead of overrunning it.
         buffer[40] = 7;
-        Module1.CopyToBuffer((a.eb*)buffer, Text(new string('y', 40)));
+        Module1.CopyToBuffer((NativeArrays.CharArray32*)buffer, Text(new string('y', 40)));
         Assert.Equal("", Str(buffer));
         Assert.Equal(7, buffer[40]);
-        Module1.CopyToBuffer((a.eb*)buffer, Text(new string('y', 20)));
-        Module1.AppendToBuffer((a.ff*)buffer, Text(new string('z', 4080)));
+        Module1.CopyToBuffer((NativeArrays.CharArray32*)buffer, Text(new string('y', 20)));
+        Module1.AppendToBuffer((NativeArrays.CharArray4096*)buffer, Text(new string('z', 4080)));
         Assert.Equal("", Str(buffer));
     }
 

@@ -18,9 +18,9 @@ public unsafe class ContainersTests
 
     static byte* Head(byte* tree) => *(byte**)(tree + 4);
 
-    static string Read(void* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.StringSize((std.bh*)s));
+    static string Read(void* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.StringSize((std.NarrowString*)s));
 
-    static std.bh* New(string text) => Module1.StringConstruct((std.bh*)Alloc(28), Text(text));
+    static std.NarrowString* New(string text) => Module1.StringConstruct((std.NarrowString*)Alloc(28), Text(text));
 
     [Fact]
     public void MessagesWalkInOrderWithCountAndBounds()
@@ -33,27 +33,27 @@ public unsafe class ContainersTests
         {
             uint number = key;
             sbyte* chars = Text(text);
-            Module1.MessageMapInsert((std.gk*)tree, (std.he*)&result, (std.bj*)Module1.ConstructPair((std.dc*)Alloc(32), &number, &chars));
+            Module1.MessageMapInsert((std.MessageMapTree*)tree, (std.MessageMapInsertResult*)&result, (std.NumberStringPair*)Module1.ConstructPair((std.NumberStringPairBase*)Alloc(32), &number, &chars));
         }
         Assert.Equal(3u, Module1.MessageCount((FOMsg*)msg));
         var walk = new List<string>();
         // MessageMapEnd, StringSetEnd and DatIndexEnd give end(), the head; the walks start at its left, the leftmost node.
         void* end, it;
-        Module1.MessageMapEnd((std.gk*)tree, (std.ge*)&end);
-        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.ge*)&it))
+        Module1.MessageMapEnd((std.MessageMapTree*)tree, (std.MessageMapConstIterator*)&end);
+        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.MessageMapConstIterator*)&it))
         {
-            byte* value = (byte*)Module1.IteratorValue((std.ge*)&it);
+            byte* value = (byte*)Module1.IteratorValue((std.MessageMapConstIterator*)&it);
             walk.Add(*(uint*)value + Read(value + 4));
         }
         Assert.Equal(new[] { "1a", "2b1", "2b2", "3c" }, walk);
         uint two = 2, three = 3;
-        Module1.MessageMapLowerBound((std.gk*)tree, (std.gl*)&it, &two);
-        Assert.Equal("b1", Read((byte*)Module1.IteratorValue((std.gl*)&it) + 4));
-        Module1.MessageMapUpperBound((std.gk*)tree, (std.gl*)&it, &two);
-        Assert.Equal("c", Read((byte*)Module1.IteratorValue((std.gl*)&it) + 4));
-        Module1.MessageMapUpperBound((std.gk*)tree, (std.gl*)&it, &three);
+        Module1.MessageMapLowerBound((std.MessageMapTree*)tree, (std.MessageMapIterator*)&it, &two);
+        Assert.Equal("b1", Read((byte*)Module1.IteratorValue((std.MessageMapIterator*)&it) + 4));
+        Module1.MessageMapUpperBound((std.MessageMapTree*)tree, (std.MessageMapIterator*)&it, &two);
+        Assert.Equal("c", Read((byte*)Module1.IteratorValue((std.MessageMapIterator*)&it) + 4));
+        Module1.MessageMapUpperBound((std.MessageMapTree*)tree, (std.MessageMapIterator*)&it, &three);
         Assert.True(it == Head(tree));
-        Module1.DestroyMessageMap((std.gi*)tree);
+        Module1.DestroyMessageMap((std.MessageMap*)tree);
     }
 
     [Fact]
@@ -61,31 +61,31 @@ public unsafe class ContainersTests
     {
         byte* set = NewTree(44, 40);
         long b, first, again;
-        Module1.StringSetInsert((std.fn*)set, (std.fx*)&b, New("b"));
-        Module1.StringSetInsert((std.fn*)set, (std.fx*)&first, (a.ei*)Text("a"));
-        Module1.StringSetInsert((std.fn*)set, (std.fx*)&again, New("b"));
+        Module1.StringSetInsert((std.StringSetTree*)set, (std.StringSetInsertResult*)&b, New("b"));
+        Module1.StringSetInsert((std.StringSetTree*)set, (std.StringSetInsertResult*)&first, (NativeArrays.CharArray8192*)Text("a"));
+        Module1.StringSetInsert((std.StringSetTree*)set, (std.StringSetInsertResult*)&again, New("b"));
         Assert.Equal(1, ((byte*)&b)[4]);
         Assert.Equal(0, ((byte*)&again)[4]);
         Assert.True(*(void**)&again == *(void**)&b);
         Assert.Equal(2u, *(uint*)(set + 8));
         var walk = new List<string>();
         void* end, it;
-        Module1.StringSetEnd((std.fn*)set, (std.fl*)&end);
-        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.fl*)&it))
+        Module1.StringSetEnd((std.StringSetTree*)set, (std.StringSetConstIterator*)&end);
+        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.StringSetConstIterator*)&it))
         {
             walk.Add(Read((byte*)it + 12));
         }
         for (it = end; it != *(void**)&first;)
         {
-            walk.Add(Read(*(byte**)Module1.DecrementIterator((std.fl*)&it) + 12));
+            walk.Add(Read(*(byte**)Module1.DecrementIterator((std.StringSetConstIterator*)&it) + 12));
         }
         Assert.Equal(new[] { "a", "b", "b", "a" }, walk);
         void** range = stackalloc void*[2];
-        Module1.StringSetEqualRange((std.fn*)set, (std.fp*)range, New("b"));
+        Module1.StringSetEqualRange((std.StringSetTree*)set, (std.StringSetRange*)range, New("b"));
         Assert.True(range[0] == *(void**)&b && range[1] == Head(set));
-        Module1.StringSetEqualRange((std.fn*)set, (std.fp*)range, New("ab"));
+        Module1.StringSetEqualRange((std.StringSetTree*)set, (std.StringSetRange*)range, New("ab"));
         Assert.True(range[0] == *(void**)&b && range[1] == *(void**)&b);
-        Module1.EraseSubtree((std.fn*)set, *(std.fs._Node**)(Head(set) + 4));
+        Module1.EraseSubtree((std.StringSetTree*)set, *(std.fs._Node**)(Head(set) + 4));
     }
 
     [Fact]
@@ -97,24 +97,24 @@ public unsafe class ContainersTests
         long result;
         foreach (string name in new[] { "b.frm", "a.frm", "c.frm" })
         {
-            Module1.StringSetInsert((std.fn*)index, (std.fx*)&result, New(name));
+            Module1.StringSetInsert((std.StringSetTree*)index, (std.StringSetInsertResult*)&result, New(name));
         }
         var walk = new List<string>();
         void* end, it;
-        Module1.DatIndexEnd((std.lg*)index, (std.lh*)&end);
-        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.lh*)&it))
+        Module1.DatIndexEnd((std.DatIndexTree*)index, (std.DatIndexIterator*)&end);
+        for (it = *(void**)end; it != end; Module1.IncrementIterator((std.DatIndexIterator*)&it))
         {
-            walk.Add(Read(Module1.IteratorValue((std.lh*)&it)));
+            walk.Add(Read(Module1.IteratorValue((std.DatIndexIterator*)&it)));
         }
-        Module1.ZipIndexFind((std.li*)index, (std.lj*)&it, New("b.frm"));
-        Module1.IncrementIterator((std.lj*)&it);
-        walk.Add(Read(Module1.IteratorValue((std.lj*)&it)));
+        Module1.ZipIndexFind((std.ZipIndexTree*)index, (std.ZipIndexIterator*)&it, New("b.frm"));
+        Module1.IncrementIterator((std.ZipIndexIterator*)&it);
+        walk.Add(Read(Module1.IteratorValue((std.ZipIndexIterator*)&it)));
         Assert.Equal(new[] { "a.frm", "b.frm", "c.frm", "c.frm" }, walk);
-        Module1.DatIndexFind((std.lg*)index, (std.lh*)&it, New("bb.frm"));
+        Module1.DatIndexFind((std.DatIndexTree*)index, (std.DatIndexIterator*)&it, New("bb.frm"));
         Assert.True(it == end);
-        Module1.ZipIndexFind((std.li*)index, (std.lj*)&it, New("d.frm"));
+        Module1.ZipIndexFind((std.ZipIndexTree*)index, (std.ZipIndexIterator*)&it, New("d.frm"));
         Assert.True(it == end);
-        Module1.DestroyDatIndex((std.la*)index);
+        Module1.DestroyDatIndex((std.DatIndex*)index);
     }
 
     [Fact]
@@ -125,7 +125,7 @@ public unsafe class ContainersTests
         byte* node(int i, byte* left, byte* parent, byte* right)
         {
             byte* n = (byte*)W.NodeAllocate((std.NameMapNodeAllocator*)null, 1);
-            Module1.StringConstruct((std.bh*)(n + 12), Text("name" + i + "-long-enough-for-the-heap"));
+            Module1.StringConstruct((std.NarrowString*)(n + 12), Text("name" + i + "-long-enough-for-the-heap"));
             *(byte**)n = left;
             *(byte**)(n + 4) = parent;
             *(byte**)(n + 8) = right;
@@ -157,7 +157,7 @@ public unsafe class ContainersTests
             byte* pair = Alloc(8);
             *(uint*)pair = key;
             *(sbyte**)(pair + 4) = Text(text);
-            W.InsertPair((std.bd*)map, (std.cs*)&second, (std.hb*)pair);
+            W.InsertPair((std.NumberMapTree*)map, (std.NumberMapInsertResult*)&second, (std.NumberCStringPair*)pair);
         }
         Assert.Equal(0, ((byte*)&second)[4]);
         Assert.Equal("five", Read(*(byte**)&second + 16));
@@ -172,14 +172,14 @@ public unsafe class ContainersTests
         long result;
         for (int i = 0; i < 300; i++)
         {
-            Module1.StringSetInsert((std.fn*)set, (std.fx*)&result, New(((i * 37) % 101).ToString("d3")));
+            Module1.StringSetInsert((std.StringSetTree*)set, (std.StringSetInsertResult*)&result, New(((i * 37) % 101).ToString("d3")));
         }
         Assert.Equal(101u, *(uint*)(set + 8));
         void* it;
-        Module1.StringSetEnd((std.fn*)set, (std.fl*)&it);
+        Module1.StringSetEnd((std.StringSetTree*)set, (std.StringSetConstIterator*)&it);
         for (int i = 100; i >= 0; i--)
         {
-            Module1.DecrementIterator((std.fl*)&it);
+            Module1.DecrementIterator((std.StringSetConstIterator*)&it);
             Assert.Equal(i.ToString("d3"), Read((byte*)it + 12));
         }
         Assert.True(it == *(void**)Head(set));
@@ -206,7 +206,7 @@ public unsafe class ContainersTests
     [Fact]
     public void VarListGrowsWhilePushingItsOwnElement()
     {
-        std.my* list = W.InitVarList((std.my*)Alloc(12));
+        std.TemplateVarVector* list = W.InitVarList((std.TemplateVarVector*)Alloc(12));
         TemplateVar** vars = (TemplateVar**)Alloc(16);
         for (int i = 0; i < 4; i++)
         {
@@ -233,7 +233,7 @@ public unsafe class ContainersTests
         *(sbyte***)((byte*)vector + 8) = (sbyte**)40;
         Assert.Equal(15u, Module1.CStringVectorGrowTo(vector, 11));
         Assert.Equal(20u, Module1.CStringVectorGrowTo(vector, 20));
-        kv* owner = Module1.ConstructArrayOwner((kv*)Alloc(4), (byte*)Module1.NewArray(8));
+        ArrayOwner* owner = Module1.ConstructArrayOwner((ArrayOwner*)Alloc(4), (byte*)Module1.NewArray(8));
         byte* held = Module1.ArrayOwnerGet(owner);
         Module1.ArrayOwnerReset(owner, held);
         Assert.True(Module1.ArrayOwnerRelease(owner) == held && !Module1.ArrayOwnerIsSet(owner));

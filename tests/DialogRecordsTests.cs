@@ -6,7 +6,7 @@ public unsafe class DialogRecordsTests
     // Texts of 16 bytes or more, so each string owns a heap buffer.
     const string Long = "a text long enough for the heap ";
 
-    static void Set(void* s, string text) => Module1.StringAssign((std.bh*)s, Text(text), (uint)text.Length);
+    static void Set(void* s, string text) => Module1.StringAssign((std.NarrowString*)s, Text(text), (uint)text.Length);
 
     static string Read(void* s)
     {
@@ -22,15 +22,15 @@ public unsafe class DialogRecordsTests
     public void ThreeDemandsAppendedToAnEmptyListKeepTheirContents()
     {
         byte* list = Alloc(16);
-        Module1.ConstructDemandList((std.ne*)list);
+        Module1.ConstructDemandList((std.DemandResultVector*)list);
         byte* demand = Alloc(204);
-        Module1.StringConstruct((std.bh*)demand);
+        Module1.StringConstruct((std.NarrowString*)demand);
         for (int i = 0; i < 3; i++)
         {
             Set(demand, Long + i);
             demand[28] = (byte)(i + 1);
             demand[203] = (byte)(i + 7);
-            Module1.DemandListPushBack((std.ne*)list, (DemandResult*)demand);
+            Module1.DemandListPushBack((std.DemandResultVector*)list, (DemandResult*)demand);
         }
         Assert.Equal(3, Count(list, 204));
         for (int i = 0; i < 3; i++)
@@ -48,20 +48,20 @@ public unsafe class DialogRecordsTests
     {
         byte* demands = Alloc(16);
         byte* demand = Alloc(204);
-        Set(Module1.StringConstruct((std.bh*)demand), Long);
-        Module1.DemandListPushBack((std.ne*)demands, (DemandResult*)demand);
+        Set(Module1.StringConstruct((std.NarrowString*)demand), Long);
+        Module1.DemandListPushBack((std.DemandResultVector*)demands, (DemandResult*)demand);
         // The list is full: appending its own first record moves the storage under it.
-        Module1.DemandListPushBack((std.ne*)demands, (DemandResult*)First(demands));
+        Module1.DemandListPushBack((std.DemandResultVector*)demands, (DemandResult*)First(demands));
         Assert.Equal(2, Count(demands, 204));
         Assert.Equal(Long, Read(First(demands) + 204));
 
         // An answer owns its demands: the copy appended from the list has storage of its own.
         byte* answers = Alloc(16);
         byte* answer = Alloc(40);
-        Module1.DemandListPushBack((std.ne*)answer, (DemandResult*)demand);
+        Module1.DemandListPushBack((std.DemandResultVector*)answer, (DemandResult*)demand);
         answer[32] = 5;
-        Module1.AnswerListPushBack((std.ng*)answers, (DialogAnswer*)answer);
-        Module1.AnswerListPushBack((std.ng*)answers, (DialogAnswer*)First(answers));
+        Module1.AnswerListPushBack((std.DialogAnswerVector*)answers, (DialogAnswer*)answer);
+        Module1.AnswerListPushBack((std.DialogAnswerVector*)answers, (DialogAnswer*)First(answers));
         Assert.Equal(2, Count(answers, 40));
         byte* copy = First(answers) + 40;
         Assert.Equal(5, copy[32]);
@@ -75,7 +75,7 @@ public unsafe class DialogRecordsTests
         byte* dialog = Alloc(60);
         *(byte**)dialog = First(answers);
         *(byte**)(dialog + 4) = First(answers) + 80;
-        Set(Module1.StringConstruct((std.bh*)(dialog + 16)), Long);
+        Set(Module1.StringConstruct((std.NarrowString*)(dialog + 16)), Long);
         Module1.DestroyDialog((Dialog*)dialog);
         Assert.Equal(0, *(int*)(dialog + 32));
     }
@@ -86,7 +86,7 @@ public unsafe class DialogRecordsTests
         byte* source = Alloc(456);
         for (int i = 0; i < 2; i++)
         {
-            Set(Module1.StringConstruct((std.bh*)(source + i * 228)), Long + i);
+            Set(Module1.StringConstruct((std.NarrowString*)(source + i * 228)), Long + i);
             source[i * 228 + 227] = (byte)(i + 3);
         }
         byte* copy = Alloc(456);
@@ -110,10 +110,10 @@ public unsafe class DialogRecordsTests
     public void CopiedStringRangeKeepsItsText()
     {
         byte* source = Alloc(56);
-        Set(Module1.StringConstruct((std.bh*)source), Long);
-        Set(Module1.StringConstruct((std.bh*)(source + 28)), "short");
+        Set(Module1.StringConstruct((std.NarrowString*)source), Long);
+        Set(Module1.StringConstruct((std.NarrowString*)(source + 28)), "short");
         byte* copy = Alloc(56);
-        std.bh* end = Module1.UninitializedCopyStrings((std.bh*)source, (std.bh*)(source + 56), (std.bh*)copy, null);
+        std.NarrowString* end = Module1.UninitializedCopyStrings((std.NarrowString*)source, (std.NarrowString*)(source + 56), (std.NarrowString*)copy, null);
         Assert.Equal((int)(copy + 56), (int)end);
         Set(source, "changed");
         Assert.Equal(Long, Read(copy));
@@ -130,22 +130,22 @@ public unsafe class DialogRecordsTests
         *(byte**)(list + 4) = head;
         byte* moved = Alloc(36);
         *(int*)moved = 1;
-        Set(Module1.StringConstruct((std.bh*)(moved + 4)), Long + "moved");
+        Set(Module1.StringConstruct((std.NarrowString*)(moved + 4)), Long + "moved");
         byte* copied = Alloc(36);
         *(int*)(copied + 32) = 2;
-        Set(Module1.StringConstruct((std.bh*)(copied + 4)), Long + "copied");
+        Set(Module1.StringConstruct((std.NarrowString*)(copied + 4)), Long + "copied");
 
-        std.pc result;
-        Module1.OptionListInsert((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.ob*)moved);
-        Module1.OptionListInsert((std.nl*)list, &result, new std.mr { _Ptr = head }, (std.oc*)copied);
+        std.OptionListIterator result;
+        Module1.OptionListInsert((std.OptionList*)list, &result, new std.OptionListConstIterator { _Ptr = head }, (std.OptionRecordRvalue*)moved);
+        Module1.OptionListInsert((std.OptionList*)list, &result, new std.OptionListConstIterator { _Ptr = head }, (std.OptionRecord*)copied);
         // Before the first node: it becomes the new first.
-        Module1.OptionListInsert((std.nl*)list, &result, new std.mr { _Ptr = *(void**)head }, (std.oc*)copied);
-        Assert.Equal(3u, Module1.OptionListSize((std.nl*)list));
+        Module1.OptionListInsert((std.OptionList*)list, &result, new std.OptionListConstIterator { _Ptr = *(void**)head }, (std.OptionRecord*)copied);
+        Assert.Equal(3u, Module1.OptionListSize((std.OptionList*)list));
         Assert.Equal("", Read(moved + 4));
         Assert.Equal(Long + "copied", Read(copied + 4));
 
         var texts = new System.Collections.Generic.List<string>();
-        std.mr it;
+        std.OptionListConstIterator it;
         Module1.ConstructIterator(&it);
         Assert.True(it._Ptr == null);
         for (it._Ptr = *(void**)head; it._Ptr != head; Module1.IncrementIterator(&it))
@@ -159,7 +159,7 @@ public unsafe class DialogRecordsTests
         Assert.Equal(2, *(int*)(last + 40));
         Assert.True(*(byte**)(last + 4) == *(byte**)first);
 
-        Module1.DeleteOption((std.oc*)(first + 8), 0);
+        Module1.DeleteOption((std.OptionRecord*)(first + 8), 0);
         Assert.Equal(15, *(int*)(first + 32));
     }
 

@@ -12,7 +12,7 @@ public unsafe class StrStreamBufTests
         return c;
     }
 
-    static std.bu* B(std.strstreambuf* c) => (std.bu*)c;
+    static std.streambuf* B(std.strstreambuf* c) => (std.streambuf*)c;
 
     [Fact]
     public void ReadsAByteAndPutsItBack()

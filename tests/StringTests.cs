@@ -5,22 +5,22 @@ using W = DialogEditor.Module1;
 
 public unsafe class StringTests
 {
-    static std.bh* New(string text)
+    static std.NarrowString* New(string text)
     {
-        return Module1.StringConstruct((std.bh*)Alloc(28), Text(text));
+        return Module1.StringConstruct((std.NarrowString*)Alloc(28), Text(text));
     }
 
-    static string Read(std.bh* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.StringSize(s));
+    static string Read(std.NarrowString* s) => Str((sbyte*)Module1.StringChars(s, 1), (int)Module1.StringSize(s));
 
     static uint Capacity(void* s) => *(uint*)((byte*)s + 20);
 
     [Fact]
     public void BuildKeepsShortTextInlineAndLongOnTheHeap()
     {
-        std.bh* small = New("fifteen chars..");
+        std.NarrowString* small = New("fifteen chars..");
         Assert.Equal("fifteen chars..", Str((sbyte*)small));
         Assert.Equal(15u, Capacity(small));
-        std.bh* large = New("sixteen chars...");
+        std.NarrowString* large = New("sixteen chars...");
         Assert.Equal(31u, Capacity(large));
         Assert.Equal("sixteen chars...", Str(*(sbyte**)large));
         Module1.StringTidy(large);
@@ -31,10 +31,10 @@ public unsafe class StringTests
     [Fact]
     public void AssignTakesAPartOfItself()
     {
-        std.bh* small = New("abcdef");
+        std.NarrowString* small = New("abcdef");
         Module1.StringAssign(small, (sbyte*)small + 2);
         Assert.Equal("cdef", Read(small));
-        std.bh* large = New("0123456789abcdefghij");
+        std.NarrowString* large = New("0123456789abcdefghij");
         Module1.StringAssign(large, *(sbyte**)large + 10);
         Assert.Equal("abcdefghij", Read(large));
         Module1.StringAssign(large, large, 2, 3);
@@ -44,7 +44,7 @@ public unsafe class StringTests
     [Fact]
     public void AppendCrossesToTheHeapAndFromItself()
     {
-        std.bh* s = New("0123456789");
+        std.NarrowString* s = New("0123456789");
         Module1.StringAddAssign(s, Text("abcde"));
         Assert.Equal(15u, Capacity(s));
         Module1.StringAddAssign(s, Text("f"));
@@ -60,7 +60,7 @@ public unsafe class StringTests
     [Fact]
     public void GrowthTakesHalfAgainTheCapacityWhenThatIsMore()
     {
-        std.bh* s = New(new string('x', 40));
+        std.NarrowString* s = New(new string('x', 40));
         Assert.Equal(47u, Capacity(s));
         Module1.StringAddAssign(s, Text("12345678"));
         Assert.Equal(70u, Capacity(s));
@@ -70,7 +70,7 @@ public unsafe class StringTests
     [Fact]
     public void CompareOrdersByBytesThenLength()
     {
-        std.bh* s = New("abc");
+        std.NarrowString* s = New("abc");
         Assert.True(Module1.StringEqualsCString(s, Text("abc")));
         Assert.False(Module1.StringEqualsCString(s, Text("ab")));
         Assert.Equal(1, Module1.StringCompare(s, Text("ab")));
@@ -82,7 +82,7 @@ public unsafe class StringTests
     [Fact]
     public void PositionPastTheEndIsRefused()
     {
-        std.bh* s = New("abc");
+        std.NarrowString* s = New("abc");
         Assert.Throws<ArgumentOutOfRangeException>(() => Module1.StringAssign(New(""), s, 4, 1));
         Assert.Throws<ArgumentOutOfRangeException>(() => Module1.StringCompare(s, 4, 0, Text("")));
         Assert.Throws<ArgumentOutOfRangeException>(() => Module1.StringAppend(New(""), s, 4, 1));
@@ -93,9 +93,9 @@ public unsafe class StringTests
     [Fact]
     public void MoveHandsOverTheHeapText()
     {
-        std.bh* from = New("a heap text, long enough");
+        std.NarrowString* from = New("a heap text, long enough");
         sbyte* chars = *(sbyte**)from;
-        std.bh* to = New("old");
+        std.NarrowString* to = New("old");
         Module1.StringMoveAssign(to, from);
         Assert.True(chars == *(sbyte**)to);
         Assert.Equal("a heap text, long enough", Read(to));
@@ -109,21 +109,21 @@ public unsafe class StringTests
         byte* intString = Alloc(32);
         int key = 7;
         sbyte* text = Text("seven, spelt out in full");
-        Module1.ConstructPair((std.dc*)intString, &key, &text);
+        Module1.ConstructPair((std.NumberStringPairBase*)intString, &key, &text);
         byte* copy = Alloc(32);
-        Module1.AllocatorConstruct(null, (std.bj*)copy, (std.bj*)intString);
+        Module1.AllocatorConstruct(null, (std.NumberStringPair*)copy, (std.NumberStringPair*)intString);
         Assert.Equal(7, *(int*)copy);
-        Assert.Equal("seven, spelt out in full", Read((std.bh*)(copy + 4)));
+        Assert.Equal("seven, spelt out in full", Read((std.NarrowString*)(copy + 4)));
         Assert.True(*(sbyte**)(copy + 4) != *(sbyte**)(intString + 4));
 
         byte* stringInt = Alloc(32);
         *(sbyte**)stringInt = Text("nine");
         *(int*)(stringInt + 4) = 9;
         byte* built = Alloc(32);
-        Module1.ConstructPair((std.bk*)built, (std.cv*)stringInt);
+        Module1.ConstructPair((std.StringIntPair*)built, (std.CStringIntPair*)stringInt);
         byte* copied = Alloc(32);
-        Module1.ConstructPair(null, (std.bk*)copied, (std.bk*)built);
-        Assert.Equal("nine", Read((std.bh*)copied));
+        Module1.ConstructPair(null, (std.StringIntPair*)copied, (std.StringIntPair*)built);
+        Assert.Equal("nine", Read((std.NarrowString*)copied));
         Assert.Equal(9, *(int*)(copied + 28));
     }
 
@@ -142,7 +142,7 @@ public unsafe class StringTests
             {
                 chars[i] = text[i];
             }
-            std.tq* to = W.CopyWideString((std.tq*)Alloc(28), (std.tq*)from);
+            std.WideString* to = W.CopyWideString((std.WideString*)Alloc(28), (std.WideString*)from);
             Assert.Equal(text.Length < 8 ? 7u : 15u, Capacity(to));
             Assert.Equal(text, new string((char*)Module1.StringChars(to, 2)));
             W.SetWideStringSize(to, 3);

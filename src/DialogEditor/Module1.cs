@@ -97,7 +97,7 @@ namespace DialogEditor
         /// Sets the empty state first (capacity 7 and size 0 at offsets 20 and 16, short buffer
         /// terminated) so that WideStringAssign sees a valid empty string before copying all of _Right.
         /// </summary>
-        internal unsafe static std.tq* CopyWideString(std.tq* self, std.tq* _Right)
+        internal unsafe static std.WideString* CopyWideString(std.WideString* self, std.WideString* _Right)
         {
             *(int*)((byte*)self + 20) = 7;
             *(int*)((byte*)self + 16) = 0;
@@ -111,7 +111,7 @@ namespace DialogEditor
         /// Below that they sit inline, so only the heap case frees memory before returning to the
         /// inline empty state.
         /// </summary>
-        internal unsafe static void ClearWideString(std.tq* self)
+        internal unsafe static void ClearWideString(std.WideString* self)
         {
             if (8u <= (uint)(*(int*)((byte*)self + 20)))
             {
@@ -122,21 +122,21 @@ namespace DialogEditor
             *(short*)self = 0;
         }
 
-        internal unsafe static uint WideStringLength(std.tq* self)
+        internal unsafe static uint WideStringLength(std.WideString* self)
         {
             return (uint)(*(int*)((byte*)self + 16));
         }
 
-        internal unsafe static std.uk* InitStringValue(std.uk* self, std.ui* _Al)
+        internal unsafe static std.WideStringVal* InitStringValue(std.WideStringVal* self, std.WideCharAllocator* _Al)
         {
             return self;
         }
 
-        internal unsafe static void DestroyStringValue(std.uk* self)
+        internal unsafe static void DestroyStringValue(std.WideStringVal* self)
         {
         }
 
-        internal unsafe static std.ui* AssignAllocator(std.ui* self, std.ui* other)
+        internal unsafe static std.WideCharAllocator* AssignAllocator(std.WideCharAllocator* self, std.WideCharAllocator* other)
         {
             return self;
         }
@@ -145,7 +145,7 @@ namespace DialogEditor
         /// Writes a terminator at the new size into whichever buffer is active, heap or inline. The
         /// size must not exceed the current capacity.
         /// </summary>
-        internal unsafe static void SetWideStringSize(std.tq* self, uint _Newsize)
+        internal unsafe static void SetWideStringSize(std.WideString* self, uint _Newsize)
         {
             *(int*)((byte*)self + 16) = (int)_Newsize;
             char* data;
@@ -160,22 +160,22 @@ namespace DialogEditor
             data[_Newsize] = '\0';
         }
 
-        internal unsafe static void DeallocateChars(std.ui* self, char* _Ptr, uint size)
+        internal unsafe static void DeallocateChars(std.WideCharAllocator* self, char* _Ptr, uint size)
         {
             delete((void*)_Ptr);
         }
 
-        internal unsafe static uint WideStringMaxSize(std.tq* self)
+        internal unsafe static uint WideStringMaxSize(std.WideString* self)
         {
             return 2147483646u;
         }
 
-        internal unsafe static char* AllocateChars(std.ui* self, uint _Count)
+        internal unsafe static char* AllocateChars(std.WideCharAllocator* self, uint _Count)
         {
             return AllocateWideChars(_Count, 0);
         }
 
-        internal unsafe static uint AllocatorMaxSize(std.ui* self)
+        internal unsafe static uint AllocatorMaxSize(std.WideCharAllocator* self)
         {
             return 2147483647u;
         }
@@ -976,14 +976,14 @@ namespace DialogEditor
         /// <summary>
         /// The 8192 passed to strcpy_s is the capacity of the fixed-size destination.
         /// </summary>
-        internal unsafe static void CopyToFixedString(a.ei* to, sbyte* from)
+        internal unsafe static void CopyToFixedString(NativeArrays.CharArray8192* to, sbyte* from)
         {
             strcpy_s((sbyte*)to, 8192u, from);
         }
 
-        internal unsafe static std.cs* InsertPair(std.bd* self, std.cs* result, std.hb* _Val)
+        internal unsafe static std.NumberMapInsertResult* InsertPair(std.NumberMapTree* self, std.NumberMapInsertResult* result, std.NumberCStringPair* _Val)
         {
-            NumberMapInsertNode(self, result, NumberMapBuyNode((std.ca*)self, _Val), false);
+            NumberMapInsertNode(self, result, NumberMapBuyNode((std.NumberMapContainer*)self, _Val), false);
             return result;
         }
 
@@ -1171,7 +1171,7 @@ namespace DialogEditor
         /// <summary>
         /// All three pointers are set to null, giving an empty list with no buffer.
         /// </summary>
-        internal unsafe static std.my* InitVarList(std.my* self)
+        internal unsafe static std.TemplateVarVector* InitVarList(std.TemplateVarVector* self)
         {
             *(int*)self = 0;
             *(int*)((byte*)self + 4) = 0;
@@ -1183,7 +1183,7 @@ namespace DialogEditor
         /// Frees the buffer only when begin is non-null, then zeroes all three pointers so a second
         /// call does nothing.
         /// </summary>
-        internal unsafe static void DestroyVarList(std.my* self)
+        internal unsafe static void DestroyVarList(std.TemplateVarVector* self)
         {
             if (*(int*)self != 0)
             {
@@ -1195,14 +1195,14 @@ namespace DialogEditor
             *(int*)((byte*)self + 8) = 0;
         }
 
-        internal unsafe static uint VarListCount(std.my* self)
+        internal unsafe static uint VarListCount(std.TemplateVarVector* self)
         {
             // Element count is (end - begin) / 4, since each slot holds one 32-bit pointer. For
             // example, begin 0x1000 and end 0x100C give 3.
             return (uint)(*(int*)((byte*)self + 4) - *(int*)self >> 2);
         }
 
-        internal unsafe static TemplateVar** VarListAt(std.my* self, uint _Pos)
+        internal unsafe static TemplateVar** VarListAt(std.TemplateVarVector* self, uint _Pos)
         {
             return (TemplateVar**)(_Pos * 4u + (uint)(*(int*)self));
         }
@@ -1212,7 +1212,7 @@ namespace DialogEditor
         /// its index is taken before a possible regrow by VarListReserve, and the element is read back from
         /// the new buffer. Reading through _Val after a regrow would use freed memory.
         /// </summary>
-        internal unsafe static void VarListPushBack(std.my* self, TemplateVar** _Val)
+        internal unsafe static void VarListPushBack(std.TemplateVarVector* self, TemplateVar** _Val)
         {
             uint last = (uint)(*(int*)((byte*)self + 4));
             bool inside = !((uint)_Val >= last) && !((uint)(*(int*)self) > (uint)_Val);
@@ -1265,12 +1265,12 @@ namespace DialogEditor
         /// <summary>
         /// True only when _Ptr lies in [begin, end). A pointer equal to end is outside.
         /// </summary>
-        internal unsafe static bool VarListContains(std.my* self, TemplateVar** _Ptr)
+        internal unsafe static bool VarListContains(std.TemplateVarVector* self, TemplateVar** _Ptr)
         {
             return !((uint)_Ptr >= (uint)(*(int*)((byte*)self + 4))) && !((uint)(*(int*)self) > (uint)_Ptr);
         }
 
-        internal unsafe static void TidyVarList(std.my* self)
+        internal unsafe static void TidyVarList(std.TemplateVarVector* self)
         {
             if (*(int*)self != 0)
             {
@@ -1282,7 +1282,7 @@ namespace DialogEditor
             *(int*)((byte*)self + 8) = 0;
         }
 
-        internal unsafe static void DestroyVarRange(std.my* self, TemplateVar** first, TemplateVar** last)
+        internal unsafe static void DestroyVarRange(std.TemplateVarVector* self, TemplateVar** first, TemplateVar** last)
         {
         }
 
