@@ -1,4 +1,4 @@
-// Win32 GetPrivateProfileIntA / GetPrivateProfileStringA (kernel32), which msg.cpp.cs calls: they
+// Win32 GetPrivateProfileIntA / GetPrivateProfileStringA (kernel32), which Dialogs.cs calls: they
 // read the INI file named in the call (a path as given; a missing file reads as empty) through the
 // module's own IniParser lookups, so section and key match without regard to case. The forms that
 // list section or key names (a null section or key) are not given.
