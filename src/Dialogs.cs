@@ -958,7 +958,7 @@ internal partial class Module1
 				*(int*)((int)ptr2 + 20) = 15;
 				*(int*)((int)ptr2 + 16) = 0;
 				*(sbyte*)ptr2 = 0;
-				// The target string has to be empty and inline before StringMoveAssign runs, so its fields are
+				// The target must be empty and inline before StringMoveAssign, so its fields are
 				// set just above rather than left holding leftover memory.
 				StringMoveAssign(ptr2, (std.NarrowString*)((int)_Val + 4));
 				flag = true;
@@ -1208,7 +1208,7 @@ internal partial class Module1
 		}
 		if ((byte)num3 != 0)
 		{
-			// The index is stored rather than the pointer, because DemandListReserve may move the storage when
+			// The index is kept, not the pointer, since DemandListReserve may move the storage when
 			// it grows it. For example, with _Val at begin + 408, num2 is 2, and the source is
 			// rebuilt as new begin + 2 * 204.
 			int num2 = ((int)_Val - *(int*)vector) / 204;
@@ -1292,7 +1292,7 @@ internal partial class Module1
 
 	/// <summary>
 	/// Appends a copy of *_Val to a list of 40-byte DialogAnswer records. The rule is the same as
-	/// in DemandListPushBack: a value taken from inside the list is found again by its index after any growth.
+	/// in DemandListPushBack: a value from inside the list is found again by its index after growth.
 	/// </summary>
 	internal unsafe static void AnswerListPushBack(std.DialogAnswerVector* vector, DialogAnswer* _Val)
 	{
@@ -1315,7 +1315,7 @@ internal partial class Module1
 			{
 				AnswerListReserve(vector, 1u);
 			}
-			// The address is taken after AnswerListReserve may have reallocated, so the old _Val pointer is not
+			// The address is taken after AnswerListReserve may reallocate, so the old _Val is not
 			// used here.
 			ConstructDialogAnswer((std.DialogAnswerAllocator*)((int)vector + 12), *(int*)((int)vector + 4), (int)(num2 * 40u) + *(int*)vector);
 			*(int*)((int)vector + 4) = *(int*)((int)vector + 4) + 40;

@@ -1,10 +1,11 @@
 using M = DialogEditor.Module1;
 
-// IniParser: +0 the text (from new[], freed by IniUnload through delete[]), +4 its length, the text
-// followed by a NUL so IniText hands out a C string; +8 the cached section name (128 bytes), +136 the
-// position after that section's header line (0: none), +156 a set of strings (IniStrings), 12 bytes: 168
-// bytes in all. A position is a byte offset into the text. Lines end in "\r\n" or "\n"; a section
-// line is "[name]", a key line "key = value"; names match without regard to ASCII case.
+// IniParser: +0 the text (from new[], freed by IniUnload through delete[]), +4 its length, the
+// text followed by a NUL so IniText hands out a C string; +8 the cached section name (128 bytes),
+// +136 the position after that section's header line (0: none), +156 a set of strings
+// (IniStrings), 12 bytes: 168 bytes in all. A position is a byte offset into the text. Lines end
+// in "\r\n" or "\n"; a section line is "[name]", a key line "key = value"; names match without
+// regard to ASCII case.
 internal partial class Module1
 {
     private static unsafe uint IniLineEnd(sbyte* text, uint length, uint pos)
@@ -54,9 +55,10 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Finds the line "[app_name]", searching from the text's start (IniHasSection passes the cache slot, which
-    /// holds an older position), and leaves *iter at the next line. A found section is cached at 8
-    /// and 136 for IniFindValue; a name too long for the 128 bytes clears the cache instead.
+    /// Finds the line "[app_name]", searching from the text's start (IniHasSection passes the cache
+    /// slot, which holds an older position), and leaves *iter at the next line. A found section is
+    /// cached at 8 and 136 for IniFindValue; a name too long for the 128 bytes clears the cache
+    /// instead.
     /// </summary>
     internal static unsafe bool IniFindSection(IniParser* c, sbyte* app_name, uint* iter)
     {

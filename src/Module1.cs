@@ -21,7 +21,7 @@ internal partial class Module1
             if (_Ptr != null)
             {
                 *(int*)_Ptr = *(int*)_Val;
-                // The string part is made empty before StringMoveAssign for the same reason: StringMoveAssign would
+                // The string part is made empty first for the same reason: StringMoveAssign would
                 // otherwise free whatever pointer the raw bytes held.
                 g = (std.NarrowString*)((byte*)_Ptr + 4);
                 *(int*)((byte*)g + 20) = 15;
@@ -462,7 +462,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// c is first set to the empty inline state because StringMoveAssign frees c's buffer whenever its capacity
+    /// c is first made empty and inline: StringMoveAssign frees c's buffer whenever its capacity
     /// reads 16 or more, and uninitialised bytes could read that way.
     /// </summary>
     internal static unsafe std.NarrowString* eol(std.NarrowString* c, std.NarrowString* _Right)
@@ -942,7 +942,7 @@ internal partial class Module1
     /// <summary>
     /// Finds key_name and leaves its position in *iter. A null or empty key always fails. With an
     /// app name, the search starts at that section. The position cached at offset 136 is reused
-    /// when StringEquals matches the name cached at offset 8; otherwise IniFindSection looks the section up. Without an
+    /// when StringEquals matches the name cached at 8; else IniFindSection finds it. Without an
     /// app name the search starts at 0.
     /// </summary>
     internal static unsafe bool IniFindValue(IniParser* c, sbyte* app_name, sbyte* key_name, uint* iter)
@@ -998,7 +998,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Fails when nothing is held at offset 0. Otherwise IniFindSection writes the found position into the
+    /// Fails when offset 0 holds nothing. Else IniFindSection writes the found position into the
     /// cache slot at 136 that IniFindValue reads.
     /// </summary>
     internal static unsafe bool IniHasSection(IniParser* c, sbyte* app_name)

@@ -1,4 +1,5 @@
-// The Mersenne Twister (MT19937) behind RandomizerNext: 624 state words at +0, the read index at +2496.
+// The Mersenne Twister (MT19937) behind RandomizerNext: 624 state words at +0, the read index at
+// +2496.
 internal partial class Module1
 {
     /// <summary>
@@ -19,7 +20,8 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The standard MT19937 seeding; the index is left at 624, so the first RandomizerNext regenerates.
+    /// The standard MT19937 seeding; the index is left at 624, so the first RandomizerNext
+    /// regenerates.
     /// </summary>
     internal unsafe static void RandomizerSeed(Randomizer* c, System.UInt32 _Seed)
     {

@@ -790,7 +790,7 @@ internal partial class Module1
     internal static bool NeedsInitialization()
     {
         bool result;
-        // && binds tighter than ||, so this is either HasPerProcessInitializers() without InitializedPerProcess, or HasNativeInitializers() without InitializedNative
+        // && binds tighter than ||: the per-process initializers not yet run, or the native ones
         // while native start-up is still uninitialized.
         if (HasPerProcessInitializers() && !InitializedPerProcess || HasNativeInitializers() && !InitializedNative && __native_startup_state == __enative_startup_state.__uninitialized)
         {
@@ -868,7 +868,7 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal unsafe static int UninitializeDefaultDomain(void* cookie)
     {
-        // _cexit and the reset of the start-up state happen only when NativeStartedHere is set, and they clear
+        // _cexit and the state's reset run only when NativeStartedHere is set, and they clear
         // it, so they run at most once per set.
         _exit_callback();
         InitializedPerProcess = false;
@@ -887,11 +887,11 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static void DomainUnload(object source, System.EventArgs arguments)
     {
-        // The Exchange on Uninitialized lets only the first unload call run this body, and only once Initialized is
+        // The Exchange lets only the first unload run this body, and only once Initialized is
         // non-zero.
         if (Initialized != 0 && System.Threading.Interlocked.Exchange(ref Uninitialized, 1) == 0)
         {
-            // LoadCount counts loads of the module; only the call that brings it to zero runs DefaultDomainUninitialize, after
+            // Only the call that brings LoadCount to zero runs DefaultDomainUninitialize, after
             // the exit callbacks.
             bool lastReference = System.Threading.Interlocked.Decrement(ref LoadCount) == 0;
             Module1.RunAppExitCallback();
@@ -1094,7 +1094,7 @@ internal partial class Module1
 
     internal unsafe static void RegisterFacet(std.locale.facet* self)
     {
-        // Pushes an 8-byte node to the front of the list FacetList: next pointer at 0, facet at 4. The
+        // Pushes an 8-byte node to the front of FacetList: next pointer at 0, facet at 4. The
         // node is freed only if construction did not complete.
         std._Fac_node* node = (std._Fac_node*)@new(8u);
         bool constructed = false;
@@ -1168,7 +1168,7 @@ internal partial class Module1
     [System.Security.SecurityCritical]
     internal static void ReleaseGlobalLock()
     {
-        // Dropping the last reference calls FreeGlobalLockHandle; each AddRefGlobalLock must be paired with exactly
+        // The last release calls FreeGlobalLockHandle; each AddRefGlobalLock needs exactly
         // one release.
         GlobalLockReferences = GlobalLockReferences - 1;
         if (GlobalLockReferences == 0)

@@ -44,8 +44,8 @@ internal partial class Module1
     }
 
     // LanguageSupport::_Initialize. Each stage roots its failure message first, so a throw reports
-    // it. The module's initializers left are InitializeGlobalByteArray (per process) and RegisterFacTidy (per appdomain);
-    // it has no native or vtable ones.
+    // it. The module's initializers left are InitializeGlobalByteArray (per process) and
+    // RegisterFacTidy (per appdomain); it has no native or vtable ones.
     internal static unsafe void InitializeLanguageSupportStages(CrtImplementationDetails.LanguageSupport* self)
     {
         if (System.AppDomain.CurrentDomain.IsDefaultAppDomain())
@@ -104,7 +104,8 @@ internal partial class Module1
         }
     }
 
-    // Whether the module has per-process initializers (InitializeGlobalByteArray) / native initializers (none).
+    // Whether the module has per-process initializers (InitializeGlobalByteArray) / native ones
+    // (none).
     internal static bool HasPerProcessInitializers() => true;
 
     internal static bool HasNativeInitializers() => false;

@@ -7,7 +7,8 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    // Loads the file into a zeroed IniParser of 168 bytes (stackalloc comes zeroed); IniUnload releases it.
+    // Loads the file into a zeroed IniParser of 168 bytes (stackalloc comes zeroed); IniUnload
+    // releases it.
     private static unsafe void ProfileLoad(IniParser* ini, sbyte* lpFileName)
     {
         string path = Marshal.PtrToStringAnsi((System.IntPtr)lpFileName);

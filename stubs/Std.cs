@@ -1,6 +1,7 @@
 // Stand-ins for the MSVC standard library types the module names, most called by what they hold
-// (the rest keep the decompiler's names). Each is opaque: the code reaches their fields by raw 32-bit
-// offsets, so they stay empty, except the iterators passed by value, which carry their pointer.
+// (the rest keep the decompiler's names). Each is opaque: the code reaches their fields by raw
+// 32-bit offsets, so they stay empty, except the iterators passed by value, which carry their
+// pointer.
 internal static class std
 {
     internal struct CStringIntPair { }

@@ -37,7 +37,8 @@ public unsafe class ContainersTests
         }
         Assert.Equal(3u, Module1.MessageCount((FOMsg*)msg));
         var walk = new List<string>();
-        // MessageMapEnd, StringSetEnd and DatIndexEnd give end(), the head; the walks start at its left, the leftmost node.
+        // MessageMapEnd, StringSetEnd and DatIndexEnd give end(), the head; the walks start at its
+        // left, the leftmost node.
         void* end, it;
         Module1.MessageMapEnd((std.MessageMapTree*)tree, (std.MessageMapConstIterator*)&end);
         for (it = *(void**)end; it != end; Module1.IncrementIterator((std.MessageMapConstIterator*)&it))

@@ -31,8 +31,8 @@ public unsafe class CryptTests
         Assert.Equal((sbyte)('r' ^ 'k'), data[3]);
         Module1.CryptXor(null, data, 11, key, 3);
         Assert.Equal("secret text", Str(data));
-        // CryptXorText subtracts (5 + i) * i * 5 from byte i before the key xor, and keeps only results that
-        // are printable or negative.
+        // CryptXorText subtracts (5 + i) * i * 5 from byte i before the key xor, and keeps only
+        // results that are printable or negative.
         sbyte* bytes = Text("AAA");
         bytes[2] = unchecked((sbyte)(65 + 70));
         Module1.CryptXorText(null, bytes, 3, Text("\u0001"), 1);

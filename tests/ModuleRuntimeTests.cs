@@ -99,7 +99,8 @@ public unsafe class ModuleRuntimeTests
         Module1.DomainUnload(null, null);
         Module1.RunAppExitCallback();
         Assert.Equal(new[] { 2, 1 }, Ran);
-        // The last load gone, the default domain ran the per-process list (DestroyGlobalByteArray) and reset.
+        // The last load gone, the default domain ran the per-process list (DestroyGlobalByteArray)
+        // and reset.
         Assert.Empty(Module1.ProcessExitCallbacks);
         Assert.Equal(__enative_startup_state.__uninitialized, Module1.__native_startup_state);
     }

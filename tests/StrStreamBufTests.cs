@@ -28,7 +28,8 @@ public unsafe class StrStreamBufTests
         Module1.gbump(B(c), 1);
         Assert.Equal(0, Module1.StrStreamBufPbackfail(c, -1));
         Module1.gbump(B(c), 1);
-        Assert.Equal('x', Module1.StrStreamBufPbackfail(c, 'x')); // mode bit 2 clear: a different byte overwrites
+        // Mode bit 2 clear: a different byte overwrites.
+        Assert.Equal('x', Module1.StrStreamBufPbackfail(c, 'x'));
         Assert.Equal("xbc", Str(text));
     }
 

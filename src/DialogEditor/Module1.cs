@@ -95,7 +95,7 @@ namespace DialogEditor
 
         /// <summary>
         /// Sets the empty state first (capacity 7 and size 0 at offsets 20 and 16, short buffer
-        /// terminated) so that WideStringAssign sees a valid empty string before copying all of _Right.
+        /// terminated) so WideStringAssign sees a valid empty string before copying all of _Right.
         /// </summary>
         internal unsafe static std.WideString* CopyWideString(std.WideString* self, std.WideString* _Right)
         {
@@ -1151,7 +1151,7 @@ namespace DialogEditor
         }
 
         /// <summary>
-        /// Runs DestroyFileLogger on the logger first. The memory is freed only when bit 0 of flags is set, which
+        /// Runs DestroyFileLogger first. The memory is freed only when bit 0 of flags is set, which
         /// allows cleanup of an object that was not heap-allocated.
         /// </summary>
         internal unsafe static void* DeleteFileLogger(FileLogger* self, uint flags)
@@ -1209,7 +1209,7 @@ namespace DialogEditor
 
         /// <summary>
         /// The list is a begin/end/capacity triple of 4-byte slots. If _Val points into the list,
-        /// its index is taken before a possible regrow by VarListReserve, and the element is read back from
+        /// its index is taken before VarListReserve may regrow it, and the element is read back from
         /// the new buffer. Reading through _Val after a regrow would use freed memory.
         /// </summary>
         internal unsafe static void VarListPushBack(std.TemplateVarVector* self, TemplateVar** _Val)
