@@ -375,18 +375,17 @@ internal partial class Module1
     // vector<TemplateVar*>::_Reserve: room for _Count more, the capacity grown as VectorGrowTo says.
     internal static unsafe void VarListReserve(std.TemplateVarVector* c, uint _Count)
     {
-        std.TemplateVarVector* vector = (std.TemplateVarVector*)c;
         uint size = (uint)(*(int*)((byte*)c + 4) - *(int*)c >> 2);
-        if (VectorMaxSize(vector) - _Count < size)
+        if (VectorMaxSize(c) - _Count < size)
         {
             throw new System.ArgumentException("vector<T> too long");
         }
         size += _Count;
-        if (size <= VectorCapacity(vector))
+        if (size <= VectorCapacity(c))
         {
             return;
         }
-        uint capacity = VectorGrowTo(vector, size);
+        uint capacity = VectorGrowTo(c, size);
         TemplateVar** first = *(TemplateVar***)c;
         TemplateVar** last = *(TemplateVar***)((byte*)c + 4);
         TemplateVar** buffer = TemplateVarAllocate(null, capacity);

@@ -1268,7 +1268,7 @@ internal partial class Module1
                 }
 
                 i = (uint)((byte*)_Next - (byte*)_Val);
-                StringAssign((std.NarrowString*)_Ptr, (sbyte*)_Val, i);
+                StringAssign(_Ptr, (sbyte*)_Val, i);
             }
 
             f = true;
@@ -1323,7 +1323,7 @@ internal partial class Module1
         }
 
         uint _Count = (uint)(_UFirst - _Ptr);
-        return StringAppend((std.NarrowString*)c, _Ptr, _Count);
+        return StringAppend(c, _Ptr, _Count);
     }
 
     internal static unsafe std.MessageMapIterator* MessageMapEnd(std.MessageMapTree* c, std.MessageMapIterator* d)

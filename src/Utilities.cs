@@ -98,7 +98,7 @@ partial class Module1
         *(int*)((byte*)_Val_2 + 20) = 15;
         *(int*)((byte*)_Val_2 + 16) = 0;
         *(sbyte*)_Val_2 = (sbyte)0;
-        StringAssign(_Val_2, _Right_2, 0u, 4294967295u);
+        StringAssign(_Val_2, _Right_2, 0u, uint.MaxValue);
         return c;
     }
 
@@ -159,18 +159,18 @@ partial class Module1
         *(int*)((byte*)_Val_3 + 20) = 15;
         *(int*)((byte*)_Val_3 + 16) = 0;
         *(sbyte*)_Val_3 = (sbyte)0;
-        StringAssign(_Val_3, _Val2, 0u, 4294967295u);
+        StringAssign(_Val_3, _Val2, 0u, uint.MaxValue);
         return c;
     }
 
     internal unsafe static std.NarrowString* StringAppend(std.NarrowString* c, std.NarrowString* _Right)
     {
-        return StringAppend(c, _Right, 0u, 4294967295u);
+        return StringAppend(c, _Right, 0u, uint.MaxValue);
     }
 
     internal unsafe static std.NarrowString* StringAddAssign(std.NarrowString* c, std.NarrowString* _Right)
     {
-        return StringAppend(c, _Right, 0u, 4294967295u);
+        return StringAppend(c, _Right, 0u, uint.MaxValue);
     }
 
     internal unsafe static System.UInt32 cdf(std.NarrowString* c)

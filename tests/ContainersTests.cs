@@ -215,9 +215,9 @@ public unsafe class ContainersTests
             W.VarListPushBack(list, vars + i);
         }
         Assert.Equal(4u, W.VarListCount(list));
-        Assert.Equal(4u, W.VectorCapacity((std.TemplateVarVector*)list));
+        Assert.Equal(4u, W.VectorCapacity(list));
         W.VarListPushBack(list, W.VarListAt(list, 1));
-        Assert.Equal(6u, W.VectorCapacity((std.TemplateVarVector*)list));
+        Assert.Equal(6u, W.VectorCapacity(list));
         Assert.True(*W.VarListAt(list, 4) == (TemplateVar*)0x101);
         Assert.True(W.VarListContains(list, W.VarListAt(list, 4)));
         Assert.False(W.VarListContains(list, W.VarListAt(list, 5)));
