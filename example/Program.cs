@@ -1,4 +1,4 @@
-// Calls a few of the module's jobs on its own input and prints the results.
+// Calls a few of the module's functions on its own input and prints the results.
 using System;
 using System.Runtime.InteropServices;
 using System.Text;
