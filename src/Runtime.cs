@@ -1029,7 +1029,7 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// Pops and deletes every registered facet node while holding lock _Lockit_ctor/_Lockit_dtor.
+    /// Pops and deletes every registered facet node while holding the _Lockit lock (_Lockit_ctor).
     /// </summary>
     internal static unsafe void FacTidy()
     {
